@@ -6,7 +6,6 @@ using CefSharp;
 using CyneDor.Controls;
 using System.Drawing.Drawing2D;
 using Size = System.Drawing.Size;
-using CyneDor.levelArrange;
 using CyneDor.Properties;
 
 namespace CyneDor

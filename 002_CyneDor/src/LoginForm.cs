@@ -2,15 +2,11 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using CyneDor.Config;
-using CyneDor.Config.Manager;
 using CyneDor.Properties;
 using System.Diagnostics;
 using CyneDor.BaseForms;
 using Cyotek.ApplicationServices.Windows.Forms;
 using CyneDor.LANScanForm;
-using CyneDor.Utils;
-using CyneDor.HttpApi;
 namespace CyneDor
 {
     /// <summary>

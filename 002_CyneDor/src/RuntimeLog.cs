@@ -63,7 +63,7 @@ namespace CyneDor
 
         public static void Dispose()
         {
-            m_streamLog.Close();
+            m_streamLog?.Close();
         }
 
         public static void WriteLine(LogType type, String strMsg)

@@ -164,7 +164,9 @@ public class BaseLoginForm : Form
 
         if (displayHeader == true)
         {
-            Font = new Font("微软雅黑", 11, FontStyle.Bold, GraphicsUnit.Point, ((byte)(134)));
+            Font titleFont = new Font("微软雅黑", 11, FontStyle.Bold, GraphicsUnit.Point, ((byte)(134)));
+            // Mono raises FontChanged (and so another paint) even for an equal font.
+            if (!titleFont.Equals(Font)) Font = titleFont;
             // The title starts at x 40, just right of the 28 px icon drawn from x 10.
             TextRenderer.DrawText(e.Graphics, Text, Font, new Point(40, 11), fontColor);
         }

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using CyneDor.Controls;
 using CyneDor.BaseForms;
-using CyneDor.Common;
-using CyneDor.PropertyForm;
-using CyneDor.Cef;
 using CNPOPSOFT.Controls;
 #endregion
 

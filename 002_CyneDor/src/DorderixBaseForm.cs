@@ -1,0 +1,9 @@
+using CyneDor.BaseForms;
+
+namespace CyneDor
+{
+    // SKELETON (owner: main window work)
+    public class DorderixBaseForm : BaseLoginForm
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using CefSharp;
+
+namespace CyneDor
+{
+    // SKELETON (owner: main window work)
+    class ExCefLifeSpanHandler : ILifeSpanHandler
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CyneDor
+{
+    // SKELETON (owner: backup work)
+    public enum FileStatus { TRANS_INVAILD, TRANS_INIT, TRANS_RUNNING, TRANS_PAUSE, TRANS_DONE }
+    enum AutoBackupType { AUTO_BACKUPDIR_STATISTICAL = 0, AUTO_BACKUPDIR_WATCHER = 2, AUTO_BACKUPDIR_DYNAMICALLY = 3 }
+}
