@@ -19,6 +19,7 @@ namespace CyneDor
     {
         public static void RequestInit(bool b) { }
         public static void RequestAccessMethod() { }
+        public static bool RequestDevInfo() { return false; } // TEMP (manual): until the device work lands
         public static string FileUpLoad(int nTaskId, DorderixTask task) { return WinApi.GetTimeStamp(); }
         public static WorkCmd MakeUpLoadZeroFileUrl(string strDir, string strLocal) { return new WorkCmd(); }
         public static bool MakeUpLoadUrl(string strDir, string strName, byte[] data, long lFileLen, long lChunks, long lChunk) { return false; }
