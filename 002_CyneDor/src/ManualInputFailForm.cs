@@ -465,7 +465,7 @@ namespace CyneDor
             this.Margin = new Padding(5);
             this.Name = "ManualInputFailForm";
             this.Padding = new Padding(33, 95, 33, 32);
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.FormClosed += new FormClosedEventHandler(this.ManualInputFailForm_FormClosed);
             this.Load += new EventHandler(this.ManualInputFailForm_Load);
             this.panel3.ResumeLayout(false);
