@@ -364,6 +364,7 @@ namespace CyneDor
             {
                 if (DataInfo.MkFile(lpDestPathFile + "/" + strFileName))
                 {
+                    m_nProgress = 100;
                     m_taskStatus = TaskStatus.TASK_DONE;
                     m_file.SetFileStatus(FileStatus.TRANS_DONE);
                 }
@@ -400,6 +401,7 @@ namespace CyneDor
             // Chunk count is a ceiling division. For example, 25 MB with 10 MB chunks gives (25 +
             // 10 - 1) / 10 = 3 chunks, sized 10, 10 and 5.
             lChunks = (lFileLen + lPacketLen - 1) / lPacketLen;
+            Stopwatch watch = Stopwatch.StartNew();     //计算平均速度
             // Each pass checks logout first, then pause. While paused the loop polls every 100 ms
             // without reading, so the file position and lChunk stay where they were.
             while (lTransLen < lFileLen)
@@ -462,6 +464,8 @@ namespace CyneDor
                     lTransLen += lPacketLen;    //传输长度
                     m_nTransmitLen = lTransLen;              //传输长度记录
                     m_file.SetTransmitLength(m_nTransmitLen);
+                    m_nProgress = (int)(lTransLen * 100 / lFileLen);
+                    m_nSpeed = (int)(lTransLen * 1000 / Math.Max(1, watch.ElapsedMilliseconds));
                 }
                 else                        //文件块不是标准块的情况
                 {
@@ -499,6 +503,8 @@ namespace CyneDor
                     lTransLen += res;//分块长度          //传输长度
                     m_nTransmitLen = lTransLen;             //传输长度记录
                     m_file.SetTransmitLength(m_nTransmitLen);
+                    m_nProgress = (int)(lTransLen * 100 / lFileLen);
+                    m_nSpeed = (int)(lTransLen * 1000 / Math.Max(1, watch.ElapsedMilliseconds));
                 }
             }
             if (fs != null)
