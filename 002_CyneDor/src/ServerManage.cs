@@ -98,8 +98,9 @@ namespace CyneDor
             }
         }
         /// <summary>
-        /// Returns -1 only when the request throws. Any response returns 0, even one without a
-        /// token, which sets DataInfo.reconnectkdfaile instead.
+        /// Returns -1 only when the request throws. HttpRequest gives null instead of throwing when
+        /// the device does not answer, so that returns 0 too. No reply or a reply without a token
+        /// sets DataInfo.reconnectkdfaile.
         /// </summary>
         public int ConnectToServerGetKodToken()
         {
@@ -141,7 +142,7 @@ namespace CyneDor
 
             // The token is the "data" value of the response.
             m_strKodToken = ParseManager.ParseKeyValue("data", strRes, true);
-            if(m_strKodToken =="")
+            if(string.IsNullOrEmpty(m_strKodToken))
             {
                 DataInfo.reconnectkdfaile = true;
             }

@@ -1,0 +1,186 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using CyneDor;
+using Xunit;
+
+namespace CyneDor.Tests
+{
+    /// <summary>The device stand-in (stubs/device/device.py) on 127.0.0.21:80 over a fresh storage folder.</summary>
+    sealed class DeviceStandIn : IDisposable
+    {
+        public const string IP = "127.0.0.21";
+        public readonly string Storage = Path.Combine(Path.GetTempPath(), "cynedor-dev-" + Guid.NewGuid().ToString("N"));
+        private readonly Process m_process;
+
+        public DeviceStandIn()
+        {
+            string dir = Path.GetDirectoryName(typeof(DeviceStandIn).Assembly.Location);
+            while (!File.Exists(Path.Combine(dir, "stubs/device/device.py")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            m_process = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(dir, "stubs/device/device.py") + "\" --storage \"" + Storage
+                + "\" --ip " + IP + " --sadp-port 37121 --serial SN202TEST --pub-addr " + IP + " --pub-http-port 8080") { UseShellExecute = false });
+            for (int i = 0; i < 50 && Get("/explorer/", null) == null; i++)
+            {
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>GET like the browser does; null when the device does not answer</summary>
+        public static string Get(string strPath, CookieContainer cookies)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://" + IP + strPath);
+            request.CookieContainer = cookies ?? new CookieContainer();
+            request.Timeout = 2000;
+            try
+            {
+                using (WebResponse response = request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+            catch (WebException)
+            {
+                return null;
+            }
+        }
+
+        public void Dispose()
+        {
+            m_process.Kill();
+            m_process.WaitForExit(5000);
+            Directory.Delete(Storage, true);
+        }
+    }
+
+    public class DeviceTests
+    {
+        private static void Reset()
+        {
+            ServerManage.Dispose();
+            ServerManage.Instance().m_strServerIP = DeviceStandIn.IP;
+            DataInfo.g_bHttps = false;
+            DataInfo.g_IsAccessSend = false;
+            DataInfo.reconnectkdfaile = false;
+            DataInfo.g_strMyDocumentPath = "";
+            DataInfo.SetAccountStatus(ACCOUNT_STATUS.LOGINOUT);
+        }
+
+        // 带 /explorer/ 会话 cookie 取令牌
+        private static void GetToken()
+        {
+            CookieContainer cookies = new CookieContainer();
+            DeviceStandIn.Get("/explorer/", cookies);
+            ServerManage.Instance().StartGetToken(cookies.GetCookieHeader(new Uri("http://" + DeviceStandIn.IP + "/")));
+        }
+
+        [Fact]
+        public void TokenTreeAndFileOperationsChangeTheStorage()
+        {
+            using (DeviceStandIn device = new DeviceStandIn())
+            {
+                Reset();
+                GetToken();
+                Assert.NotEmpty(ServerManage.Instance().GetKodToken());
+                Assert.Equal(ACCOUNT_STATUS.LOGIN, DataInfo.GetAccountStatus());
+                Assert.Equal("/", DataInfo.g_strMyDocumentPath);
+                Assert.Equal("/备份/" + Environment.MachineName + "-" + Environment.UserName, DataInfo.g_strBackUpPath);
+                Assert.True(DataInfo.ExistIniFile("Config.ini"));
+
+                string dir = DataInfo.g_strBackUpPath + "/docs";
+                string local = Path.Combine(device.Storage, dir.TrimStart('/'));
+                Assert.False(DataInfo.ExistBackUpDir(dir));
+                Assert.True(DataInfo.MkDirPath(dir));
+                Assert.True(Directory.Exists(local));
+
+                // 10 MiB + 1 KiB: two chunks as FileUpLoadTask sends them
+                byte[] data = new byte[10 * 1024 * 1024 + 1024];
+                new Random(1).NextBytes(data);
+                Assert.True(RequestManager.MakeUpLoadUrl(dir, "a.bin", data.Take(10 * 1024 * 1024).ToArray(), data.Length, 2, 0));
+                Assert.True(RequestManager.MakeUpLoadUrl(dir, "a.bin", data.Skip(10 * 1024 * 1024).ToArray(), data.Length, 2, 1));
+                Assert.Equal(data, File.ReadAllBytes(Path.Combine(local, "a.bin")));
+
+                Assert.Equal(new[] { "a.bin" }, DataInfo.GetFileList(dir).Select(f => f.GetFileName()));
+                Assert.Equal(data.Length, DataInfo.GetFileList(dir)[0].GetSize());
+                Assert.True(DataInfo.ExistBackUpFile(dir + "/a.bin"));
+                Assert.InRange(DataInfo.GetFileMTime(dir + "/a.bin") - FileRequest.GetTimeStamp(DateTime.Now), -5, 1);
+
+                DataInfo.RenameFile(dir + "/a.bin", dir + "/a.binbk");
+                Assert.True(File.Exists(Path.Combine(local, "a.binbk")));
+                Assert.True(DataInfo.MkFile(dir + "/empty.txt"));
+                Assert.Equal(0, new FileInfo(Path.Combine(local, "empty.txt")).Length);
+                DataInfo.DeleteFile(dir + "/a.binbk");
+                Assert.Equal(new[] { "empty.txt" }, Directory.GetFiles(local).Select(Path.GetFileName));
+            }
+        }
+
+        [Fact]
+        public void DeviceInfoAndAccessMethodAreParsed()
+        {
+            using (DeviceStandIn device = new DeviceStandIn())
+            {
+                Reset();
+                DataInfo.g_IsRemote = true;     // 不写 Device.ini
+                Assert.True(RequestManager.RequestDevInfo());
+                DataInfo.g_IsRemote = false;
+                Assert.Equal("SN202TEST", DataInfo.GetDevInfo().GetSerialNum());
+                Assert.Equal("UUID-SN202TEST", DataInfo.g_strUUid);
+                RequestManager.RequestAccessMethod();
+                for (int i = 0; i < 50 && !DataInfo.g_IsAccessSend; i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.True(DataInfo.g_IsAccessSend);
+                Assert.Equal(DeviceStandIn.IP, DataInfo.GetAccessMethod().GetPubreaccessAddr());
+                Assert.Equal(8080, DataInfo.GetAccessMethod().GetPortMapHttp());
+            }
+        }
+
+        [Fact]
+        public void ChunkedUploadLandsOnlyAfterTheLastChunkInSequence()
+        {
+            using (DeviceStandIn device = new DeviceStandIn())
+            {
+                Reset();
+                GetToken();
+                string file = Path.Combine(device.Storage, "b.bin");
+                Assert.True(RequestManager.MakeUpLoadUrl("/", "b.bin", new byte[] { 1, 2 }, 6, 3, 0));
+                Assert.False(File.Exists(file));
+                // a skipped middle chunk: the last one is refused, nothing lands
+                Assert.False(RequestManager.MakeUpLoadUrl("/", "b.bin", new byte[] { 5, 6 }, 6, 3, 2));
+                Assert.False(File.Exists(file));
+            }
+        }
+
+        [Fact]
+        public void RefusedTokenAndUnreachableDeviceGiveFailureResults()
+        {
+            using (DeviceStandIn device = new DeviceStandIn())
+            {
+                Reset();
+                ServerManage.Instance().StartGetToken("kodUserLanguage=zh-CN; kodUserID=1");
+                Assert.True(DataInfo.reconnectkdfaile);
+                Assert.Equal(ACCOUNT_STATUS.LOGINOUT, DataInfo.GetAccountStatus());
+                Assert.False(DataInfo.MkDirPath("/x"));
+                Assert.Null(DataInfo.GetFileList("/"));
+                Assert.False(RequestManager.MakeUpLoadUrl("/", "c.bin", new byte[] { 1 }, 1, 1, 0));
+                Assert.Empty(Directory.GetFileSystemEntries(device.Storage));
+            }
+
+            Reset();
+            ServerManage.Instance().StartGetToken("kodUserLanguage=zh-CN; kodUserID=1; KOD_SESSION_ID=1");
+            Assert.True(DataInfo.reconnectkdfaile);
+            Assert.Equal("", DataInfo.g_strMyDocumentPath);
+            Assert.False(RequestManager.RequestDevInfo());
+            Assert.False(RequestManager.MakeUpLoadUrl("/", "c.bin", new byte[] { 1 }, 1, 1, 0));
+            Assert.False(DataInfo.ExistBackUpFile("/c.bin"));
+            Assert.Equal(0, DataInfo.GetFileMTime("/c.bin"));
+        }
+    }
+}
