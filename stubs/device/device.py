@@ -41,7 +41,6 @@ from urllib.parse import parse_qs, urlsplit
 ARGS = None
 SESSIONS = {}  # session id -> token
 LOCK = threading.Lock()
-PARTS = tempfile.mkdtemp(prefix="cynedor-device-")
 
 
 def dumps(obj):
@@ -260,7 +259,7 @@ class Handler(BaseHTTPRequestHandler):
             if size != 0:
                 return self.json(False, "no file")
             data = b""
-        tmp = os.path.join(PARTS, hashlib.md5(dest.encode()).hexdigest())
+        tmp = os.path.join(tempfile.gettempdir(), "cynedor-part-" + hashlib.md5(dest.encode()).hexdigest())
         with open("%s.%d" % (tmp, chunk), "wb") as f:
             f.write(data)
         if chunk < chunks - 1:
@@ -316,10 +315,7 @@ def main():
         threading.Thread(target=sadp_loop, daemon=True).start()
     print("device %s on http://%s:%d/ (sadp %s) storage %s" % (ARGS.serial, ARGS.ip, ARGS.http_port,
           "off" if ARGS.no_sadp else ARGS.sadp_port, os.path.abspath(ARGS.storage)), flush=True)
-    try:
-        server.serve_forever()
-    finally:
-        shutil.rmtree(PARTS, ignore_errors=True)
+    server.serve_forever()
 
 
 if __name__ == "__main__":
