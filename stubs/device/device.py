@@ -23,7 +23,7 @@ HTTP ip:http-port  (device paths are "/"-separated; "/" is the storage folder, s
   /?explorer/fileUpload&upload_to=DIR  multipart name,size,chunk,chunks,file; chunks joined on the last one
                                        (size=0 without a file part makes an empty file)
   Device API: GET /api/dev_info, GET /api/access_method, POST /api/login (user=admin&password=admin)
-Replies are {"code":true|false,"data":...}; keys are ordered for the client's substring parser.
+Kod replies are {"code":true|false,"data":...}; all keys are ordered for the client's substring parser.
 """
 import argparse
 import hashlib
