@@ -30,7 +30,7 @@ namespace CyneDor
         private Timer timer1;
         private Label label6;
 
-        private const int m_nThreadID = 31;        //重试请求线程
+        private const int m_nThreadID = 41;        //重试请求线程
         private volatile int m_nRequestRet = 0;    //0 请求中, 1 设备已应答, -1 设备未应答
         private AddDeviceEvent m_evtClosed = null;  //关闭后触发的事件, 空则为 BtnCloseFailClick
 

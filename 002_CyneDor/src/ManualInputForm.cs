@@ -20,7 +20,7 @@ namespace CyneDor
         }
 
         #region//数据成员
-        private const int m_nThreadID = 30;        //设备信息请求线程 (重试界面用 31)
+        private const int m_nThreadID = 40;        //设备信息请求线程 (重试界面用 41)
         private volatile int m_nRequestRet = 0;    //0 请求中, 1 设备已应答, -1 设备未应答
         private AddDeviceEvent m_evtClosed = null;  //关闭后触发的事件, 空则为 BtnCloseClick
         #endregion
