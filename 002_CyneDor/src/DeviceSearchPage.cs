@@ -175,8 +175,13 @@ namespace CyneDor
             // +20. A 270 px box on a 260 px card starts 5 px left of the card.
             deviceItem.m_deviceCheckBox.Location = new Point(deviceItem.m_rectDeciveItem.X + deviceItem.m_rectDeciveItem.Width / 2 - deviceItem.m_deviceCheckBox.Width / 2, deviceItem.m_rectDeciveItem.Y + deviceItem.m_imageSize.Height + 30);
             // The checkbox is attached while painting, not when the card is created.
-            // ClearDeviceItem detaches it again.
-            this.Controls.Add(deviceItem.m_deviceCheckBox);
+            // ClearDeviceItem detaches it again. Mono lays the page out again on every Add, even of a
+            // child already there, and the transparent link label repaints the page on layout, so
+            // adding on every paint never ends; add only once.
+            if (!this.Controls.Contains(deviceItem.m_deviceCheckBox))
+            {
+                this.Controls.Add(deviceItem.m_deviceCheckBox);
+            }
         }
 
         //清除CheckBox

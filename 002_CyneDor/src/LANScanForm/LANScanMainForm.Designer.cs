@@ -31,7 +31,7 @@ namespace CyneDor.LANScanForm
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LANScanMainForm));
             this.panelscan = new System.Windows.Forms.Panel();
-            this.webTest = new System.Windows.Forms.WebBrowser();
+            this.webTest = new PlainBrowser.WebBrowser();
             this.btnLastStep = new CyneDor.Controls.DorderixButton();
             this.timer2 = new System.Windows.Forms.Timer(this.components);
             this.ipLinkLabel = new System.Windows.Forms.LinkLabel();
@@ -193,7 +193,7 @@ namespace CyneDor.LANScanForm
         private System.Windows.Forms.Timer timer2;
         private System.Windows.Forms.LinkLabel ipLinkLabel;
         private System.Windows.Forms.LinkLabel QRCodeLinkLabel;
-        private System.Windows.Forms.WebBrowser webTest;
+        private PlainBrowser.WebBrowser webTest;
         private System.Windows.Forms.Timer timer1;
         private CNPOPSOFT.Controls.LoadingCircle loadingCircle1;
 }

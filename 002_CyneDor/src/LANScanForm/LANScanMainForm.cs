@@ -324,7 +324,9 @@ namespace CyneDor.LANScanForm
                 m_connectFailPage.Dispose();
                 m_connectFailPage = null;
             }
-            base.Dispose();
+            // No base.Dispose() here: under Mono a modal loop whose form loses its handle inside
+            // FormClosed never ends, so ShowDialog would not return and the start screen would stay
+            // disabled. The caller of ShowDialog owns the closed form.
             if (m_bIsSuc)
             {
                 // This is safe only because m_bIsSuc becomes true solely inside the

@@ -1,10 +1,11 @@
-using System.Windows.Forms;
+using CyneDor.BaseForms;
 
 namespace CyneDor.LANScanForm
 {
-    // SKELETON (owner: LAN scan work)
-    public class LanScanBaseForm : Form
+    /// <summary>
+    /// 局域网扫描窗口的基类: 与登录窗口相同的自绘标题栏(图标、标题、×关闭), ReSizable 控制右下角能否拖动改变大小。
+    /// </summary>
+    public class LanScanBaseForm : BaseLoginForm
     {
-        public bool ReSizable { get; set; }
     }
 }
