@@ -380,9 +380,11 @@ namespace CyneDor.LANScanForm
 
             if (null != QRCodeClick)
             {
-                // The form is disposed only when QRCodeClick has a subscriber. Otherwise the pages
-                // are disposed but the form stays open.
-                base.Dispose();
+                // The form is closed only when QRCodeClick has a subscriber. Otherwise the pages
+                // are disposed but the form stays open. Hidden, not disposed: under Mono the next
+                // dialog does not open from a disposed form, and a modal loop whose form lost its
+                // handle never ends; hiding ends this dialog once the next one returns.
+                Hide();
                 QRCodeClick(sender, new EventArgs());
             }
         }
@@ -412,8 +414,8 @@ namespace CyneDor.LANScanForm
 
             if (null != ManualInputClick)
             {
-                // The form is disposed only when ManualInputClick has a subscriber.
-                base.Dispose();
+                // The form is closed only when ManualInputClick has a subscriber (hidden, as above).
+                Hide();
                 ManualInputClick(sender, new EventArgs());
             }
         }
