@@ -154,10 +154,10 @@ namespace CyneDor.Tests
 
                 TickCard(page);
                 PressAdd(form);
-                // 添加失败页 (m_listForms[1]), 按钮变为"重新尝试"
-                Assert.True(Wait(() => form.m_listForms[1].Visible, 10000));
+                // 添加失败页 (m_listForms[1]), 标题"添加失败", 按钮变为"重新尝试"
+                Assert.True(Wait(() => form.Text == "添加失败", 10000));
+                Assert.True(form.m_listForms[1].Visible);
                 Assert.False(page.Visible);
-                Assert.Equal("添加失败", form.Text);
                 Assert.Equal("重新尝试", form.Controls.OfType<DorderixButton>().Single().ForText);
                 Assert.Equal(DialogResult.Cancel, login.GetDialogResult());
 
