@@ -33,6 +33,7 @@ namespace CyneDor
                 }
                 Application.Run(new MainForm());
             }
+            SadpApi.StopSearch();
             RuntimeLog.Dispose();
         }
     }
