@@ -2,73 +2,115 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using CyneDor;
 using Xunit;
 
 namespace CyneDor.Tests
 {
+    /// <summary>Adding a device by typing its address (ManualInputForm), with the device stand-in on 127.0.0.13.</summary>
     public class ManualInputTests
     {
-        /// <summary>Raises a control's own event handlers as a mouse press/click would.</summary>
+        const string DEVICE_IP = "127.0.0.13";
+
+        /// <summary>Raises a control's own handlers as a mouse press or click would.</summary>
         static void Raise(Control c, string strMethod, EventArgs e)
         {
             typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
         }
 
-        static T Open<T>() where T : Form
+        /// <summary>Pumps the UI until done() or 15 s.</summary>
+        static void PumpUntil(Func<bool> done)
         {
-            return Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < 15000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
         }
 
         [Fact]
-        public void DebugFailPath()
+        public void TypedAddressAddsDeviceAndStartScreenReturnsOk()
         {
-            Application.ThreadException += (s2, e2) => Console.WriteLine("EXC " + e2.Exception);
-            using (LoginForm login = new LoginForm())
+            string dir = Path.GetDirectoryName(typeof(ManualInputTests).Assembly.Location);
+            while (!File.Exists(Path.Combine(dir, "stubs/device/device.py")))
             {
-                login.Show();
-                Application.DoEvents();
-                int nStep = 0;
-                Stopwatch sw = Stopwatch.StartNew();
-                Timer t = new Timer { Interval = 50 };
-                t.Tick += (s, e) =>
+                dir = Path.GetDirectoryName(dir);
+            }
+            string storage = Path.Combine(Path.GetTempPath(), "cynedor-manual-" + Guid.NewGuid().ToString("N"));
+            Process device = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(dir, "stubs/device/device.py") + "\" --storage \"" + storage
+                + "\" --ip " + DEVICE_IP + " --sadp-port 37113 --serial SN202MANUAL") { UseShellExecute = false });
+            try
+            {
+                PumpUntil(() => { try { new TcpClient(DEVICE_IP, 80).Close(); return true; } catch (SocketException) { return false; } });
+                File.Delete(Path.Combine(Application.StartupPath, DataInfo.g_strDeviceIni));
+
+                using (LoginForm login = new LoginForm())
                 {
-                    if (sw.ElapsedMilliseconds % 1000 < 50) Console.WriteLine("t=" + sw.ElapsedMilliseconds + " forms: " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Visible + ":" + f.IsDisposed)) + " " + new StackTrace().FrameCount);
-                    if (sw.ElapsedMilliseconds > 8000) { Console.WriteLine(Environment.StackTrace); Environment.Exit(5); }
-                    ManualInputForm manual = Open<ManualInputForm>();
-                    ManualInputFailForm fail = Open<ManualInputFailForm>();
-                    if (nStep == 0 && manual != null)
+                    login.Show();
+                    bool bTyped = false;
+                    System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+                    user.Tick += delegate
                     {
-                        Console.WriteLine("manual shown; click add");
-                        nStep = 1;
-                        manual.Controls["textBoxIP"].Text = "127.0.0.99";
-                        Raise(manual.Controls["btnLogin"], "OnClick", EventArgs.Empty);
-                    }
-                    else if (nStep == 1 && fail != null)
+                        ManualInputForm manual = Application.OpenForms.OfType<ManualInputForm>().FirstOrDefault(f => f.Visible);
+                        if (!bTyped && manual != null)
+                        {
+                            bTyped = true;
+                            manual.Controls["textBoxIP"].Text = DEVICE_IP;
+                            Raise(manual.Controls["btnLogin"], "OnClick", EventArgs.Empty);
+                        }
+                    };
+                    user.Start();
+                    // 手动输入: blocks while the dialog is open
+                    Raise(login.Controls["ManualInputBtn"], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                    PumpUntil(() => login.IsDisposed);
+                    user.Dispose();
+
+                    Assert.Equal(DialogResult.OK, login.GetDialogResult());
+                }
+                Assert.Equal(DEVICE_IP, DataInfo.IniReadIp("Location", "IP"));
+                Assert.Equal("SN202MANUAL", DataInfo.IniReadIp("Device", "SN"));
+            }
+            finally
+            {
+                device.Kill();
+                device.WaitForExit(5000);
+                Directory.Delete(storage, true);
+            }
+        }
+
+        [Fact]
+        public void MalformedAddressIsRefusedWithWarningAndSendsNothing()
+        {
+            using (ManualInputForm manual = new ManualInputForm())
+            {
+                manual.Show();
+                ServerManage.Instance().m_strServerIP = "";
+                string strWarning = null;
+                // The warning box is modal: read its text and close it
+                System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+                user.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != manual && f.Visible && f.Modal);
+                    if (box != null)
                     {
-                        Console.WriteLine("fail shown; back");
-                        nStep = 2;
-                        Raise(fail.Controls["ManualFailFormBackBtn"], "OnClick", EventArgs.Empty);
-                    }
-                    else if (nStep == 2 && manual != null)
-                    {
-                        Console.WriteLine("manual shown again; close");
-                        nStep = 3;
-                        manual.Close();
+                        strWarning = string.Join(" ", box.Controls.OfType<Label>().Select(l => l.Text));
+                        box.Close();
                     }
                 };
-                t.Start();
-                Raise(login.Controls["ManualInputBtn"], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-                Console.WriteLine("mousedown returned");
-                while (!login.IsDisposed && login.Visible == false && sw.ElapsedMilliseconds < 15000 && nStep < 3 || (nStep == 3 && !login.IsDisposed && sw.ElapsedMilliseconds < 15000))
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
-                }
-                t.Stop();
-                Console.WriteLine("step " + nStep + " result " + login.GetDialogResult() + " disposed " + login.IsDisposed + " forms " + Application.OpenForms.Count);
+                user.Start();
+                manual.Controls["textBoxIP"].Text = "127.0.13";
+                Raise(manual.Controls["btnLogin"], "OnClick", EventArgs.Empty);
+                user.Dispose();
+
+                Assert.Contains("IP地址格式不正确", strWarning);
+                // nothing sent: no server address, the button was not disabled for a request
+                Assert.Equal("", ServerManage.Instance().m_strServerIP);
+                Assert.True(manual.Controls["btnLogin"].Enabled);
             }
         }
     }
