@@ -13,6 +13,7 @@ namespace CyneDor
 
         #region 进程间通信
         MemoryMappedViewAccessor viewAccessor = null;
+        MemoryMappedFile m_memFile = null;
 
         string m_strMapName = "";
 
@@ -22,8 +23,8 @@ namespace CyneDor
             bool bRet = false;
             try
             {
-                // The map name comes from Exec, so this only succeeds once Exec has run and the
-                // child process has created the map.
+                // The map name comes from Exec, so this only succeeds once Exec has run and
+                // created the map.
                 using (MemoryMappedFile f = MemoryMappedFile.OpenExisting(this.m_strMapName))
                 {
                     // The shared block is 35 four-byte ints (140 bytes). This class reads offset 0
@@ -180,6 +181,11 @@ namespace CyneDor
                     if (!string.IsNullOrEmpty(strUID))
                     {
                         RuntimeLog.WriteLine(RuntimeLog.LogType.Normal,"启动连接" + nLocalPort.ToString() + "  " +strMemMapName);
+                        // mono 的命名共享内存不跨进程: 本端按文件建立共享块, 中继进程打开 orbweb\<map>.map
+                        if (m_memFile == null)
+                        {
+                            m_memFile = MemoryMappedFile.CreateFromFile(Path.Combine(Application.StartupPath, "orbweb", strMemMapName + ".map"), FileMode.Create, strMemMapName, 4 * 35);
+                        }
                         m_progOrbweb = new Process();
                         m_progOrbweb.StartInfo.FileName = strProcessName;
                         // The UID and map name are quoted because they are caller-supplied. The
