@@ -182,9 +182,12 @@ namespace CyneDor
                     {
                         RuntimeLog.WriteLine(RuntimeLog.LogType.Normal,"启动连接" + nLocalPort.ToString() + "  " +strMemMapName);
                         // mono 的命名共享内存不跨进程: 本端按文件建立共享块, 中继进程打开 orbweb\<map>.map
+                        // (先删旧文件: mono 的 FileMode.Create 截断后不再扩展)
                         if (m_memFile == null)
                         {
-                            m_memFile = MemoryMappedFile.CreateFromFile(Path.Combine(Application.StartupPath, "orbweb", strMemMapName + ".map"), FileMode.Create, strMemMapName, 4 * 35);
+                            string strMapFile = Path.Combine(Application.StartupPath, "orbweb", strMemMapName + ".map");
+                            File.Delete(strMapFile);
+                            m_memFile = MemoryMappedFile.CreateFromFile(strMapFile, FileMode.OpenOrCreate, strMemMapName, 4 * 35);
                         }
                         m_progOrbweb = new Process();
                         m_progOrbweb.StartInfo.FileName = strProcessName;

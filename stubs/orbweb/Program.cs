@@ -36,7 +36,9 @@ namespace orbweb
             {
                 m_strHost = strHost;
             }
-            string strMapFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, args[5] + ".map");
+            // CyneDor starts this exe by a backslash path (StartupPath + "\\orbweb\\..."), which mono keeps as given.
+            string strDir = Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', '/'));
+            string strMapFile = Path.Combine(strDir, args[5] + ".map");
             int nParent = ParentId();
 
             using (MemoryMappedFile mmf = MemoryMappedFile.CreateFromFile(strMapFile, FileMode.Open, null, 4 * 35))
