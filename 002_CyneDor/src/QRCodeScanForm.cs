@@ -558,6 +558,14 @@ namespace CyneDor
             {
                 components.Dispose();
             }
+            // mono: 在自己的模态循环中销毁窗口, 该循环只等 WM_QUIT, 之后打开的对话框立即返回;
+            // 故模态时改为关闭 (不触发本窗体的 FormClosed 事件, 同 Windows 上的 Dispose)
+            if (disposing && Modal)
+            {
+                this.FormClosed -= new System.Windows.Forms.FormClosedEventHandler(this.QRCodeScanForm_FormClosed);
+                Close();
+                return;
+            }
             base.Dispose(disposing);
         }
 
