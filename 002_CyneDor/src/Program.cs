@@ -20,7 +20,7 @@ namespace CyneDor
             if (!bDevice)
             {
                 LoginForm login = new LoginForm();
-                Application.Run(login);
+                login.ShowDialog();
                 bDevice = login.GetDialogResult() == DialogResult.OK;
                 // 远程添加时 IP 为空, 服务器地址已由添加流程设置
                 strIp = DataInfo.IniReadIp("Location", "IP");
