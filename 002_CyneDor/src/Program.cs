@@ -16,7 +16,8 @@ namespace CyneDor
             Application.SetCompatibleTextRenderingDefault(false);
             RuntimeLog.InitLog();
             string strIp = DataInfo.IniReadIp("Location", "IP");
-            bool bDevice = !string.IsNullOrEmpty(strIp);
+            string strUUid = DataInfo.IniReadIp("Remote", "UUID");
+            bool bDevice = !string.IsNullOrEmpty(strIp) || (!string.IsNullOrEmpty(strUUid) && ConnectRemote(strUUid));
             if (!bDevice)
             {
                 LoginForm login = new LoginForm();
@@ -35,6 +36,29 @@ namespace CyneDor
             }
             SadpApi.StopSearch();
             RuntimeLog.Dispose();
+        }
+
+        /// <summary>
+        /// A device added remotely is reached again through the HTTP relay; waits for it as long as
+        /// the QR add does (60 s).
+        /// </summary>
+        private static bool ConnectRemote(string strUUid)
+        {
+            DataInfo.g_IsRemote = true;
+            DataInfo.g_strUUid = strUUid;
+            DataInfo.StartOrbWeb(strUUid);
+            for (int i = 0; i < 60 && !DataInfo.IsOrbwebConnect(); i++)
+            {
+                System.Threading.Thread.Sleep(1000);
+            }
+            if (!DataInfo.IsOrbwebConnect())
+            {
+                DataInfo.CloseOrbWeb();
+                return false;
+            }
+            DataInfo.g_IsRemoteConnect = true;
+            ServerManage.Instance().m_strServerIP = "127.0.0.1:" + DataInfo.LocalHttpPort();
+            return true;
         }
     }
 }
