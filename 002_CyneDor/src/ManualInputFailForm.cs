@@ -32,7 +32,7 @@ namespace CyneDor
 
         private const int m_nThreadID = 41;        //重试请求线程
         private volatile int m_nRequestRet = 0;    //0 请求中, 1 设备已应答, -1 设备未应答
-        private AddDeviceEvent m_evtClosed = null;  //关闭后触发的事件, 空则为 BtnCloseFailClick
+        private bool m_bHandOver = false;           //已交给下一个界面, 关闭时不再触发 BtnCloseFailClick
 
         private System.ComponentModel.IContainer components = null;
 
@@ -53,7 +53,6 @@ namespace CyneDor
 
         private void ManualInputFailForm_Load(object sender, EventArgs e)
         {
-            this.timer1.Enabled = false;
             ShowIdle();
         }
 
@@ -76,39 +75,30 @@ namespace CyneDor
         {
             if (BtnBackFailClick != null)
             {
-                CloseAndRaise(BtnBackFailClick);
+                HideAndRaise(BtnBackFailClick);
             }
         }
 
         private void ManualInputFailForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            AddDeviceEvent evt = m_evtClosed ?? BtnCloseFailClick;
-            if (evt != null)
+            this.timer1.Enabled = false; //关闭后不再等待设备应答
+            if (!m_bHandOver && BtnCloseFailClick != null)
             {
-                // As in ManualInputForm: raised once this dialog's modal loop has ended.
-                Timer timerRaise = new Timer();
-                timerRaise.Interval = 10;
-                timerRaise.Tick += delegate
-                {
-                    if (this.Modal)
-                    {
-                        return; //模态循环尚未结束
-                    }
-                    timerRaise.Dispose();
-                    this.Dispose();
-                    evt(this, new EventArgs());
-                };
-                timerRaise.Start();
+                BtnCloseFailClick(this, new EventArgs());
             }
         }
 
         /// <summary>
-        /// Closes this dialog; FormClosed then raises evt instead of BtnCloseFailClick.
+        /// Ends this dialog and raises evt while its modal loop still runs, so evt may open the
+        /// next dialog. Under Mono a dialog ended by Dispose makes that next dialog close at once,
+        /// and one only hidden leaves LoginForm disabled; DialogResult ends it cleanly.
         /// </summary>
-        private void CloseAndRaise(AddDeviceEvent evt)
+        private void HideAndRaise(AddDeviceEvent evt)
         {
-            m_evtClosed = evt;
-            this.Close();
+            m_bHandOver = true;
+            this.DialogResult = DialogResult.OK;
+            this.Hide();
+            evt(this, new EventArgs());
         }
 
         private void btnLogin_Click(object sender, EventArgs e)
@@ -144,7 +134,7 @@ namespace CyneDor
             {
                 if (FailFormExperientClick != null)
                 {
-                    CloseAndRaise(FailFormExperientClick);
+                    HideAndRaise(FailFormExperientClick);
                 }
             }
             else
@@ -157,7 +147,7 @@ namespace CyneDor
         {
             if (LANScanClick != null)
             {
-                CloseAndRaise(LANScanClick);
+                HideAndRaise(LANScanClick);
             }
         }
 
@@ -165,7 +155,7 @@ namespace CyneDor
         {
             if (QRCodeClick != null)
             {
-                CloseAndRaise(QRCodeClick);
+                HideAndRaise(QRCodeClick);
             }
         }
 

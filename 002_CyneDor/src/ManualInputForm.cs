@@ -22,7 +22,7 @@ namespace CyneDor
         #region//数据成员
         private const int m_nThreadID = 40;        //设备信息请求线程 (重试界面用 41)
         private volatile int m_nRequestRet = 0;    //0 请求中, 1 设备已应答, -1 设备未应答
-        private AddDeviceEvent m_evtClosed = null;  //关闭后触发的事件, 空则为 BtnCloseClick
+        private bool m_bHandOver = false;           //已交给下一个界面, 关闭时不再触发 BtnCloseClick
         #endregion
 
         #region//事件列表
@@ -35,7 +35,6 @@ namespace CyneDor
 
         private void OnLoad(object sender, EventArgs e)
         {
-            timer1.Enabled = false;
             btnLogin.Enabled = true;
             loadingCircle1.Hide();
         }
@@ -79,25 +78,29 @@ namespace CyneDor
             {
                 if (ExperientClick != null)
                 {
-                    CloseAndRaise(ExperientClick);
+                    HideAndRaise(ExperientClick);
                 }
             }
             else
             {
                 if (ExperientFailClick != null)
                 {
-                    CloseAndRaise(ExperientFailClick);
+                    HideAndRaise(ExperientFailClick);
                 }
             }
         }
 
         /// <summary>
-        /// Closes this dialog; FormClosed then raises evt instead of BtnCloseClick.
+        /// Ends this dialog and raises evt while its modal loop still runs, so evt may open the
+        /// next dialog. Under Mono a dialog ended by Dispose makes that next dialog close at once,
+        /// and one only hidden leaves LoginForm disabled; DialogResult ends it cleanly.
         /// </summary>
-        private void CloseAndRaise(AddDeviceEvent evt)
+        private void HideAndRaise(AddDeviceEvent evt)
         {
-            m_evtClosed = evt;
-            Close();
+            m_bHandOver = true;
+            DialogResult = DialogResult.OK;
+            Hide();
+            evt(this, new EventArgs());
         }
 
         /// <summary>
@@ -139,31 +142,16 @@ namespace CyneDor
         {
             if (BtnBackClick != null)
             {
-                CloseAndRaise(BtnBackClick);
+                HideAndRaise(BtnBackClick);
             }
         }
 
         private void ManualInputForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            AddDeviceEvent evt = m_evtClosed ?? BtnCloseClick;
-            if (evt != null)
+            timer1.Enabled = false; //关闭后不再等待设备应答
+            if (!m_bHandOver && BtnCloseClick != null)
             {
-                // Raised once this dialog's modal loop has ended: under Mono a dialog ended by
-                // Dispose, or LoginForm closed inside a modal loop, never lets Application.Run
-                // return, and a dialog shown inside the ending loop closes at once.
-                Timer timerRaise = new Timer();
-                timerRaise.Interval = 10;
-                timerRaise.Tick += delegate
-                {
-                    if (Modal)
-                    {
-                        return; //模态循环尚未结束
-                    }
-                    timerRaise.Dispose();
-                    Dispose();
-                    evt(this, new EventArgs());
-                };
-                timerRaise.Start();
+                BtnCloseClick(this, new EventArgs());
             }
         }
 

@@ -22,14 +22,16 @@ namespace CyneDor.Tests
             typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
         }
 
-        /// <summary>Pumps the UI until done() or 15 s.</summary>
-        static void PumpUntil(Func<bool> done)
+        static bool Answers()
         {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < 15000)
+            try
             {
-                Application.DoEvents();
-                Thread.Sleep(10);
+                new TcpClient(DEVICE_IP, 80).Close();
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
             }
         }
 
@@ -46,28 +48,40 @@ namespace CyneDor.Tests
                 + "\" --ip " + DEVICE_IP + " --sadp-port 37113 --serial SN202MANUAL") { UseShellExecute = false });
             try
             {
-                PumpUntil(() => { try { new TcpClient(DEVICE_IP, 80).Close(); return true; } catch (SocketException) { return false; } });
+                for (int i = 0; i < 50 && !Answers(); i++)
+                {
+                    Thread.Sleep(100);
+                }
                 File.Delete(Path.Combine(Application.StartupPath, DataInfo.g_strDeviceIni));
+                Stopwatch sw = Stopwatch.StartNew();
 
+                // As Program: the start screen runs as a dialog; a timer plays the user
                 using (LoginForm login = new LoginForm())
                 {
-                    login.Show();
-                    bool bTyped = false;
+                    int nStep = 0;
                     System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
                     user.Tick += delegate
                     {
                         ManualInputForm manual = Application.OpenForms.OfType<ManualInputForm>().FirstOrDefault(f => f.Visible);
-                        if (!bTyped && manual != null)
+                        if (nStep == 0 && login.Visible)
                         {
-                            bTyped = true;
+                            // 手动输入 (posted: its dialog blocks until it closes)
+                            nStep = 1;
+                            login.BeginInvoke(new MethodInvoker(() => Raise(login.Controls["ManualInputBtn"], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0))));
+                        }
+                        else if (nStep == 1 && manual != null)
+                        {
+                            nStep = 2;
                             manual.Controls["textBoxIP"].Text = DEVICE_IP;
                             Raise(manual.Controls["btnLogin"], "OnClick", EventArgs.Empty);
                         }
+                        else if (sw.ElapsedMilliseconds > 15000)
+                        {
+                            login.Close();
+                        }
                     };
                     user.Start();
-                    // 手动输入: blocks while the dialog is open
-                    Raise(login.Controls["ManualInputBtn"], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-                    PumpUntil(() => login.IsDisposed);
+                    login.ShowDialog();
                     user.Dispose();
 
                     Assert.Equal(DialogResult.OK, login.GetDialogResult());
