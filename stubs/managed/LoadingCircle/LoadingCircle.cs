@@ -7,6 +7,7 @@ namespace CNPOPSOFT.Controls
     public class LoadingCircle : Control
     {
         public enum StylePresets { MacOSX, Firefox, IE7, Custom }
+        public LoadingCircle() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); }
         public bool Active { get; set; }
         public Color Color { get; set; }
         public int InnerCircleRadius { get; set; }
