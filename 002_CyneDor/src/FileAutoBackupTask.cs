@@ -175,7 +175,7 @@ namespace CyneDor
                 // Only the last backslash segment is used as this folder's name on the remote
                 // side, so each level of recursion adds exactly one folder to the destination
                 // path.
-                string[] strRoots = strDir.Split(new char[] { '\\' });
+                string[] strRoots = strDir.Split(new char[] { '\\', '/' });
                 if (strRoots.Length == 0)
                     return;
                 string strRootDir = strRoots[strRoots.Length - 1];//获取根目录
@@ -450,7 +450,7 @@ namespace CyneDor
                 return;
             if (Directory.Exists(strDir))
             {
-                string[] strRoots = strDir.Split(new char[] { '\\' });
+                string[] strRoots = strDir.Split(new char[] { '\\', '/' });
                 if (strRoots.Length == 0)
                     return;
                 string strRootDir = strRoots[strRoots.Length - 1];//获取根目录
@@ -620,7 +620,7 @@ namespace CyneDor
                 return;
             if (Directory.Exists(strDir))
             {
-                string[] strRoots = strDir.Split(new char[] { '\\' });
+                string[] strRoots = strDir.Split(new char[] { '\\', '/' });
                 if (strRoots.Length == 0)
                     return;
                 string strRootDir = strRoots[strRoots.Length - 1];//获取根目录
@@ -670,7 +670,7 @@ namespace CyneDor
                     // The watch list covers the whole source tree, so only entries whose parent
                     // folder is exactly this folder are handled at this level; deeper entries wait
                     // for the recursive call of their own folder.
-                    string strCurDir = s.Substring(0, s.LastIndexOf(@"\"));
+                    string strCurDir = s.Substring(0, s.LastIndexOfAny(new char[] { '\\', '/' }));
                     if (strDir != strCurDir)
                     {
 
@@ -679,7 +679,7 @@ namespace CyneDor
                     ////////如果是文件夹
                     if (Directory.Exists(s))
                     {
-                        string[] strDirRoots = s.Split(new char[] { '\\' });
+                        string[] strDirRoots = s.Split(new char[] { '\\', '/' });
                         string strDirRoot = strDirRoots[strDirRoots.Length - 1];
                         if (DataInfo.ExistBackUpDir(strDest + @"/" + strRootDir + @"/" + strDirRoot) == false)
                         {
@@ -848,7 +848,7 @@ namespace CyneDor
                 return;
             if (Directory.Exists(strDir))
             {
-                string[] strRoots = strDir.Split(new char[] { '\\' });
+                string[] strRoots = strDir.Split(new char[] { '\\', '/' });
                 if (strRoots.Length == 0)
                     return;
                 string strRootDir = strRoots[strRoots.Length - 1];//获取根目录
@@ -890,7 +890,7 @@ namespace CyneDor
                 for (int i = lstWatchFiles.Count - 1; i >= 0; i--)
                 {
                     string s = lstWatchFiles[i];
-                    string strCurDir = s.Substring(0, s.LastIndexOf(@"\"));
+                    string strCurDir = s.Substring(0, s.LastIndexOfAny(new char[] { '\\', '/' }));
                     if (strDir != strCurDir)
                     {
 
