@@ -18,7 +18,7 @@ namespace CyneDor
             lock (m_lock)
             {
                 Thread thread;
-                if (m_threads.TryGetValue(nId, out thread) && (thread.IsAlive || thread.ThreadState == ThreadState.Unstarted))
+                if (m_threads.TryGetValue(nId, out thread) && (thread.IsAlive || (thread.ThreadState & ThreadState.Unstarted) != 0))
                 {
                     return;
                 }
@@ -33,7 +33,7 @@ namespace CyneDor
             lock (m_lock)
             {
                 Thread thread;
-                if (m_threads.TryGetValue(nId, out thread) && thread.ThreadState == ThreadState.Unstarted)
+                if (m_threads.TryGetValue(nId, out thread) && (thread.ThreadState & ThreadState.Unstarted) != 0)
                 {
                     thread.Start();
                 }
@@ -73,7 +73,7 @@ namespace CyneDor
                 List<int> ids = new List<int>(m_threads.Keys);
                 foreach (int id in ids)
                 {
-                    if (!m_threads[id].IsAlive && m_threads[id].ThreadState != ThreadState.Unstarted)
+                    if (!m_threads[id].IsAlive && (m_threads[id].ThreadState & ThreadState.Unstarted) == 0)
                     {
                         m_threads.Remove(id);
                     }
