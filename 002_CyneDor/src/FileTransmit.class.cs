@@ -399,6 +399,7 @@ namespace CyneDor
                             RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "BackUp : " + strFileInfos[0]);
 							m_nCurrentBackupIndex = no;
 							m_listWaitForBackupDir.Remove(strFileInfos[0]);
+							break;//一次只启动一个备份
 						}
 						else if (m_listFirstWaitForBackupDir.Contains(strFileInfos[0]))
 						{
@@ -408,6 +409,7 @@ namespace CyneDor
 							RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "BackUp : " + strFileInfos[0]);
 							m_nCurrentBackupIndex = no;
 							m_listFirstWaitForBackupDir.Remove(strFileInfos[0]);
+							break;
 						}
 						else if (m_listWatcherBackupDir.Contains(strFileInfos[0]) && m_WatchBackupDirList.ContainsKey(strFileInfos[0]))
 						{
@@ -418,6 +420,7 @@ namespace CyneDor
 								RuntimeLog.WriteLine (RuntimeLog.LogType.Normal, "BackUp : " + strFileInfos [0]);
 								m_nCurrentBackupIndex = no;
 								m_listWatcherBackupDir.Remove (strFileInfos [0]);
+								break;
 
 							} else {
 								no++;
