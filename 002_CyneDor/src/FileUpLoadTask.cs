@@ -73,12 +73,13 @@ namespace CyneDor
         }
 
         /// <summary>
-        /// Pause(true) is also the failure path used by the transfer loops. Resuming never
-        /// overrides TASK_DONE, so a finished or abandoned task stays finished.
+        /// Pause(true) is also the failure path used by the transfer loops. Neither pausing nor
+        /// resuming overrides TASK_DONE, so a finished or abandoned task stays finished.
         /// </summary>
         public void Pause(Boolean bPause)
         {
-            if (bPause)
+            // 已完成的任务不再暂停: 否则恢复时变成没有上传线程的 RUNNING, 备份一直等它
+            if (bPause && m_taskStatus != TaskStatus.TASK_DONE)
             {
                 m_taskStatus = TaskStatus.TASK_PAUSE;
                 m_file.SetFileStatus(FileStatus.TRANS_PAUSE);
