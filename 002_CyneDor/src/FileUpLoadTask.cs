@@ -73,22 +73,23 @@ namespace CyneDor
         }
 
         /// <summary>
-        /// Pause(true) is also the failure path used by the transfer loops. Neither pausing nor
-        /// resuming overrides TASK_DONE, so a finished or abandoned task stays finished.
+        /// Pause(true) is also the failure path used by the transfer loops. A task not yet
+        /// started (INIT) or finished (DONE) is left as it is, and only a paused task resumes, so
+        /// a resume never makes a RUNNING task that has no worker.
         /// </summary>
         public void Pause(Boolean bPause)
         {
-            // 已完成的任务不再暂停: 否则恢复时变成没有上传线程的 RUNNING, 备份一直等它
-            if (bPause && m_taskStatus != TaskStatus.TASK_DONE)
+            if (bPause)
             {
-                m_taskStatus = TaskStatus.TASK_PAUSE;
-                m_file.SetFileStatus(FileStatus.TRANS_PAUSE);
+                if (m_taskStatus != TaskStatus.TASK_INIT && m_taskStatus != TaskStatus.TASK_DONE)
+                {
+                    m_taskStatus = TaskStatus.TASK_PAUSE;
+                    m_file.SetFileStatus(FileStatus.TRANS_PAUSE);
+                }
             }
             else
             {
-                // Without this check a resume after completion would put a done task back into
-                // RUNNING.
-                if (m_taskStatus != TaskStatus.TASK_DONE)
+                if (m_taskStatus == TaskStatus.TASK_PAUSE)
                 {
                     m_taskStatus = TaskStatus.TASK_RUNNING;
                     m_file.SetFileStatus(FileStatus.TRANS_RUNNING);
