@@ -1,0 +1,305 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CyneDor;
+using Xunit;
+
+namespace CyneDor.Tests
+{
+    public class BackupTests
+    {
+        private const string IP = "127.0.0.15";
+        private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>
+        /// The device stand-in on 127.0.0.15, the main window (which starts the upload engine and
+        /// reaches NEXT) and AutoBackUpForm shown over them, with an empty backup table and the
+        /// hours 0 to 24.
+        /// </summary>
+        private sealed class Session : IDisposable
+        {
+            public readonly string Tmp = Path.Combine(Path.GetTempPath(), "cynedor-backup-" + Guid.NewGuid().ToString("N"));
+            public readonly string Storage;
+            public readonly AutoBackUpForm Form;
+            private readonly Process m_device;
+            private readonly MainForm m_main;
+
+            public Session()
+            {
+                Storage = Path.Combine(Tmp, "storage");
+                Directory.CreateDirectory(Storage);
+                string dir = Path.GetDirectoryName(typeof(BackupTests).Assembly.Location);
+                while (!File.Exists(Path.Combine(dir, "stubs/device/device.py")))
+                {
+                    dir = Path.GetDirectoryName(dir);
+                }
+                m_device = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(dir, "stubs/device/device.py") + "\" --storage \"" + Storage
+                    + "\" --ip " + IP + " --sadp-port 37115 --no-sadp") { UseShellExecute = false });
+                Assert.True(Pump(() => { try { WebRequest.Create("http://" + IP + "/explorer/").GetResponse().Close(); return true; } catch (WebException) { return false; } }, 10));
+                RuntimeLog.InitLog();
+                ClearBackupTable();
+                SetHours(0, 24);
+                ServerManage.Dispose();
+                ServerManage.Instance().m_strServerIP = IP;
+                DataInfo.g_strMyDocumentPath = "";
+                DataInfo.SetAccountStatus(ACCOUNT_STATUS.LOGINOUT);
+                m_main = new MainForm();
+                m_main.Show();
+                Assert.True(Pump(() => DataInfo.GetAccountStatus() == ACCOUNT_STATUS.NEXT, 15));
+                Form = new AutoBackUpForm();
+                Form.Show();
+                Application.DoEvents();
+            }
+
+            public string MakeFolder(string strName)
+            {
+                string strDir = Path.Combine(Tmp, "local", strName);
+                Directory.CreateDirectory(strDir);
+                return strDir;
+            }
+
+            /// <summary>设备上该本地文件的备份: 备份路径/文件夹/...</summary>
+            public string Remote(string strLocal)
+            {
+                string strRel = strLocal.Substring(Path.Combine(Tmp, "local").Length + 1);
+                return Path.Combine(Storage, DataInfo.g_strBackUpPath.TrimStart('/'), strRel);
+            }
+
+            public bool BackedUp(string strLocal)
+            {
+                string strRemote = Remote(strLocal);
+                return File.Exists(strRemote) && File.ReadAllBytes(strRemote).SequenceEqual(File.ReadAllBytes(strLocal));
+            }
+
+            public void Dispose()
+            {
+                Form.Close();
+                m_main.Close();
+                m_main.Dispose();
+                m_device.Kill();
+                m_device.WaitForExit(5000);
+                ClearBackupTable();
+                SetHours(0, 24);
+                Directory.Delete(Tmp, true);
+            }
+        }
+
+        private static bool Pump(Func<bool> cond, int nSeconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!cond() && watch.Elapsed.TotalSeconds < nSeconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return cond();
+        }
+
+        private static void ClearBackupTable()
+        {
+            while (DataInfo.GetBackupDirectory().Count > 0)
+            {
+                DataInfo.DeleteBackupDirectory(0);
+            }
+        }
+
+        private static void SetHours(int nStart, int nEnd)
+        {
+            DataInfo.ModifyConfig("AutoBackupStart", nStart.ToString());
+            DataInfo.ModifyConfig("AutoBackupEnd", nEnd.ToString());
+            DataInfo.SetAutoBackupTime(nStart, nEnd);
+        }
+
+        private static object Field(object obj, string strName)
+        {
+            for (Type type = obj.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(strName, ALL | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    return field.GetValue(obj);
+                }
+            }
+            throw new MissingFieldException(strName);
+        }
+
+        private static void Click(object control)
+        {
+            typeof(Control).GetMethod("OnClick", ALL).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        private static string RowText(AutoBackUpForm form, int nRow, int nCol)
+        {
+            List<Item> items = (List<Item>)Field(Field(form, "dorderixViewAutoBackup"), "m_listItems");
+            return nRow < items.Count ? items[nRow].m_listCell[nCol].m_strText : null;
+        }
+
+        /// <summary>
+        /// Clicks a button of the form that opens modal windows; each window that opens meanwhile
+        /// is handed to answer (from a timer inside the modal loop). Returns the texts of the
+        /// message boxes shown, which are closed.
+        /// </summary>
+        private static List<string> ClickWithDialogs(Control button, Action<Form> answer)
+        {
+            List<string> listMessage = new List<string>();
+            HashSet<Form> handled = new HashSet<Form>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !handled.Contains(f)).ToList())
+                {
+                    handled.Add(dialog);
+                    if (dialog.GetType().Name == "DorderixMessageBoxForm")
+                    {
+                        listMessage.Add(string.Join("", dialog.Controls.OfType<Label>().Select(l => l.Text)));
+                        dialog.Close();
+                    }
+                    else
+                    {
+                        answer(dialog);
+                    }
+                }
+            };
+            timer.Start();
+            Click(button);
+            timer.Dispose();
+            return listMessage;
+        }
+
+        /// <summary>添加备份文件夹: the folder dialog is answered with strDir (Cancel when null)</summary>
+        private static List<string> AddFolder(AutoBackUpForm form, string strDir)
+        {
+            return ClickWithDialogs((Control)Field(form, "dorderixBtnAddDirectory"), dialog =>
+            {
+                // mono's dialog window keeps its FolderBrowserDialog in "owner"
+                if (strDir == null)
+                {
+                    dialog.Close();
+                    return;
+                }
+                ((FolderBrowserDialog)Field(dialog, "owner")).SelectedPath = strDir;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            });
+        }
+
+        /// <summary>设置备份时间 through BackupSettingForm</summary>
+        private static void SetHoursInForm(AutoBackUpForm form, int nStart, int nEnd)
+        {
+            ClickWithDialogs((Control)Field(form, "dorderixBtnSetBackTime"), dialog =>
+            {
+                BackupSettingForm setting = (BackupSettingForm)dialog;
+                setting.SetStartTime(nStart);
+                setting.SetEndTime(nEnd);
+                Click(setting.Controls.Find("dorderixBtnOK", true)[0]);
+            });
+        }
+
+        [Fact]
+        public void AddedFoldersAreBackedUpToTheDeviceAndChangesFollow()
+        {
+            using (Session s = new Session())
+            {
+                string strDocs = s.MakeFolder("Docs");
+                Directory.CreateDirectory(Path.Combine(strDocs, "sub"));
+                File.WriteAllText(Path.Combine(strDocs, "a.txt"), "first");
+                byte[] big = new byte[10 * 1024 * 1024 + 5];
+                new Random(8).NextBytes(big);
+                File.WriteAllBytes(Path.Combine(strDocs, "sub", "big.bin"), big);
+                string strPics = s.MakeFolder("Pics");
+                File.WriteAllText(Path.Combine(strPics, "p.txt"), "picture");
+
+                Assert.Empty(AddFolder(s.Form, strDocs));
+                Assert.Empty(AddFolder(s.Form, strPics));
+                Assert.EndsWith("备份/" + Environment.MachineName + "-" + Environment.UserName, DataInfo.g_strBackUpPath);
+                Assert.True(Pump(() => s.BackedUp(Path.Combine(strDocs, "a.txt")) && s.BackedUp(Path.Combine(strDocs, "sub", "big.bin"))
+                    && s.BackedUp(Path.Combine(strPics, "p.txt")) && RowText(s.Form, 0, 2) == "完成" && RowText(s.Form, 1, 2) == "完成", 60));
+                Assert.True(Pump(() => RowText(s.Form, 0, 1) != "--:--" && RowText(s.Form, 1, 1) != "--:--", 5));
+
+                File.WriteAllText(Path.Combine(strDocs, "a.txt"), "changed");
+                File.WriteAllText(Path.Combine(strPics, "new.txt"), "new file");
+                Assert.True(Pump(() => s.BackedUp(Path.Combine(strDocs, "a.txt")) && s.BackedUp(Path.Combine(strPics, "new.txt")), 30));
+            }
+        }
+
+        [Fact]
+        public void HoursExcludingNowHoldTheBackupUntilChangedBack()
+        {
+            using (Session s = new Session())
+            {
+                int nHour = DateTime.Now.Hour;
+                SetHoursInForm(s.Form, nHour == 0 ? 1 : 0, nHour == 0 ? 24 : nHour);
+                Assert.Equal(nHour == 0 ? 24 : nHour, DataInfo.GetAutoBackupEnd());
+                string strDir = s.MakeFolder("Held");
+                File.WriteAllText(Path.Combine(strDir, "h.txt"), "held");
+                Assert.Empty(AddFolder(s.Form, strDir));
+
+                Assert.False(Pump(() => s.BackedUp(Path.Combine(strDir, "h.txt")), 4));
+                Assert.Equal("等待备份", RowText(s.Form, 0, 2));
+
+                SetHoursInForm(s.Form, 0, 24);
+                Assert.Equal("24", DataInfo.GetConfig("AutoBackupEnd"));
+                Assert.True(Pump(() => s.BackedUp(Path.Combine(strDir, "h.txt")) && RowText(s.Form, 0, 2) == "完成", 20));
+            }
+        }
+
+        [Fact]
+        public void BackupTableKeepsRecordsInOrderWithTheirTimes()
+        {
+            ClearBackupTable();
+            DataInfo.g_strBackUpPath = "/备份/pc-user";
+            DataInfo.InsertDirIntoBackupTable("/home/u/A");
+            DataInfo.InsertDirIntoBackupTable("/home/u/B");
+            DataInfo.UpdateBackupStartTime("/home/u/A", "100");
+            DataInfo.UpdateBackupCompTime("/home/u/A", "200");
+
+            Assert.Equal(new[] { "/home/u/A|/备份/pc-user|200|100", "/home/u/B|/备份/pc-user|0|0" }, DataInfo.GetBackupDirectory());
+            Assert.Equal(DataInfo.GetBackupDirectory(), File.ReadAllLines(Path.Combine(Application.StartupPath, DataInfo.g_strBackupTable)));
+            Assert.Equal(200, DataInfo.GetLastBackUpTime("/home/u/A"));
+            Assert.Equal(0, DataInfo.GetLastBackUpTime("/home/u/B"));
+
+            DataInfo.DeleteBackupDirectory(0);
+            Assert.Equal(new[] { "/home/u/B|/备份/pc-user|0|0" }, DataInfo.GetBackupDirectory());
+            string[] arrStatus = DataInfo.UpdateStatusRecArr(0, new string[] { "正在备份..5%", "等待备份", null, null, null, null, null, null, null, null });
+            Assert.Equal(new string[] { "等待备份", null, null, null, null, null, null, null, null, null }, arrStatus);
+            ClearBackupTable();
+        }
+
+        [Fact]
+        public void AddingARootTheSameFolderOrAnEleventhFolderIsRefused()
+        {
+            ClearBackupTable();
+            string strTmp = Path.Combine(Path.GetTempPath(), "cynedor-limit-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strTmp);
+            try
+            {
+                DataInfo.InsertDirIntoBackupTable(strTmp);
+                using (AutoBackUpForm form = new AutoBackUpForm())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Assert.Equal(new[] { "请选择一个文件夹！" }, AddFolder(form, "/"));
+                    Assert.Equal(new[] { "备份列表已存在,无需重复添加！" }, AddFolder(form, strTmp));
+                    for (int i = 1; i < 10; i++)
+                    {
+                        DataInfo.InsertDirIntoBackupTable(strTmp + i);
+                    }
+                    Assert.Equal(new[] { "最多支持10个文件夹自动备份！" }, AddFolder(form, null));
+                    Assert.Equal(10, DataInfo.GetBackupDirectory().Count);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                ClearBackupTable();
+                Directory.Delete(strTmp, true);
+            }
+        }
+    }
+}
