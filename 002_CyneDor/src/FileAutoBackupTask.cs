@@ -48,10 +48,11 @@ namespace CyneDor
         {
             m_bPause = false;
             m_bStop = false;
+            // 先设状态再启动线程, 否则可能覆盖 TaskRun 已设的 Running
+            m_taskStatus = TaskStatus.WaitingForActivation;
 
             ThreadManager.AddNewthread(m_nThreadID, new DorderixTask(this.TaskRun));
             ThreadManager.StartThread(m_nThreadID);
-            m_taskStatus = TaskStatus.WaitingForActivation;
         }
 
         /// <summary>
