@@ -594,6 +594,8 @@ namespace CyneDor
             e.Graphics.FillRectangle(Brushes.White, ClientRectangle);
             PlaceAllCellButtons();
             Point pointMouse = PointToClient(MousePosition);
+            //行不画到滚动条下
+            e.Graphics.SetClip(new Rectangle(0, 0, Width - (m_bVScroll ? m_DorderixVscroll.nWidth : 0), Height - (m_bHScroll ? m_DorderixHscroll.nHeight : 0)));
             using (Font font = new Font("宋体", 9f))
             {
                 foreach (int n in GetVisableItemIdx())
@@ -601,6 +603,7 @@ namespace CyneDor
                     DrawItem(e.Graphics, m_listItems[n], font, pointMouse);
                 }
             }
+            e.Graphics.ResetClip();
             if (m_bMutiSelect && m_rectMutiSelect.Width > 0 && m_rectMutiSelect.Height > 0)
             {
                 using (SolidBrush brush = new SolidBrush(Color.FromArgb(60, 51, 153, 255)))
