@@ -30,7 +30,8 @@ namespace CNPOPSOFT.Controls
             SetStyle(ControlStyles.UserPaint |
                      ControlStyles.ResizeRedraw |
                      ControlStyles.AllPaintingInWmPaint |
-                     ControlStyles.OptimizedDoubleBuffer, true);
+                     ControlStyles.OptimizedDoubleBuffer |
+                     ControlStyles.SupportsTransparentBackColor, true);
             m_timer = new Timer();
             m_timer.Interval = 100;
             m_timer.Tick += OnTimerTick;
