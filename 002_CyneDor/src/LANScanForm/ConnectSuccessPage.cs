@@ -5,18 +5,19 @@ namespace CyneDor.LANScanForm
 {
     /// <summary>
     /// 局域网扫描的第 1 页(m_listForms[1]): 已扫描到设备但添加(连接)失败时显示, 主窗口的"重新尝试"重新连接所选设备。
+    /// ConnectFailPage 用同一布局, 只换文字。
     /// </summary>
     public class ConnectSuccessPage : Form
     {
-        private Label labelTitle;
-        private Label labelTip;
+        protected Label labelTitle;
+        protected Label labelTip;
         private Label labelEnsure;
         private Panel panel1;
         private Panel panel2;
         private Panel panelCheck;
         private Label label1;
-        private Label label2;
-        private Label label3;
+        protected Label label2;
+        protected Label label3;
 
         public ConnectSuccessPage()
         {
