@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using CyneDor;
 using Xunit;
+using static CyneDor.Tests.TestSupport;
 
 namespace CyneDor.Tests
 {
@@ -24,24 +22,13 @@ namespace CyneDor.Tests
         /// </summary>
         private sealed class Session : IDisposable
         {
-            public readonly string Tmp = Path.Combine(Path.GetTempPath(), "cynedor-backup-" + Guid.NewGuid().ToString("N"));
-            public readonly string Storage;
             public readonly AutoBackUpForm Form;
-            private readonly Process m_device;
+            private readonly DeviceStandIn m_device = new DeviceStandIn(IP, "--sadp-port 37115 --no-sadp");
             private readonly MainForm m_main;
 
             public Session()
             {
-                Storage = Path.Combine(Tmp, "storage");
-                Directory.CreateDirectory(Storage);
-                string dir = Path.GetDirectoryName(typeof(BackupTests).Assembly.Location);
-                while (!File.Exists(Path.Combine(dir, "stubs/device/device.py")))
-                {
-                    dir = Path.GetDirectoryName(dir);
-                }
-                m_device = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(dir, "stubs/device/device.py") + "\" --storage \"" + Storage
-                    + "\" --ip " + IP + " --sadp-port 37115 --no-sadp") { UseShellExecute = false });
-                Assert.True(Pump(() => { try { WebRequest.Create("http://" + IP + "/explorer/").GetResponse().Close(); return true; } catch (WebException) { return false; } }, 10));
+                Assert.True(m_device.Answers());
                 RuntimeLog.InitLog();
                 ClearBackupTable();
                 SetHours(0, 24);
@@ -59,7 +46,7 @@ namespace CyneDor.Tests
 
             public string MakeFolder(string strName)
             {
-                string strDir = Path.Combine(Tmp, "local", strName);
+                string strDir = Path.Combine(m_device.Tmp, "local", strName);
                 Directory.CreateDirectory(strDir);
                 return strDir;
             }
@@ -67,8 +54,8 @@ namespace CyneDor.Tests
             /// <summary>设备上该本地文件的备份: 备份路径/文件夹/...</summary>
             public string Remote(string strLocal)
             {
-                string strRel = strLocal.Substring(Path.Combine(Tmp, "local").Length + 1);
-                return Path.Combine(Storage, DataInfo.g_strBackUpPath.TrimStart('/'), strRel);
+                string strRel = strLocal.Substring(Path.Combine(m_device.Tmp, "local").Length + 1);
+                return Path.Combine(m_device.Storage, DataInfo.g_strBackUpPath.TrimStart('/'), strRel);
             }
 
             public bool BackedUp(string strLocal)
@@ -82,23 +69,10 @@ namespace CyneDor.Tests
                 Form.Close();
                 m_main.Close();
                 m_main.Dispose();
-                m_device.Kill();
-                m_device.WaitForExit(5000);
+                m_device.Dispose();
                 ClearBackupTable();
                 SetHours(0, 24);
-                Directory.Delete(Tmp, true);
             }
-        }
-
-        private static bool Pump(Func<bool> cond, int nSeconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!cond() && watch.Elapsed.TotalSeconds < nSeconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return cond();
         }
 
         private static void ClearBackupTable()
@@ -275,8 +249,7 @@ namespace CyneDor.Tests
         public void AddingARootTheSameFolderOrAnEleventhFolderIsRefused()
         {
             ClearBackupTable();
-            string strTmp = Path.Combine(Path.GetTempPath(), "cynedor-limit-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(strTmp);
+            string strTmp = TempDir();
             try
             {
                 DataInfo.InsertDirIntoBackupTable(strTmp);

@@ -1,70 +1,27 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Threading;
 using CyneDor;
 using Xunit;
+using static CyneDor.Tests.TestSupport;
 
 namespace CyneDor.Tests
 {
-    /// <summary>The device stand-in (stubs/device/device.py) on 127.0.0.21:80 over a fresh storage folder.</summary>
-    sealed class DeviceStandIn : IDisposable
-    {
-        public const string IP = "127.0.0.21";
-        public readonly string Storage = Path.Combine(Path.GetTempPath(), "cynedor-dev-" + Guid.NewGuid().ToString("N"));
-        private readonly Process m_process;
-
-        public DeviceStandIn()
-        {
-            string dir = Path.GetDirectoryName(typeof(DeviceStandIn).Assembly.Location);
-            while (!File.Exists(Path.Combine(dir, "stubs/device/device.py")))
-            {
-                dir = Path.GetDirectoryName(dir);
-            }
-            m_process = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(dir, "stubs/device/device.py") + "\" --storage \"" + Storage
-                + "\" --ip " + IP + " --sadp-port 37121 --serial SN202TEST --pub-addr " + IP + " --pub-http-port 8080") { UseShellExecute = false });
-            for (int i = 0; i < 50 && Get("/explorer/", null) == null; i++)
-            {
-                Thread.Sleep(100);
-            }
-        }
-
-        /// <summary>GET like the browser does; null when the device does not answer</summary>
-        public static string Get(string strPath, CookieContainer cookies)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://" + IP + strPath);
-            request.CookieContainer = cookies ?? new CookieContainer();
-            request.Timeout = 2000;
-            try
-            {
-                using (WebResponse response = request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-                {
-                    return reader.ReadToEnd();
-                }
-            }
-            catch (WebException)
-            {
-                return null;
-            }
-        }
-
-        public void Dispose()
-        {
-            m_process.Kill();
-            m_process.WaitForExit(5000);
-            Directory.Delete(Storage, true);
-        }
-    }
-
     public class DeviceTests
     {
+        private const string IP = "127.0.0.21";
+
+        /// <summary>The device stand-in on 127.0.0.21:80 over a fresh storage folder.</summary>
+        private static DeviceStandIn Device()
+        {
+            return new DeviceStandIn(IP, "--sadp-port 37121 --serial SN202TEST --pub-addr " + IP + " --pub-http-port 8080");
+        }
+
         private static void Reset()
         {
             ServerManage.Dispose();
-            ServerManage.Instance().m_strServerIP = DeviceStandIn.IP;
+            ServerManage.Instance().m_strServerIP = IP;
             DataInfo.g_bHttps = false;
             DataInfo.g_IsAccessSend = false;
             DataInfo.reconnectkdfaile = false;
@@ -76,14 +33,14 @@ namespace CyneDor.Tests
         private static void GetToken()
         {
             CookieContainer cookies = new CookieContainer();
-            DeviceStandIn.Get("/explorer/", cookies);
-            ServerManage.Instance().StartGetToken(cookies.GetCookieHeader(new Uri("http://" + DeviceStandIn.IP + "/")));
+            Get("http://" + IP + "/explorer/", cookies);
+            ServerManage.Instance().StartGetToken(cookies.GetCookieHeader(new Uri("http://" + IP + "/")));
         }
 
         [Fact]
         public void TokenTreeAndFileOperationsChangeTheStorage()
         {
-            using (DeviceStandIn device = new DeviceStandIn())
+            using (DeviceStandIn device = Device())
             {
                 Reset();
                 GetToken();
@@ -123,7 +80,7 @@ namespace CyneDor.Tests
         [Fact]
         public void DeviceInfoAndAccessMethodAreParsed()
         {
-            using (DeviceStandIn device = new DeviceStandIn())
+            using (DeviceStandIn device = Device())
             {
                 Reset();
                 DataInfo.g_IsRemote = true;     // 不写 Device.ini
@@ -132,12 +89,8 @@ namespace CyneDor.Tests
                 Assert.Equal("SN202TEST", DataInfo.GetDevInfo().GetSerialNum());
                 Assert.Equal("UUID-SN202TEST", DataInfo.g_strUUid);
                 RequestManager.RequestAccessMethod();
-                for (int i = 0; i < 50 && !DataInfo.g_IsAccessSend; i++)
-                {
-                    Thread.Sleep(100);
-                }
-                Assert.True(DataInfo.g_IsAccessSend);
-                Assert.Equal(DeviceStandIn.IP, DataInfo.GetAccessMethod().GetPubreaccessAddr());
+                Assert.True(Pump(() => DataInfo.g_IsAccessSend, 5));
+                Assert.Equal(IP, DataInfo.GetAccessMethod().GetPubreaccessAddr());
                 Assert.Equal(8080, DataInfo.GetAccessMethod().GetPortMapHttp());
             }
         }
@@ -145,7 +98,7 @@ namespace CyneDor.Tests
         [Fact]
         public void ChunkedUploadLandsOnlyAfterTheLastChunkInSequence()
         {
-            using (DeviceStandIn device = new DeviceStandIn())
+            using (DeviceStandIn device = Device())
             {
                 Reset();
                 GetToken();
@@ -161,7 +114,7 @@ namespace CyneDor.Tests
         [Fact]
         public void RefusedTokenAndUnreachableDeviceGiveFailureResults()
         {
-            using (DeviceStandIn device = new DeviceStandIn())
+            using (DeviceStandIn device = Device())
             {
                 Reset();
                 ServerManage.Instance().StartGetToken("kodUserLanguage=zh-CN; kodUserID=1");

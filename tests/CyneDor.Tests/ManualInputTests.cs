@@ -2,9 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using CyneDor;
 using Xunit;
@@ -22,36 +20,11 @@ namespace CyneDor.Tests
             typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
         }
 
-        static bool Answers()
-        {
-            try
-            {
-                new TcpClient(DEVICE_IP, 80).Close();
-                return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
-        }
-
         [Fact]
         public void TypedAddressAddsDeviceAndStartScreenReturnsOk()
         {
-            string dir = Path.GetDirectoryName(typeof(ManualInputTests).Assembly.Location);
-            while (!File.Exists(Path.Combine(dir, "stubs/device/device.py")))
+            using (new DeviceStandIn(DEVICE_IP, "--sadp-port 37113 --serial SN202MANUAL"))
             {
-                dir = Path.GetDirectoryName(dir);
-            }
-            string storage = Path.Combine(Path.GetTempPath(), "cynedor-manual-" + Guid.NewGuid().ToString("N"));
-            Process device = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(dir, "stubs/device/device.py") + "\" --storage \"" + storage
-                + "\" --ip " + DEVICE_IP + " --sadp-port 37113 --serial SN202MANUAL") { UseShellExecute = false });
-            try
-            {
-                for (int i = 0; i < 50 && !Answers(); i++)
-                {
-                    Thread.Sleep(100);
-                }
                 File.Delete(Path.Combine(Application.StartupPath, DataInfo.g_strDeviceIni));
                 Stopwatch sw = Stopwatch.StartNew();
 
@@ -88,12 +61,6 @@ namespace CyneDor.Tests
                 }
                 Assert.Equal(DEVICE_IP, DataInfo.IniReadIp("Location", "IP"));
                 Assert.Equal("SN202MANUAL", DataInfo.IniReadIp("Device", "SN"));
-            }
-            finally
-            {
-                device.Kill();
-                device.WaitForExit(5000);
-                Directory.Delete(storage, true);
             }
         }
 

@@ -1,10 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,6 +10,7 @@ using CyneDor;
 using Xunit;
 using ZXing;
 using ZXing.Common;
+using static CyneDor.Tests.TestSupport;
 
 namespace CyneDor.Tests
 {
@@ -23,15 +22,14 @@ namespace CyneDor.Tests
     {
         private const string IP = "127.0.0.12";
         private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "cynedor-qr-" + Guid.NewGuid().ToString("N"));
-        private Process m_device;
+        private readonly string m_strDir = TempDir();
+        private DeviceStandIn m_device;
         private string m_strAnswer;      // 最后一个提示框的文字
         private readonly string m_strOldSadp = Environment.GetEnvironmentVariable("SADP_ADDRESS");
         private readonly string m_strOldIni = DataInfo.g_strDeviceIni;
 
         public QrCodeTests()
         {
-            Directory.CreateDirectory(Path.Combine(m_strDir, "storage"));
             Environment.SetEnvironmentVariable("SADP_ADDRESS", IP + ":37112");
             // Device.ini of this test alone (the test host's folder is shared by every test run on the machine)
             DataInfo.g_strDeviceIni = Path.Combine(m_strDir, "Device.ini");
@@ -52,44 +50,9 @@ namespace CyneDor.Tests
             DataInfo.CloseOrbWeb();
             Environment.SetEnvironmentVariable("SADP_ADDRESS", m_strOldSadp);
             DataInfo.g_strDeviceIni = m_strOldIni;
-            if (m_device != null)
-            {
-                m_device.Kill();
-                m_device.WaitForExit(5000);
-            }
+            m_device?.Dispose();
             Thread.Sleep(500);  // 中继读到停止标志后退出
             Directory.Delete(m_strDir, true);
-        }
-
-        private void StartDevice(string strArgs)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "stubs/device/device.py")))
-            {
-                dir = Path.GetDirectoryName(dir);
-            }
-            m_device = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(dir, "stubs/device/device.py") + "\" --storage \""
-                + Path.Combine(m_strDir, "storage") + "\" --ip " + IP + " --sadp-port 37112 " + strArgs) { UseShellExecute = false });
-            for (int i = 0; i < 50 && !Answers("http://" + IP + "/explorer/"); i++)
-            {
-                Thread.Sleep(100);
-            }
-        }
-
-        private static bool Answers(string strUrl)
-        {
-            try
-            {
-                using (WebClient client = new WebClient())
-                {
-                    client.DownloadString(strUrl);
-                    return true;
-                }
-            }
-            catch (WebException)
-            {
-                return false;
-            }
         }
 
         private string QrImage(string strText)
@@ -150,11 +113,7 @@ namespace CyneDor.Tests
             using (LoginForm login = new LoginForm())
             {
                 login.Show();
-                for (int i = 0; i < 50 && strWaitForSerial != null && !SadpApi.GetDeviceList().Any(d => d.m_strSerialNo == strWaitForSerial); i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(100);
-                }
+                Pump(() => strWaitForSerial == null || SadpApi.GetDeviceList().Any(d => d.m_strSerialNo == strWaitForSerial), 5);
                 System.Windows.Forms.Timer click = new System.Windows.Forms.Timer { Interval = 300 };
                 click.Tick += (s, e) =>
                 {
@@ -181,7 +140,7 @@ namespace CyneDor.Tests
         [Fact]
         public void QrImageOfFoundDeviceAddsItLocally()
         {
-            StartDevice("--serial CDQR12LOCAL --uuid UUID-QR12-LOCAL");
+            m_device = new DeviceStandIn(IP, "--sadp-port 37112 --serial CDQR12LOCAL --uuid UUID-QR12-LOCAL");
 
             DialogResult result = AddByQrCode(QrImage(Payload("CDQR12LOCAL", "UUID-QR12-LOCAL")), "CDQR12LOCAL");
 
@@ -198,7 +157,7 @@ namespace CyneDor.Tests
         [InlineData("--pub-addr " + IP + " --pub-http-port 80")]
         public void QrImageOfUnfoundDeviceConnectsRemotely(string strPub)
         {
-            StartDevice("--no-sadp --serial CDQR12REMOTE --uuid UUID-QR12-REMOTE " + strPub);
+            m_device = new DeviceStandIn(IP, "--sadp-port 37112 --no-sadp --serial CDQR12REMOTE --uuid UUID-QR12-REMOTE " + strPub);
 
             DialogResult result = AddByQrCode(QrImage(Payload("CDQR12REMOTE", "UUID-QR12-REMOTE")), null);
 
@@ -207,7 +166,7 @@ namespace CyneDor.Tests
             Assert.Equal("", DataInfo.IniReadIp("Location", "IP"));
             string strServer = ServerManage.Instance().m_strServerIP;
             Assert.Equal(strPub == "" ? "127.0.0.1:" + DataInfo.LocalHttpPort() : IP + ":80", strServer);
-            Assert.True(Answers("http://" + strServer + "/explorer/"));
+            Assert.NotNull(Get("http://" + strServer + "/explorer/"));
         }
 
         [Theory]
