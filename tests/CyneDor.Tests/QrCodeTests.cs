@@ -41,6 +41,9 @@ namespace CyneDor.Tests
             {
                 File.Copy(f, Path.Combine(strRelayDir, Path.GetFileName(f)), true);
             }
+            // mono's file dialog falls back to the Desktop folder when its remembered one is gone, and refuses
+            // to open anything while that folder is missing
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             DataInfo.UpdateAccessMethod(new AccessMethod());
             DataInfo.g_IsAccessSend = false;
         }
