@@ -313,12 +313,6 @@ namespace CyneDor
 
         private void OnTimer(object sender, EventArgs e)
         {
-            // Mono ignores the Close in OnBtnExperientClick while the add dialog that raised it
-            // still disables this form; close once every dialog has ended.
-            if (m_result == DialogResult.OK && this.Enabled)
-            {
-                this.Close();
-            }
         }
 
         public void SetDeviceSerialsNo(string strSerialsNo)
