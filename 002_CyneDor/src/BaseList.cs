@@ -258,19 +258,7 @@ namespace CyneDor
 
         protected string SizeToString(long lSize)
         {
-            if (lSize < 1024)
-            {
-                return lSize + "B";
-            }
-            else if (lSize < 1024 * 1024)
-            {
-                return string.Format("{0:0.##}", lSize / 1024.0f) + "KB";
-            }
-            else if (lSize < 1024 * 1024 * 1024)
-            {
-                return string.Format("{0:0.##}", lSize / 1024.0f / 1024.0f) + "MB";
-            }
-            return string.Format("{0:0.##}", lSize / 1024.0f / 1024.0f / 1024.0f) + "GB";
+            return DorderixFileList.SizeToString(lSize);
         }
 
         //本列表没有重命名编辑框, 无需隐藏

@@ -2425,7 +2425,7 @@ namespace CyneDor
         /// </summary>
         /// <param name="nSize"></param>
         /// <returns></returns>
-        private string SizeToString(long nSize)
+        internal static string SizeToString(long nSize)
         {
             string strSize = "";
 
