@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -111,6 +112,67 @@ namespace CyneDor.Tests
                 Assert.True(Pump(() => !form.Visible, 10));
                 Assert.Equal(DialogResult.OK, login.GetDialogResult());
                 form.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// As Program runs the start screen: 局域网扫描 → 添加失败 → link 手动输入IP地址 → "<" in the manual form;
+        /// the start screen shown again must take input (not stay disabled by the scan dialog).
+        /// </summary>
+        [Fact]
+        public void FailPageLinkThenBackLeavesStartScreenEnabled()
+        {
+            using (LoginForm login = new LoginForm())
+            {
+                int nStep = 0;
+                bool bEnabledAfterBack = false;
+                Stopwatch sw = Stopwatch.StartNew();
+                System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+                user.Tick += delegate
+                {
+                    LANScanMainForm scan = Application.OpenForms.OfType<LANScanMainForm>().FirstOrDefault(f => f.Visible);
+                    ManualInputForm manual = Application.OpenForms.OfType<ManualInputForm>().FirstOrDefault(f => f.Visible);
+                    if (nStep == 0 && login.Visible)
+                    {
+                        // 局域网扫描 (posted: its dialog blocks until it closes)
+                        nStep = 1;
+                        login.BeginInvoke(new MethodInvoker(() => Raise(login.Controls["LanscanBtn"], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0))));
+                    }
+                    else if (nStep == 1 && scan != null && ((DeviceSearchPage)scan.m_listForms[0]).GetSearchDeviceCount() == 1)
+                    {
+                        nStep = 2;
+                        m_device.Stop();
+                        TickCard((DeviceSearchPage)scan.m_listForms[0]);
+                        PressAdd(scan);
+                    }
+                    else if (nStep == 2 && scan != null && scan.Text == "添加失败")
+                    {
+                        nStep = 3;
+                        LinkLabel link = (LinkLabel)scan.Controls["ipLinkLabel"];
+                        scan.BeginInvoke(new MethodInvoker(() => typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) })));
+                    }
+                    else if (nStep == 3 && manual != null)
+                    {
+                        nStep = 4;
+                        manual.BeginInvoke(new MethodInvoker(() => Raise(manual.Controls["ManualInputBackBtn"], "OnClick", EventArgs.Empty)));
+                    }
+                    else if ((nStep == 4 && login.Visible && scan == null && manual == null) || sw.ElapsedMilliseconds > 30000)
+                    {
+                        Pump(() => false, 0.5);
+                        bEnabledAfterBack = nStep == 4 && login.Enabled;
+                        user.Stop();
+                        // a start screen left disabled does not close
+                        login.Enabled = true;
+                        login.Close();
+                    }
+                };
+                user.Start();
+                login.ShowDialog();
+                user.Dispose();
+
+                Assert.True(bEnabledAfterBack);
+                Assert.Equal(DialogResult.Cancel, login.GetDialogResult());
             }
         }
     }

@@ -2,10 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CyneDor;
 using Xunit;
+using static CyneDor.Tests.TestSupport;
 
 namespace CyneDor.Tests
 {
@@ -13,12 +13,6 @@ namespace CyneDor.Tests
     public class ManualInputTests
     {
         const string DEVICE_IP = "127.0.0.13";
-
-        /// <summary>Raises a control's own handlers as a mouse press or click would.</summary>
-        static void Raise(Control c, string strMethod, EventArgs e)
-        {
-            typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
-        }
 
         [Fact]
         public void TypedAddressAddsDeviceAndStartScreenReturnsOk()

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -16,6 +17,12 @@ namespace CyneDor.Tests
             string strDir = Path.Combine(Path.GetTempPath(), "cynedor-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(strDir);
             return strDir;
+        }
+
+        /// <summary>Raises a control's own handlers as a mouse press or click would.</summary>
+        public static void Raise(Control c, string strMethod, EventArgs e)
+        {
+            typeof(Control).GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
         }
 
         // 处理界面消息直到条件成立或超时
@@ -92,6 +99,10 @@ namespace CyneDor.Tests
 
         public void Stop()
         {
+            if (m_process.HasExited)
+            {
+                return;
+            }
             m_process.Kill();
             m_process.WaitForExit(5000);
         }

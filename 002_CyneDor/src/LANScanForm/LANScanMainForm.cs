@@ -381,9 +381,10 @@ namespace CyneDor.LANScanForm
             if (null != QRCodeClick)
             {
                 // The form is closed only when QRCodeClick has a subscriber. Otherwise the pages
-                // are disposed but the form stays open. Hidden, not disposed: under Mono the next
-                // dialog does not open from a disposed form, and a modal loop whose form lost its
-                // handle never ends; hiding ends this dialog once the next one returns.
+                // are disposed but the form stays open. Ended by DialogResult and hidden, not
+                // disposed: under Mono the next dialog does not open from a disposed form, and a
+                // dialog only hidden leaves the start screen disabled.
+                DialogResult = DialogResult.OK;
                 Hide();
                 QRCodeClick(sender, new EventArgs());
             }
@@ -414,7 +415,8 @@ namespace CyneDor.LANScanForm
 
             if (null != ManualInputClick)
             {
-                // The form is closed only when ManualInputClick has a subscriber (hidden, as above).
+                // The form is closed only when ManualInputClick has a subscriber (ended, as above).
+                DialogResult = DialogResult.OK;
                 Hide();
                 ManualInputClick(sender, new EventArgs());
             }
