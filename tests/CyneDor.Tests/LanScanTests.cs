@@ -55,7 +55,7 @@ namespace CyneDor.Tests
         private static void PressAdd(LANScanMainForm form)
         {
             DorderixButton btn = form.Controls.OfType<DorderixButton>().Single();
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(btn, new object[] { EventArgs.Empty });
+            Raise(btn, "OnClick", EventArgs.Empty);
         }
 
         private static void TickCard(DeviceSearchPage page)
