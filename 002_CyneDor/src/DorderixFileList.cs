@@ -2582,8 +2582,10 @@ namespace CyneDor
             foreach (LIST_ITEM item in m_listItems)
             {
                 // A new tooltip needs a different item than the last one and at least 3000 ms
-                // since the last tooltip was shown.
-                if (item.rect.Contains(e.Location) && m_nMouseHover != nCount && ((long)ts.TotalMilliseconds - m_nHoverTime) > 3000)
+                // since the last tooltip was shown. The item is tested where it is drawn.
+                Rectangle rectView = item.rect;
+                rectView.Offset(m_nHViewOfset, m_nViewOfset);
+                if (rectView.Contains(e.Location) && m_nMouseHover != nCount && ((long)ts.TotalMilliseconds - m_nHoverTime) > 3000)
                 {
                     m_nMouseHover = nCount;
 
@@ -2592,18 +2594,25 @@ namespace CyneDor
                     string strSize = "";
                     DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
                     // Appending seven zeros turns a whole number of seconds into 100-nanosecond
-                    // ticks: "60" becomes 600,000,000 ticks, one minute. strModifyDate must
-                    // therefore be a plain decimal count of seconds since 1970, or long.Parse
-                    // throws.
-                    long lTime = long.Parse(item.strModifyDate + "0000000");
-                    TimeSpan aTime = new TimeSpan(lTime);
-                    dt = dt.Add(aTime);
+                    // ticks: "60" becomes 600,000,000 ticks, one minute. A value that is not a
+                    // count of seconds, such as the main window's "yyyy-MM-dd HH:mm", is read as
+                    // a date instead.
+                    long lTime;
+                    if (long.TryParse(item.strModifyDate + "0000000", out lTime))
+                    {
+                        TimeSpan aTime = new TimeSpan(lTime);
+                        dt = dt.Add(aTime);
+                    }
+                    else
+                    {
+                        DateTime.TryParse(item.strModifyDate, out dt);
+                    }
                     strSize = SizeToString(item.nSize);
                     strName = "修改时间：" + dt.ToShortDateString() + "\r\n" + "大小：" + strSize;
                     m_ToolTip.Show(strName, this, e.Location);
                     break;
                 }
-                else if (!item.rect.Contains(e.Location) && m_nMouseHover == nCount)
+                else if (!rectView.Contains(e.Location) && m_nMouseHover == nCount)
                 {
                     m_ToolTip.Hide(this);
                 }
