@@ -2664,7 +2664,8 @@ namespace CyneDor
         private void OnMouseDown(object sender, MouseEventArgs e)
         {
             // Decides whether this press starts a rubber band. It does when the press misses the
-            // first selected item, or, with nothing selected, misses every item.
+            // first selected item, or, with nothing selected, misses every item, each tested
+            // where it is drawn.
             bool bSel = false;
             int nSelFile = 0;
             foreach (LIST_ITEM item in m_listItems)
@@ -2682,7 +2683,7 @@ namespace CyneDor
                 foreach (LIST_ITEM item in m_listItems)
                 {
                     Rectangle item2 = item.rect;
-                    
+                    item2.Offset(m_nHViewOfset, m_nViewOfset);
                     if (item2.Contains(e.Location))
                     {
                         m_bMutiSelect = false;
@@ -2699,7 +2700,9 @@ namespace CyneDor
             }
             else
             {
-                if (m_listItems[nSelFile].rect.Contains(e.Location))
+                Rectangle rectSel = m_listItems[nSelFile].rect;
+                rectSel.Offset(m_nHViewOfset, m_nViewOfset);
+                if (rectSel.Contains(e.Location))
                 {
                     m_bMutiSelect = false;
                 }
