@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.IO;
 using System.Windows.Forms;
 
 namespace CyneDor
@@ -917,7 +918,7 @@ namespace CyneDor
                         {
                             if (m_bOrderSeq)
                             {
-                                if (string.Compare(m_listItems[j].strModifyDate, tmp.strModifyDate) < 0)
+                                if (string.Compare(Path.GetExtension(m_listItems[j].strFileName), Path.GetExtension(tmp.strFileName)) < 0)
                                 {
                                     y = j;
                                     tmp = m_listItems[j].Clone();
@@ -925,7 +926,7 @@ namespace CyneDor
                             }
                             else
                             {
-                                if (string.Compare(m_listItems[j].strModifyDate, tmp.strModifyDate) > 0)
+                                if (string.Compare(Path.GetExtension(m_listItems[j].strFileName), Path.GetExtension(tmp.strFileName)) > 0)
                                 {
                                     y = j;
                                     tmp = m_listItems[j].Clone();
@@ -944,7 +945,7 @@ namespace CyneDor
                         {
                             if (m_bOrderSeq)
                             {
-                                if (string.Compare(m_listItems[j].strModifyDate, tmp.strModifyDate) < 0)
+                                if (string.Compare(Path.GetExtension(m_listItems[j].strFileName), Path.GetExtension(tmp.strFileName)) < 0)
                                 {
                                     y = j;
                                     tmp = m_listItems[j].Clone();
@@ -952,7 +953,7 @@ namespace CyneDor
                             }
                             else
                             {
-                                if (string.Compare(m_listItems[j].strModifyDate, tmp.strModifyDate) > 0)
+                                if (string.Compare(Path.GetExtension(m_listItems[j].strFileName), Path.GetExtension(tmp.strFileName)) > 0)
                                 {
                                     y = j;
                                     tmp = m_listItems[j].Clone();
@@ -1689,7 +1690,7 @@ namespace CyneDor
                     //
                     e.Graphics.DrawString(item.strModifyDate, new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nModifyDateOffset, item.rect.Y + item.rect.Height / 3));
 
-                    e.Graphics.DrawString("文件夹", new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nFileTypeOffset, item.rect.Y + item.rect.Height / 3));
+                    e.Graphics.DrawString(item.bIsDir ? "文件夹" : Path.GetExtension(item.strFileName).TrimStart('.').ToUpper() + " 文件", new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nFileTypeOffset, item.rect.Y + item.rect.Height / 3));
 
                     e.Graphics.DrawString(SizeToString(item.nSize), new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nFileSizeOffset, item.rect.Y + item.rect.Height / 3));
                 }
@@ -1802,7 +1803,7 @@ namespace CyneDor
                         //绘制文件大小，类型，修改日期
                         e.Graphics.DrawString(item.strModifyDate, new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nModifyDateOffset, item.rect.Y + item.rect.Height / 3));
 
-                        e.Graphics.DrawString("文件夹", new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nFileTypeOffset, item.rect.Y + item.rect.Height / 3));
+                        e.Graphics.DrawString(item.bIsDir ? "文件夹" : Path.GetExtension(item.strFileName).TrimStart('.').ToUpper() + " 文件", new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nFileTypeOffset, item.rect.Y + item.rect.Height / 3));
 
                         e.Graphics.DrawString(SizeToString(item.nSize), new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nFileSizeOffset, item.rect.Y + item.rect.Height / 3));
 
@@ -1904,7 +1905,7 @@ namespace CyneDor
                         //绘制文件大小，类型，修改日期
                         e.Graphics.DrawString(item.strModifyDate, new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nModifyDateOffset, item.rect.Y + item.rect.Height / 3));
             
-                        e.Graphics.DrawString("文件夹", new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nFileTypeOffset, item.rect.Y + item.rect.Height / 3));
+                        e.Graphics.DrawString(item.bIsDir ? "文件夹" : Path.GetExtension(item.strFileName).TrimStart('.').ToUpper() + " 文件", new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nFileTypeOffset, item.rect.Y + item.rect.Height / 3));
             
                         e.Graphics.DrawString(SizeToString(item.nSize), new Font("宋体", 10.0f), opt_Brush, new Point(item.rect.X + m_nFileSizeOffset, item.rect.Y + item.rect.Height / 3));
             
