@@ -572,9 +572,14 @@ namespace CyneDor
                 else
                 {
                     // Example: a 300-pixel-wide control with 64-pixel cells fits 300 / 64 = 4
-                    // columns, and with the 18-pixel bar 282 / 64 is still 4. A width below one
-                    // cell gives 0 columns, and UpdateItemRect divides by this count.
+                    // columns, and with the 18-pixel bar 282 / 64 is still 4.
                     m_nColCount = (this.Width) / m_nItemHeight;
+                }
+                // A width below one cell still gets one column, since UpdateItemRect divides by
+                // this count.
+                if (m_nColCount < 1)
+                {
+                    m_nColCount = 1;
                 }
             }
             else if (DISPLAY_MODE.MODE_PROG == m_nDisplayMode || m_nDisplayMode == DISPLAY_MODE.MODE_LIST)
@@ -2030,7 +2035,7 @@ namespace CyneDor
                         }
 
                         nStringHeight = (int)sizeTmp.Height;
-                        opt_Item.strFileName = opt_Item.strFileName.Replace(nTmpStr, "");
+                        opt_Item.strFileName = opt_Item.strFileName.Substring(nTmpStr.Length);
                         sizeTmp = e.Graphics.MeasureString(opt_Item.strFileName, fntTmp);
                         nTmpStr = "";
                         nIndex = 0;
