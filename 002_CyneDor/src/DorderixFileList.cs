@@ -3157,7 +3157,7 @@ namespace CyneDor
             if (DISPLAY_MODE.MODE_LIST != m_nDisplayMode)
             {
                 // Content equal to the control height is how CalcViewParam marks that everything
-                // fits.
+                // fits, in list mode too.
                 if (m_nViewHeight == this.Height)
                 {
                     m_nViewOfset = 0;
@@ -3169,7 +3169,7 @@ namespace CyneDor
             }
             else
             {
-                if (m_nViewHeight == this.Height - m_rectTitleBar.Height)
+                if (m_nViewHeight == this.Height)
                 {
                     m_nViewOfset = 0;
                 }
