@@ -1263,7 +1263,7 @@ namespace CyneDor
                     LIST_ITEM l = m_listItems[i].Clone();
                     if (l.strFileName == strFileName)
                     {
-                        m_listItems.Remove(l);
+                        m_listItems.RemoveAt(i);
                         UpdateItemRect();
                         break;
                     }
