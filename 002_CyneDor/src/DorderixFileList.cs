@@ -2822,6 +2822,7 @@ namespace CyneDor
                         Rectangle rec2 = item.rectText;
                         Graphics ph = this.m_txtFileNameBox.CreateGraphics();
                         SizeF mysizef = ph.MeasureString(item.strFileName, this.m_txtFileNameBox.Font);
+                        ph.Dispose();
                         // The name's hit area is the measured name, capped at the date column
                         // minus 31 pixels, matching what Drawtext shows.
                         if (mysizef.Width > m_nModifyDateOffset - 31)
@@ -2889,6 +2890,7 @@ namespace CyneDor
                         Rectangle rec2 = item.rectText;
                         Graphics ph = this.m_txtFileNameBox.CreateGraphics();
                         SizeF mysizef = ph.MeasureString(item.strFileName, this.m_txtFileNameBox.Font);
+                        ph.Dispose();
                         if (mysizef.Width > m_nModifyDateOffset - 31)
                         {
                             rec2.Width = m_nModifyDateOffset - 31;
@@ -3224,6 +3226,7 @@ namespace CyneDor
             // opened.
             Graphics ph = this.m_txtFileNameBox.CreateGraphics();
             SizeF mysizef = ph.MeasureString(this.m_txtFileNameBox.Text, m_txtFileNameBox.Font);
+            ph.Dispose();
             if (DISPLAY_MODE.MODE_LIST == m_nDisplayMode)
             {
                 this.m_txtFileNameBox.Height = (int)mysizef.Height + 4;
