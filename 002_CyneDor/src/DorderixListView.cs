@@ -2731,6 +2731,8 @@ namespace CyneDor
                         ClearSelectedFile(GetSelectFileIndex());
                         m_listItems[nItem].m_bSelect = true;
                         m_bPreDragDropOut = true;
+                        // Unshifted again: the offsets are added once more below.
+                        rectItem = m_listItems[nItem].m_rectItem;
                         break;
                     }
                 }
