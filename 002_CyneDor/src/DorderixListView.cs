@@ -1629,7 +1629,7 @@ namespace CyneDor
                     if (DISPLAY_MODE.MODE_ICON == m_nDisplayMode || DISPLAY_MODE.MODE_LARGEICON == m_nDisplayMode)
                     {                       
                         // Icon rows use the same centred grid as RefreshItemCell.
-                        item.m_rectItem = new Rectangle(m_nItemWidth * (i % m_nColCount) + 2 + (Width - m_DorderixVscroll.nWidth - m_nColCount * m_nItemWidth) / 2,
+                        item.m_rectItem = new Rectangle(m_nItemWidth * (i % m_nColCount) + 2 + (Width - (m_bVScroll ? m_DorderixVscroll.nWidth : 0) - m_nColCount * m_nItemWidth) / 2,
                            m_nItemHeight * (i / m_nColCount) + 2, m_nItemWidth - 2, m_nItemHeight - 2);
                         item.UpdateCellRect(item.m_rectItem);                       
                     }
@@ -1664,7 +1664,7 @@ namespace CyneDor
                 Item item = m_listItems[nItem].Clone();
                 if (DISPLAY_MODE.MODE_ICON == m_nDisplayMode || DISPLAY_MODE.MODE_LARGEICON == m_nDisplayMode)
                 {                    
-                    item.m_rectItem = new Rectangle(m_nItemWidth * (nItem % m_nColCount) + 2 + (Width - m_DorderixVscroll.nWidth - m_nColCount * m_nItemWidth) / 2,
+                    item.m_rectItem = new Rectangle(m_nItemWidth * (nItem % m_nColCount) + 2 + (Width - (m_bVScroll ? m_DorderixVscroll.nWidth : 0) - m_nColCount * m_nItemWidth) / 2,
                        m_nItemHeight * (nItem / m_nColCount) + 2, m_nItemWidth - 2, m_nItemHeight - 2);
                     item.UpdateCellRect(item.m_rectItem);
                 }
