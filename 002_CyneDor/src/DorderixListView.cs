@@ -1877,7 +1877,12 @@ namespace CyneDor
                                 {
                                     return nOrder;
                                 }
-                                return nOrder * String.Compare(x.m_ItemInfo["MDate"], y.m_ItemInfo["MDate"]);
+                                // MDate holds seconds, so it is compared as a number; a value
+                                // that does not parse counts as 0, as it is shown.
+                                long lX, lY;
+                                long.TryParse(x.m_ItemInfo["MDate"], out lX);
+                                long.TryParse(y.m_ItemInfo["MDate"], out lY);
+                                return nOrder * lX.CompareTo(lY);
                             }
                             else
                             {
