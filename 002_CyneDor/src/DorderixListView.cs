@@ -2372,7 +2372,10 @@ namespace CyneDor
             }
             if (boderWidth != 0)
             {
-                e.Graphics.DrawRectangle(new Pen(Color.FromArgb(220, 220, 220)), 0, 0, Width - 1, Height - 1);
+                using (Pen pen = new Pen(Color.FromArgb(220, 220, 220)))
+                {
+                    e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
+                }
             }
             // Images are loaded for visible items only.
             int[] visibleIndex = GetVisableItemIdx();
@@ -2439,7 +2442,11 @@ namespace CyneDor
             {
                 fillColor = Color.FromArgb(255, 132, 132, 136);
             }
-            e.Graphics.FillPath(new SolidBrush(fillColor), path);
+            using (SolidBrush brush = new SolidBrush(fillColor))
+            {
+                e.Graphics.FillPath(brush, path);
+            }
+            path.Dispose();
         }
 
         private void DorderixDrawTitleBar(PaintEventArgs e)
@@ -2453,7 +2460,7 @@ namespace CyneDor
             ListHead head = m_listHead.Clone();
             head.m_rectHead.X += m_nHViewOfset;
             head.UpdateHeadCellRect(head.m_rectHead);
-            e.Graphics.FillRectangle(new SolidBrush(Color.White), head.m_rectHead.Left, head.m_rectHead.Top, head.m_rectHead.Width, head.m_rectHead.Height);
+            e.Graphics.FillRectangle(Brushes.White, head.m_rectHead.Left, head.m_rectHead.Top, head.m_rectHead.Width, head.m_rectHead.Height);
             for (int i = 0; i < head.m_listHeadCells.Count; i++)
             {
                 HeadCell cell = head.m_listHeadCells[i];
@@ -2473,8 +2480,14 @@ namespace CyneDor
                     fillColor = Color.FromArgb(0, 194, 220, 252);
                     borderColor = Color.FromArgb(0, 125, 162, 206);
                 }
-                e.Graphics.FillRectangle(new SolidBrush(fillColor), cell.m_rectHeadCell);
-                e.Graphics.DrawRectangle(new Pen(new SolidBrush(borderColor), 1f), cell.m_rectHeadCell);
+                using (SolidBrush brush = new SolidBrush(fillColor))
+                {
+                    e.Graphics.FillRectangle(brush, cell.m_rectHeadCell);
+                }
+                using (Pen pen = new Pen(borderColor, 1f))
+                {
+                    e.Graphics.DrawRectangle(pen, cell.m_rectHeadCell);
+                }
                 if (i == 0)
                 {
                     Rectangle rectText = new Rectangle(cell.m_rectHeadCell.X + 10, cell.m_rectHeadCell.Y, cell.m_rectHeadCell.Width, cell.m_rectHeadCell.Height);
@@ -2500,6 +2513,8 @@ namespace CyneDor
                     }
                 }
             }
+            linePen.Dispose();
+            font.Dispose();
         }
 
         private void CheckListColoumLineSelect(Point pointLocation)
