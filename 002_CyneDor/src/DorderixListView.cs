@@ -1196,7 +1196,7 @@ namespace CyneDor
         public Boolean UpdateListItem(int nRowNum, string strCellDesc, string strValue)
         {
             Boolean bOk = false;
-            m_listItems[nRowNum].ModifyInfoValue(strCellDesc, strValue);
+            bOk = m_listItems[nRowNum].ModifyInfoValue(strCellDesc, strValue);
             UpdateText(nRowNum);
             return bOk;
         }
