@@ -79,12 +79,12 @@ namespace CyneDor
         {
             if (!bHScrollBar)
             {
-                Rectangle ScrollArea = new Rectangle(rectUpBtn.X, rectUpBtn.Y + rectUpBtn.Height, nWidth, rectSlider.Y - rectUpBtn.Y);
+                Rectangle ScrollArea = new Rectangle(rectUpBtn.X, rectUpBtn.Y + rectUpBtn.Height, nWidth, rectSlider.Y - (rectUpBtn.Y + rectUpBtn.Height));
                 return ScrollArea;
             }
             else
             {
-                Rectangle ScrollArea = new Rectangle(rectUpBtn.X+rectUpBtn.Width, rectUpBtn.Y, rectSlider.X - rectUpBtn.X, nHeight);
+                Rectangle ScrollArea = new Rectangle(rectUpBtn.X+rectUpBtn.Width, rectUpBtn.Y, rectSlider.X - (rectUpBtn.X + rectUpBtn.Width), nHeight);
                 return ScrollArea;
             }
         }
