@@ -309,7 +309,7 @@ namespace CyneDor
 
         #region item
         /// <summary>
-        /// Cells are cloned through Cell.Clone and the info dictionary is copied. m_CellMap,
+        /// Cells are cloned through Cell.Clone and the info and cell-map dictionaries are copied.
         /// m_listDorderixButton and the spinner stay shared with the original.
         /// </summary>
         public Item Clone()
@@ -327,6 +327,7 @@ namespace CyneDor
             {
                 itemcell.m_ItemInfo.Add(info.Key, info.Value);
             }
+            itemcell.m_CellMap = new Dictionary<string, int>(this.m_CellMap);
 
             return itemcell;
         }
