@@ -447,6 +447,8 @@ namespace CyneDor
                     }
 
                     m_image = oriImage.GetThumbnailImage(nWid, nHei, null, System.IntPtr.Zero);
+                    // The thumbnail is a separate image, so the decoded original goes now.
+                    oriImage.Dispose();
 
                     fs.Close();
                     m_LastAccessTime = WinApi.GetTimeStamp();
