@@ -138,6 +138,7 @@ namespace CyneDor
         {
             bool bOver = false;
             bool bSearch = true;
+            int nRetry = 0;
 
             RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "开始对比目录" + strLocalPath);
 
@@ -190,10 +191,14 @@ namespace CyneDor
                 catch (Exception ex)
                 {
                     // Any failure, such as a locked directory, restarts the whole scan of this
-                    // directory at once. There is no delay and no retry limit, so a failure that
-                    // never clears keeps this loop running indefinitely.
+                    // directory after a short pause, at most 10 times; a directory that stays
+                    // inaccessible or is gone is then left out instead of spinning here.
                     RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, "目录被占用" + ex.ToString());
-                    bSearch = true;
+                    if (++nRetry < 10)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                        bSearch = true;
+                    }
                 }
             }
             
