@@ -30,6 +30,8 @@ namespace CyneDor
 		static Dictionary<string, FileWatcher> m_WatchBackupDirList = new Dictionary<string, FileWatcher>();
 		//保存自动备份文件的本地路径和备份日志
 		static Dictionary<string, List<string>> m_BackupDirList = new Dictionary<string, List<string>>();
+		//以上备份队列由扫描线程(10, 20)、界面和 TaskManage 同时改动, 改动和 CheckBackUpTask 的挑选都在此锁内
+		static object m_BackupListLock = new object();
 
 		static private int m_nTransmitLimit = 1;
 		static int m_nUpLoadingCount = 0;
@@ -345,6 +347,7 @@ namespace CyneDor
 					// m_nCurrentBackupIndex so that a directory already being backed up is not
 					// started again.
 					int no = 0;
+					lock (m_BackupListLock)
 					foreach(string strFileInfo in backuplist)
 					{
 						if (String.IsNullOrEmpty (strFileInfo))
@@ -685,6 +688,7 @@ namespace CyneDor
 			}
 			try{
 				//检测备份是否已经存在
+				lock (m_BackupListLock)
 				if (m_listWaitForBackupDir.Contains(strFileInfos[0]) && m_BackupDirList.ContainsKey(strFileInfos[0]) && m_BackupDirList[strFileInfos[0]].Count > 0
 				    || m_listFirstWaitForBackupDir.Contains(strFileInfos[0]) 
 				    || m_listWatcherBackupDir.Contains(strFileInfos[0]) && m_WatchBackupDirList[strFileInfos[0]].GetBackupList().Count>0)
@@ -707,6 +711,7 @@ namespace CyneDor
 		/// </summary>
 		public static void AddNewBackupFileToWait(string strBackupDirectory)
 		{
+			lock (m_BackupListLock)
 			if (!m_listFirstWaitForBackupDir.Contains(strBackupDirectory))
 			{
 				m_listFirstWaitForBackupDir.AddLast(strBackupDirectory);
@@ -780,6 +785,7 @@ namespace CyneDor
                     {
                         // The first time a directory is queued, the new list becomes its pending
                         // set. Later scans only add paths not already pending.
+                        lock (m_BackupListLock)
                         if (!m_listWaitForBackupDir.Contains(strFileInfos[0]) && m_taskAutoBackupTask.GetDirectory() != strFileInfos[0])
                         {
 						m_listWaitForBackupDir.AddLast(strFileInfos[0]);
@@ -854,9 +860,9 @@ namespace CyneDor
 					// dictionary keeps the first watcher stored for a path.
 					FileWatcher fw = new FileWatcher(strFileInfos[0]);
 					fw.WatcherStrat();
-					m_listWatcherBackupDir.AddLast (strFileInfos[0]);
+					lock (m_BackupListLock) m_listWatcherBackupDir.AddLast (strFileInfos[0]);
 					if (!m_WatchBackupDirList.ContainsKey (strFileInfos [0])) {
-						m_WatchBackupDirList.Add (strFileInfos [0], fw);
+						lock (m_BackupListLock) m_WatchBackupDirList.Add (strFileInfos [0], fw);
 					}
 
 				Thread.Sleep(100);
