@@ -856,14 +856,15 @@ namespace CyneDor
 						continue;
 					}
 
-					// The watcher is started before the directory is recorded as watched. The
-					// dictionary keeps the first watcher stored for a path.
-					FileWatcher fw = new FileWatcher(strFileInfos[0]);
-					fw.WatcherStrat();
-					lock (m_BackupListLock) m_listWatcherBackupDir.AddLast (strFileInfos[0]);
+					// The watcher is started before the directory is recorded as watched. A path
+					// gets one watcher: when its backup has taken it off the watched list, the
+					// stored watcher (and the files it collected) is used again.
 					if (!m_WatchBackupDirList.ContainsKey (strFileInfos [0])) {
+						FileWatcher fw = new FileWatcher(strFileInfos[0]);
+						fw.WatcherStrat();
 						lock (m_BackupListLock) m_WatchBackupDirList.Add (strFileInfos [0], fw);
 					}
+					lock (m_BackupListLock) m_listWatcherBackupDir.AddLast (strFileInfos[0]);
 
 				Thread.Sleep(100);
 				}

@@ -274,5 +274,37 @@ namespace CyneDor.Tests
                 Directory.Delete(strTmp, true);
             }
         }
+
+        /// <summary>本次运行日志的各行 (程序仍在写)</summary>
+        private static List<string> LogLines()
+        {
+            string strPath = (string)typeof(RuntimeLog).GetField("m_LogFilePath", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            using (StreamReader reader = new StreamReader(new FileStream(strPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                return reader.ReadToEnd().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+            }
+        }
+
+        [Fact]
+        public void AWatchedFolderKeepsOneWatcherAcrossItsBackups()
+        {
+            using (Session s = new Session())
+            {
+                string strDir = s.MakeFolder("Watched");
+                File.WriteAllText(Path.Combine(strDir, "a.txt"), "a");
+                Assert.Empty(AddFolder(s.Form, strDir));
+                Assert.True(Pump(() => s.BackedUp(Path.Combine(strDir, "a.txt")), 20));
+                // 监控到的新文件引起一次备份, 之后该文件夹再次登记为监控
+                File.WriteAllText(Path.Combine(strDir, "b.txt"), "b");
+                Assert.True(Pump(() => s.BackedUp(Path.Combine(strDir, "b.txt")), 20));
+                Pump(() => false, 1);
+
+                // 每个在跑的 watcher 为新文件记一行 "新增文件" 或 "文件修改"
+                string strNew = Path.Combine(strDir, "c.txt");
+                File.WriteAllText(strNew, "c");
+                Assert.True(Pump(() => s.BackedUp(strNew), 20));
+                Assert.Single(LogLines().Where(l => l.EndsWith("新增文件" + strNew) || l.EndsWith("文件修改" + strNew)));
+            }
+        }
     }
 }
