@@ -511,7 +511,7 @@ namespace CyneDor
 							// The file is opened and closed at once only to test whether another
 							// process holds it. A file that cannot be opened is skipped for this
 							// pass and picked up on a later scan.
-							FileStream fs = new FileStream(strFile,FileMode.Open);
+							FileStream fs = new FileStream(strFile,FileMode.Open,FileAccess.Read);
 							fs.Close();
 						}
 						catch(Exception)
@@ -550,7 +550,7 @@ namespace CyneDor
 					FileInfo fi = new FileInfo(strFileOrDirectory);
 					try{
 						nLastModifyTime = FileRequest.GetTimeStamp(fi.LastWriteTime);
-						FileStream fs = new FileStream(strFileOrDirectory,FileMode.Open);
+						FileStream fs = new FileStream(strFileOrDirectory,FileMode.Open,FileAccess.Read);
 						fs.Close();
 						if (nLastModifyTime > lastbackuptime)
 						{
@@ -626,7 +626,7 @@ namespace CyneDor
 				if (!found)
 				{						
 					try{
-						FileStream fs = new FileStream(strFile,FileMode.Open);
+						FileStream fs = new FileStream(strFile,FileMode.Open,FileAccess.Read);
 						fs.Close();
 
 						bNeedBackUp = true;

@@ -306,5 +306,32 @@ namespace CyneDor.Tests
                 Assert.Single(LogLines().Where(l => l.EndsWith("新增文件" + strNew) || l.EndsWith("文件修改" + strNew)));
             }
         }
+
+        [Fact]
+        public void FilesOthersOnlyReadAreStillListedForBackup()
+        {
+            string strTmp = TempDir();
+            string strReadOnly = Path.Combine(strTmp, "ro.txt");
+            string strOpen = Path.Combine(strTmp, "open.txt");
+            try
+            {
+                File.WriteAllText(strReadOnly, "read-only");
+                File.SetAttributes(strReadOnly, FileAttributes.ReadOnly);
+                File.WriteAllText(strOpen, "open in a viewer");
+                FileTransmit.InitConnect();
+                List<string> listNeed = new List<string>();
+                // 另一程序只读打开着它, 不许别人写
+                using (new FileStream(strOpen, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    FileTransmit.GetLocalFileLastEditTime(strTmp, 0, ref listNeed);
+                }
+                Assert.Equal(new[] { strOpen, strReadOnly }, listNeed.OrderBy(f => f, StringComparer.Ordinal));
+            }
+            finally
+            {
+                File.SetAttributes(strReadOnly, FileAttributes.Normal);
+                Directory.Delete(strTmp, true);
+            }
+        }
     }
 }
