@@ -267,11 +267,11 @@ namespace CyneDor
 		/*设置上传任务的 优先级*/
 		public static void PlaceUpLoadTaskToTheTop(int nIdx)
 		{
-			int taskid = m_listUpLoadOrder.ElementAt (nIdx);
-			FileTask.TaskStatus status = m_TaskUpLoad [taskid].GetTaskStatus ();
-
 			if (nIdx < m_listUpLoadOrder.Count)
 			{
+				int taskid = m_listUpLoadOrder.ElementAt (nIdx);
+				FileTask.TaskStatus status = m_TaskUpLoad [taskid].GetTaskStatus ();
+
 				for (int i = 0; i < m_listUpLoadOrder.Count; i++)
 				{
 					if (i == nIdx)
@@ -286,7 +286,7 @@ namespace CyneDor
 					SetUploadListPause(nIdx, false);
 				}
 
-				if (nIdx != m_listUpLoadOrder.Count - 1)
+				if (nIdx != 0)
 				{
 					m_listUpLoadOrder.Remove(taskid);
 					m_listUpLoadOrder.AddFirst(taskid);

@@ -333,5 +333,32 @@ namespace CyneDor.Tests
                 Directory.Delete(strTmp, true);
             }
         }
+
+        [Fact]
+        public void TheLastQueuedUploadMovesToTheTop()
+        {
+            string strTmp = TempDir();
+            List<int> listID = new List<int>();
+            try
+            {
+                int nBase = FileTransmit.GetUploadTaskListCount();
+                for (int i = 0; i < 3; i++)
+                {
+                    string strFile = Path.Combine(strTmp, i + ".txt");
+                    File.WriteAllText(strFile, "upload " + i);
+                    listID.Add(FileTransmit.AddUpLoadTask(FileFactory.Instance().CreateUploadFile(strFile, "/" + i + ".txt", WinApi.GetTimeStamp(), true)));
+                }
+                FileTransmit.PlaceUpLoadTaskToTheTop(nBase + 2);
+                Assert.Equal(listID[2], FileTransmit.GetUpLoadTaskIDByIndex(0));
+                // 队列之外的位置不改变顺序
+                FileTransmit.PlaceUpLoadTaskToTheTop(nBase + 3);
+                Assert.Equal(listID[2], FileTransmit.GetUpLoadTaskIDByIndex(0));
+            }
+            finally
+            {
+                listID.ForEach(n => FileTransmit.DeleteUploadTaskByTaskID(n));
+                Directory.Delete(strTmp, true);
+            }
+        }
     }
 }
