@@ -13,6 +13,7 @@ namespace CyneDor
     {
         private string WatcherDir;
         private List<string> BackupFileList = new List<string>();
+        private System.IO.FileSystemWatcher watcher; //留住 watcher, 否则回收后不再有事件
         public FileWatcher(string dir)
         {
             WatcherDir = dir;
@@ -27,9 +28,9 @@ namespace CyneDor
         {
             try
             {
-                // The watcher is held only in this local. Nothing here keeps a reference to it
-                // once the method returns.
-                System.IO.FileSystemWatcher watcher = new System.IO.FileSystemWatcher();
+                // The watcher is kept in a field, so it lives as long as this FileWatcher (which
+                // FileTransmit stores per folder) and is not collected while events are wanted.
+                watcher = new System.IO.FileSystemWatcher();
                 watcher.Path = WatcherDir;
                 watcher.Filter = "*.*";
                 watcher.Changed += new System.IO.FileSystemEventHandler(OnProcess);
