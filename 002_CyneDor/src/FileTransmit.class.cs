@@ -1127,6 +1127,7 @@ namespace CyneDor
                 m_TaskUpLoad.Remove(nTaskID);
 
                 m_listUpLoadOrder.Remove(nTaskID);
+                bRet = true;
 
                 m_MutexUpload.ReleaseMutex();
             }
@@ -1167,6 +1168,7 @@ namespace CyneDor
                 m_TaskUpLoad.Remove(nTaskID);
 
                 m_listUpLoadOrder.Remove(nTaskID);
+                bRet = true;
             }
 
             m_MutexUpload.ReleaseMutex();

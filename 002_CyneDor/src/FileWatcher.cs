@@ -153,10 +153,9 @@ namespace CyneDor
                 try
                 {
                     bSearch = false;
-                    // A directory that holds no files is itself added to the list. It is not
-                    // checked for duplicates, so each rescan adds it again.
+                    // A directory that holds no files is itself added to the list, once.
                     String[] arrayMyFileTemp = System.IO.Directory.GetFiles(strLocalPath);
-                    if (arrayMyFileTemp.Length == 0)
+                    if (arrayMyFileTemp.Length == 0 && !BackupFileList.Contains(strLocalPath))
                     {
                         BackupFileList.Add(strLocalPath);
                     }
