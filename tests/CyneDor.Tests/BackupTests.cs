@@ -360,5 +360,30 @@ namespace CyneDor.Tests
                 Directory.Delete(strTmp, true);
             }
         }
+
+        [Fact]
+        public void FoldersWaitingInTheSamePassAreAllBackedUp()
+        {
+            using (Session s = new Session())
+            {
+                // 等开机扫描结束, 之后被挤掉的备份不会再由它补上
+                FieldInfo first = typeof(FileTransmit).GetField("m_Firstautoback", BindingFlags.Static | BindingFlags.NonPublic);
+                Assert.True(Pump(() => !(bool)first.GetValue(null), 20));
+                int nHour = DateTime.Now.Hour;
+                SetHours(nHour == 0 ? 1 : 0, nHour == 0 ? 24 : nHour);
+                List<string> listFile = new List<string>();
+                foreach (string strName in new[] { "One", "Two", "Three" })
+                {
+                    string strDir = s.MakeFolder(strName);
+                    listFile.Add(Path.Combine(strDir, strName + ".txt"));
+                    File.WriteAllText(listFile.Last(), strName);
+                    Assert.Empty(AddFolder(s.Form, strDir));
+                }
+
+                // 三个文件夹都在等, 进入备份时段后一次只启动一个, 依次备份
+                SetHours(0, 24);
+                Assert.True(Pump(() => listFile.All(s.BackedUp), 30));
+            }
+        }
     }
 }
