@@ -1447,7 +1447,8 @@ namespace CyneDor
 
 			foreach (int nTaskID in arrTaskID)
 			{
-				if (m_TaskUpLoad.ContainsKey(nTaskID))
+				// 同一目标的两个任务 (同一文件上传两次) 只记顺序在前的一个; 否则 Add 抛出, 互斥量不再释放
+				if (m_TaskUpLoad.ContainsKey(nTaskID) && !dictRet.ContainsKey(m_TaskUpLoad[nTaskID].GetFileDestPath()))
 				{
 					// The value packs two numbers into one long: the task ID in the upper 32 bits
 					// and the current progress in the lower bits. For example, task 1001 at
