@@ -30,6 +30,8 @@ namespace CyneDor
 		static Dictionary<string, FileWatcher> m_WatchBackupDirList = new Dictionary<string, FileWatcher>();
 		//保存自动备份文件的本地路径和备份日志
 		static Dictionary<string, List<string>> m_BackupDirList = new Dictionary<string, List<string>>();
+		//以上备份队列由扫描线程(10, 20)、界面和 TaskManage 同时改动, 改动和 CheckBackUpTask 的挑选都在此锁内
+		static object m_BackupListLock = new object();
 
 		static private int m_nTransmitLimit = 1;
 		static int m_nUpLoadingCount = 0;
@@ -265,11 +267,11 @@ namespace CyneDor
 		/*设置上传任务的 优先级*/
 		public static void PlaceUpLoadTaskToTheTop(int nIdx)
 		{
-			int taskid = m_listUpLoadOrder.ElementAt (nIdx);
-			FileTask.TaskStatus status = m_TaskUpLoad [taskid].GetTaskStatus ();
-
 			if (nIdx < m_listUpLoadOrder.Count)
 			{
+				int taskid = m_listUpLoadOrder.ElementAt (nIdx);
+				FileTask.TaskStatus status = m_TaskUpLoad [taskid].GetTaskStatus ();
+
 				for (int i = 0; i < m_listUpLoadOrder.Count; i++)
 				{
 					if (i == nIdx)
@@ -284,7 +286,7 @@ namespace CyneDor
 					SetUploadListPause(nIdx, false);
 				}
 
-				if (nIdx != m_listUpLoadOrder.Count - 1)
+				if (nIdx != 0)
 				{
 					m_listUpLoadOrder.Remove(taskid);
 					m_listUpLoadOrder.AddFirst(taskid);
@@ -345,6 +347,7 @@ namespace CyneDor
 					// m_nCurrentBackupIndex so that a directory already being backed up is not
 					// started again.
 					int no = 0;
+					lock (m_BackupListLock)
 					foreach(string strFileInfo in backuplist)
 					{
 						if (String.IsNullOrEmpty (strFileInfo))
@@ -508,7 +511,7 @@ namespace CyneDor
 							// The file is opened and closed at once only to test whether another
 							// process holds it. A file that cannot be opened is skipped for this
 							// pass and picked up on a later scan.
-							FileStream fs = new FileStream(strFile,FileMode.Open);
+							FileStream fs = new FileStream(strFile,FileMode.Open,FileAccess.Read);
 							fs.Close();
 						}
 						catch(Exception)
@@ -547,7 +550,7 @@ namespace CyneDor
 					FileInfo fi = new FileInfo(strFileOrDirectory);
 					try{
 						nLastModifyTime = FileRequest.GetTimeStamp(fi.LastWriteTime);
-						FileStream fs = new FileStream(strFileOrDirectory,FileMode.Open);
+						FileStream fs = new FileStream(strFileOrDirectory,FileMode.Open,FileAccess.Read);
 						fs.Close();
 						if (nLastModifyTime > lastbackuptime)
 						{
@@ -623,7 +626,7 @@ namespace CyneDor
 				if (!found)
 				{						
 					try{
-						FileStream fs = new FileStream(strFile,FileMode.Open);
+						FileStream fs = new FileStream(strFile,FileMode.Open,FileAccess.Read);
 						fs.Close();
 
 						bNeedBackUp = true;
@@ -685,6 +688,7 @@ namespace CyneDor
 			}
 			try{
 				//检测备份是否已经存在
+				lock (m_BackupListLock)
 				if (m_listWaitForBackupDir.Contains(strFileInfos[0]) && m_BackupDirList.ContainsKey(strFileInfos[0]) && m_BackupDirList[strFileInfos[0]].Count > 0
 				    || m_listFirstWaitForBackupDir.Contains(strFileInfos[0]) 
 				    || m_listWatcherBackupDir.Contains(strFileInfos[0]) && m_WatchBackupDirList[strFileInfos[0]].GetBackupList().Count>0)
@@ -707,6 +711,7 @@ namespace CyneDor
 		/// </summary>
 		public static void AddNewBackupFileToWait(string strBackupDirectory)
 		{
+			lock (m_BackupListLock)
 			if (!m_listFirstWaitForBackupDir.Contains(strBackupDirectory))
 			{
 				m_listFirstWaitForBackupDir.AddLast(strBackupDirectory);
@@ -780,6 +785,7 @@ namespace CyneDor
                     {
                         // The first time a directory is queued, the new list becomes its pending
                         // set. Later scans only add paths not already pending.
+                        lock (m_BackupListLock)
                         if (!m_listWaitForBackupDir.Contains(strFileInfos[0]) && m_taskAutoBackupTask.GetDirectory() != strFileInfos[0])
                         {
 						m_listWaitForBackupDir.AddLast(strFileInfos[0]);
@@ -850,14 +856,15 @@ namespace CyneDor
 						continue;
 					}
 
-					// The watcher is started before the directory is recorded as watched. The
-					// dictionary keeps the first watcher stored for a path.
-					FileWatcher fw = new FileWatcher(strFileInfos[0]);
-					fw.WatcherStrat();
-					m_listWatcherBackupDir.AddLast (strFileInfos[0]);
+					// The watcher is started before the directory is recorded as watched. A path
+					// gets one watcher: when its backup has taken it off the watched list, the
+					// stored watcher (and the files it collected) is used again.
 					if (!m_WatchBackupDirList.ContainsKey (strFileInfos [0])) {
-						m_WatchBackupDirList.Add (strFileInfos [0], fw);
+						FileWatcher fw = new FileWatcher(strFileInfos[0]);
+						fw.WatcherStrat();
+						lock (m_BackupListLock) m_WatchBackupDirList.Add (strFileInfos [0], fw);
 					}
+					lock (m_BackupListLock) m_listWatcherBackupDir.AddLast (strFileInfos[0]);
 
 				Thread.Sleep(100);
 				}
@@ -1120,6 +1127,7 @@ namespace CyneDor
                 m_TaskUpLoad.Remove(nTaskID);
 
                 m_listUpLoadOrder.Remove(nTaskID);
+                bRet = true;
 
                 m_MutexUpload.ReleaseMutex();
             }
@@ -1160,6 +1168,7 @@ namespace CyneDor
                 m_TaskUpLoad.Remove(nTaskID);
 
                 m_listUpLoadOrder.Remove(nTaskID);
+                bRet = true;
             }
 
             m_MutexUpload.ReleaseMutex();
@@ -1438,7 +1447,8 @@ namespace CyneDor
 
 			foreach (int nTaskID in arrTaskID)
 			{
-				if (m_TaskUpLoad.ContainsKey(nTaskID))
+				// 同一目标的两个任务 (同一文件上传两次) 只记顺序在前的一个; 否则 Add 抛出, 互斥量不再释放
+				if (m_TaskUpLoad.ContainsKey(nTaskID) && !dictRet.ContainsKey(m_TaskUpLoad[nTaskID].GetFileDestPath()))
 				{
 					// The value packs two numbers into one long: the task ID in the upper 32 bits
 					// and the current progress in the lower bits. For example, task 1001 at

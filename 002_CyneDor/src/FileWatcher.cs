@@ -13,6 +13,7 @@ namespace CyneDor
     {
         private string WatcherDir;
         private List<string> BackupFileList = new List<string>();
+        private System.IO.FileSystemWatcher watcher; //留住 watcher, 否则回收后不再有事件
         public FileWatcher(string dir)
         {
             WatcherDir = dir;
@@ -27,9 +28,9 @@ namespace CyneDor
         {
             try
             {
-                // The watcher is held only in this local. Nothing here keeps a reference to it
-                // once the method returns.
-                System.IO.FileSystemWatcher watcher = new System.IO.FileSystemWatcher();
+                // The watcher is kept in a field, so it lives as long as this FileWatcher (which
+                // FileTransmit stores per folder) and is not collected while events are wanted.
+                watcher = new System.IO.FileSystemWatcher();
                 watcher.Path = WatcherDir;
                 watcher.Filter = "*.*";
                 watcher.Changed += new System.IO.FileSystemEventHandler(OnProcess);
@@ -138,6 +139,7 @@ namespace CyneDor
         {
             bool bOver = false;
             bool bSearch = true;
+            int nRetry = 0;
 
             RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "开始对比目录" + strLocalPath);
 
@@ -151,10 +153,9 @@ namespace CyneDor
                 try
                 {
                     bSearch = false;
-                    // A directory that holds no files is itself added to the list. It is not
-                    // checked for duplicates, so each rescan adds it again.
+                    // A directory that holds no files is itself added to the list, once.
                     String[] arrayMyFileTemp = System.IO.Directory.GetFiles(strLocalPath);
-                    if (arrayMyFileTemp.Length == 0)
+                    if (arrayMyFileTemp.Length == 0 && !BackupFileList.Contains(strLocalPath))
                     {
                         BackupFileList.Add(strLocalPath);
                     }
@@ -190,10 +191,14 @@ namespace CyneDor
                 catch (Exception ex)
                 {
                     // Any failure, such as a locked directory, restarts the whole scan of this
-                    // directory at once. There is no delay and no retry limit, so a failure that
-                    // never clears keeps this loop running indefinitely.
+                    // directory after a short pause, at most 10 times; a directory that stays
+                    // inaccessible or is gone is then left out instead of spinning here.
                     RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, "目录被占用" + ex.ToString());
-                    bSearch = true;
+                    if (++nRetry < 10)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                        bSearch = true;
+                    }
                 }
             }
             

@@ -274,5 +274,116 @@ namespace CyneDor.Tests
                 Directory.Delete(strTmp, true);
             }
         }
+
+        /// <summary>本次运行日志的各行 (程序仍在写)</summary>
+        private static List<string> LogLines()
+        {
+            string strPath = (string)typeof(RuntimeLog).GetField("m_LogFilePath", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            using (StreamReader reader = new StreamReader(new FileStream(strPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                return reader.ReadToEnd().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+            }
+        }
+
+        [Fact]
+        public void AWatchedFolderKeepsOneWatcherAcrossItsBackups()
+        {
+            using (Session s = new Session())
+            {
+                string strDir = s.MakeFolder("Watched");
+                File.WriteAllText(Path.Combine(strDir, "a.txt"), "a");
+                Assert.Empty(AddFolder(s.Form, strDir));
+                Assert.True(Pump(() => s.BackedUp(Path.Combine(strDir, "a.txt")), 20));
+                // 监控到的新文件引起一次备份, 之后该文件夹再次登记为监控
+                File.WriteAllText(Path.Combine(strDir, "b.txt"), "b");
+                Assert.True(Pump(() => s.BackedUp(Path.Combine(strDir, "b.txt")), 20));
+                Pump(() => false, 1);
+
+                // 每个在跑的 watcher 为新文件记一行 "新增文件" 或 "文件修改"
+                string strNew = Path.Combine(strDir, "c.txt");
+                File.WriteAllText(strNew, "c");
+                Assert.True(Pump(() => s.BackedUp(strNew), 20));
+                Assert.Single(LogLines().Where(l => l.EndsWith("新增文件" + strNew) || l.EndsWith("文件修改" + strNew)));
+            }
+        }
+
+        [Fact]
+        public void FilesOthersOnlyReadAreStillListedForBackup()
+        {
+            string strTmp = TempDir();
+            string strReadOnly = Path.Combine(strTmp, "ro.txt");
+            string strOpen = Path.Combine(strTmp, "open.txt");
+            try
+            {
+                File.WriteAllText(strReadOnly, "read-only");
+                File.SetAttributes(strReadOnly, FileAttributes.ReadOnly);
+                File.WriteAllText(strOpen, "open in a viewer");
+                FileTransmit.InitConnect();
+                List<string> listNeed = new List<string>();
+                // 另一程序只读打开着它, 不许别人写
+                using (new FileStream(strOpen, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    FileTransmit.GetLocalFileLastEditTime(strTmp, 0, ref listNeed);
+                }
+                Assert.Equal(new[] { strOpen, strReadOnly }, listNeed.OrderBy(f => f, StringComparer.Ordinal));
+            }
+            finally
+            {
+                File.SetAttributes(strReadOnly, FileAttributes.Normal);
+                Directory.Delete(strTmp, true);
+            }
+        }
+
+        [Fact]
+        public void TheLastQueuedUploadMovesToTheTop()
+        {
+            string strTmp = TempDir();
+            List<int> listID = new List<int>();
+            try
+            {
+                int nBase = FileTransmit.GetUploadTaskListCount();
+                for (int i = 0; i < 3; i++)
+                {
+                    string strFile = Path.Combine(strTmp, i + ".txt");
+                    File.WriteAllText(strFile, "upload " + i);
+                    listID.Add(FileTransmit.AddUpLoadTask(FileFactory.Instance().CreateUploadFile(strFile, "/" + i + ".txt", WinApi.GetTimeStamp(), true)));
+                }
+                FileTransmit.PlaceUpLoadTaskToTheTop(nBase + 2);
+                Assert.Equal(listID[2], FileTransmit.GetUpLoadTaskIDByIndex(0));
+                // 队列之外的位置不改变顺序
+                FileTransmit.PlaceUpLoadTaskToTheTop(nBase + 3);
+                Assert.Equal(listID[2], FileTransmit.GetUpLoadTaskIDByIndex(0));
+            }
+            finally
+            {
+                listID.ForEach(n => FileTransmit.DeleteUploadTaskByTaskID(n));
+                Directory.Delete(strTmp, true);
+            }
+        }
+
+        [Fact]
+        public void FoldersWaitingInTheSamePassAreAllBackedUp()
+        {
+            using (Session s = new Session())
+            {
+                // 等开机扫描结束, 之后被挤掉的备份不会再由它补上
+                FieldInfo first = typeof(FileTransmit).GetField("m_Firstautoback", BindingFlags.Static | BindingFlags.NonPublic);
+                Assert.True(Pump(() => !(bool)first.GetValue(null), 20));
+                int nHour = DateTime.Now.Hour;
+                SetHours(nHour == 0 ? 1 : 0, nHour == 0 ? 24 : nHour);
+                List<string> listFile = new List<string>();
+                foreach (string strName in new[] { "One", "Two", "Three" })
+                {
+                    string strDir = s.MakeFolder(strName);
+                    listFile.Add(Path.Combine(strDir, strName + ".txt"));
+                    File.WriteAllText(listFile.Last(), strName);
+                    Assert.Empty(AddFolder(s.Form, strDir));
+                }
+
+                // 三个文件夹都在等, 进入备份时段后一次只启动一个, 依次备份
+                SetHours(0, 24);
+                Assert.True(Pump(() => listFile.All(s.BackedUp), 30));
+            }
+        }
     }
 }
