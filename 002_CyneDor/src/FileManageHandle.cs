@@ -415,7 +415,7 @@ namespace CyneDor
                 try
                 {
                     System.Drawing.Image oriImage = null;
-                    fs = System.IO.File.Open(FileFullPath(), System.IO.FileMode.Open);
+                    fs = System.IO.File.Open(FileFullPath(), System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     oriImage = System.Drawing.Image.FromStream(fs);
 
                     int nWid = 80;
