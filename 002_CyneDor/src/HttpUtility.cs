@@ -301,11 +301,11 @@ namespace CyneDor
                     stream.Write(data, 0, data.Length);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                // A failure while writing the body returns the exception message as if it were the
-                // response text. Callers cannot tell the two apart by type.
-                return e.Message;
+                // A failure while writing the body returns null, as a request without a response
+                // does.
+                return null;
             }
 
             return HttpRequest(req, onComplete);
@@ -334,6 +334,7 @@ namespace CyneDor
             catch (Exception e)
             {
                 RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, "class [" + MethodBase.GetCurrentMethod().DeclaringType.FullName + "] -- Funcation : [" + MethodBase.GetCurrentMethod().Name + " Line:" + new StackTrace(new StackFrame(true)).GetFrame(0).GetFileLineNumber() + "] : " + e.Message);
+                return null;
             }
 
             return HttpStream(req);
@@ -344,9 +345,8 @@ namespace CyneDor
             if (string.IsNullOrEmpty(url)) return null;
             UrlCheck(ref url, false);
 
-            // Only the local param is changed. It is never added to the request URL, so query
-            // values passed here are not sent.
-            if (!string.IsNullOrEmpty(param)) param = (param.StartsWith("?")) ? (param + param) : (param + "?" + param);
+            // The query is appended to the URL, with a '?' added when param lacks one.
+            if (!string.IsNullOrEmpty(param)) url = (param.StartsWith("?")) ? (url + param) : (url + "?" + param);
 
             ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(CheckValidationResult);
             System.GC.Collect();
@@ -364,7 +364,7 @@ namespace CyneDor
             if (string.IsNullOrEmpty(url)) return null;
             UrlCheck(ref url, bHttps);
 
-            if (!string.IsNullOrEmpty(param)) param = (param.StartsWith("?")) ? (param + param) : (param + "?" + param);
+            if (!string.IsNullOrEmpty(param)) url = (param.StartsWith("?")) ? (url + param) : (url + "?" + param);
 
             HttpWebRequest req = WebRequest.Create(url) as HttpWebRequest;
             req.Method = "GET";
@@ -557,7 +557,7 @@ namespace CyneDor
 
         /// <summary>
         /// Returns the version text found on the download page, or an empty string when it matches
-        /// the local version or on any error.
+        /// the local version, when the page has no version label, or on any error.
         /// </summary>
         public static string CheckVersion()
         {
@@ -571,10 +571,10 @@ namespace CyneDor
                 Version flyV = new Version(Application.ProductVersion);
                 strLcVersion = flyV.ToString();
                 strLcVersion = strLcVersion.Substring(0, 5);
-                WebClient oWebClient = new WebClient();
-                System.IO.Stream oStream = oWebClient.OpenRead(strURL);
+                using WebClient oWebClient = new WebClient();
+                using System.IO.Stream oStream = oWebClient.OpenRead(strURL);
                 System.Text.Encoding oEncoding = System.Text.Encoding.UTF8;
-                System.IO.StreamReader oStreamReader = new System.IO.StreamReader(oStream, oEncoding);
+                using System.IO.StreamReader oStreamReader = new System.IO.StreamReader(oStream, oEncoding);
                 sHTMLCode = oStreamReader.ReadToEnd();
                 oStreamReader.Close();
                 oStream.Close();
@@ -593,10 +593,9 @@ namespace CyneDor
                 }
                 else
                 {
-                    // When the label is not found, the page is fetched again recursively with no
-                    // limit. It stops only on a match or on an exception such as a network error
-                    // or stack overflow.
-                    strVersion = CheckVersion();
+                    // When the label is not found there is no version to report; fetching the
+                    // same page again would not find it either.
+                    strVersion = "";
                 }
             }
             catch (Exception ex)

@@ -135,5 +135,27 @@ namespace CyneDor.Tests
             Assert.False(DataInfo.ExistBackUpFile("/c.bin"));
             Assert.Equal(0, DataInfo.GetFileMTime("/c.bin"));
         }
+
+        [Fact]
+        public void GetRequestsSendTheirQuery()
+        {
+            using (DeviceStandIn device = Device())
+            {
+                Reset();
+                // without its query the request goes to "/" and is sent on to the /explorer/ page
+                Assert.Equal("{\"code\":false,\"data\":\"\"}", HttpUtility.Get(IP + "/", "user/accessToken"));
+                using (StreamReader reader = new StreamReader(HttpUtility.GetStream(IP + "/", "?user/accessToken", false)))
+                {
+                    Assert.Equal("{\"code\":false,\"data\":\"\"}", reader.ReadToEnd());
+                }
+            }
+        }
+
+        [Fact]
+        public void PostToUnreachableDeviceGivesNoReply()
+        {
+            Reset();
+            Assert.Null(HttpUtility.Post(IP + ":1/api/login", "{}"));
+        }
     }
 }
