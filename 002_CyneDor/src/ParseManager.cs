@@ -25,12 +25,12 @@ namespace CyneDor
                 int nOver = strHttpResult.IndexOf("]", nStart + 1);
                 // 查找多重目录情景
                 int nIndex = strHttpResult.IndexOf("[", nStart + 1);
-                // A nested '[' found before the current ']' means an inner list. The end then
-                // moves to the next ']' until no '[' comes before it. For "[ [a], [b] ]" the end
-                // lands on the outer ']'.
+                // Each nested '[' found before the current ']' means an inner list. The end then
+                // moves to the next ']' and the search to the next '[', until no '[' comes before
+                // the end. For "[ [a], [[b]] ]" the end lands on the outer ']'.
                 while (nIndex != -1 && nIndex < nOver)
                 {
-                    nIndex = strHttpResult.IndexOf("[", nOver + 1);
+                    nIndex = strHttpResult.IndexOf("[", nIndex + 1);
                     nOver = strHttpResult.IndexOf("]", nOver + 1);
                 }
                 // The result starts with the opening '[' and stops before the matching ']'. So "k:
@@ -56,10 +56,11 @@ namespace CyneDor
                     nIndexEnd = strSections.IndexOf("}", nOver + 1); // 以右括号为作为结束
                     int nIndex = strSections.IndexOf("{", nOver + 1);
                     // Same nesting rule as ParseKeySection, with braces. Each inner '{' pushes the
-                    // end to the next '}', so an object holding child objects stays one section.
+                    // end to the next '}', so an object holding child objects, at any depth, stays
+                    // one section.
                     while (nIndex != -1 && nIndex < nIndexEnd)
                     {
-                        nIndex = strSections.IndexOf("{", nIndexEnd + 1);
+                        nIndex = strSections.IndexOf("{", nIndex + 1);
                         nIndexEnd = strSections.IndexOf("}", nIndexEnd + 1);
                     }
                     // Each section keeps its leading '{' and drops its closing '}'. This does not
@@ -677,7 +678,8 @@ namespace CyneDor
                 int indexS = 0;
                 int indexO = 0;
 
-                if (values.Length == 0)
+                // A piece without ':' (part of an array or of a value with a comma) is skipped.
+                if (values.Length < 2)
                 {
                     continue;
                 }
@@ -1207,10 +1209,10 @@ namespace CyneDor
                             info.SetModel(model);
                         }
                         // active and uuid_type are unquoted numbers. A missing value makes
-                        // int.Parse throw, and the device info is still stored with uuid left
-                        // unset.
-                        info.SetActive(int.Parse(active));
+                        // int.Parse throw, and the device info is still stored with the fields
+                        // after it unset; the uuid is set first so that it is kept.
                         info.SetUUid(uuid);
+                        info.SetActive(int.Parse(active));
                         info.SetUUidType(int.Parse(uuid_type));
                     }
                     catch (Exception ex)
@@ -1267,7 +1269,8 @@ namespace CyneDor
                                 // The children block is masked out so that the "path" lookup
                                 // cannot pick up a child folder's path. It finds the entry's own
                                 // path.
-                                string strtemp = str.Replace(strchild, "*");  //获取到section串strchild，并将这个串替换成*
+                                // An entry without children has nothing to mask.
+                                string strtemp = string.IsNullOrEmpty(strchild) ? str : str.Replace(strchild, "*");  //获取到section串strchild，并将这个串替换成*
                                 string strValue = ParseKeyValue("path", strtemp); //主要是获取这个*，就是现在的path
                                 strValue = strValue.Replace("\\", "");  
                                 DataInfo.g_strMyDocumentPath = strValue;
@@ -1307,7 +1310,7 @@ namespace CyneDor
                             if (strName.Equals("Home"))
                             {
                                 string strchild = ParseKeySection("children", str); //获取到section串
-                                string strtemp = str.Replace(strchild, "*");  //获取到section串strchild，并将这个串替换成*
+                                string strtemp = string.IsNullOrEmpty(strchild) ? str : str.Replace(strchild, "*");  //获取到section串strchild，并将这个串替换成*
                                 string strValue = ParseKeyValue("path", strtemp); //主要是获取这个*，就是现在的path
                                 strValue = strValue.Replace("\\", "");
                                 DataInfo.g_strMyDocumentPath = strValue;

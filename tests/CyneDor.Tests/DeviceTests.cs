@@ -157,5 +157,39 @@ namespace CyneDor.Tests
             Reset();
             Assert.Null(HttpUtility.Post(IP + ":1/api/login", "{}"));
         }
+
+        [Fact]
+        public void TreeListGivesMyDocumentPath()
+        {
+            Reset();
+            // children with children, the entry's own path after them
+            ParseManager.ParseTreeList("{\"code\":true,\"data\":[{\"name\":\"我的文档\",\"children\":[{\"name\":\"a\",\"children\":[{\"name\":\"b\","
+                + "\"children\":[{\"name\":\"c\",\"path\":\"/a/b/c/\"}],\"path\":\"/a/b/\"}],\"path\":\"/a/\"}],\"path\":\"/\"}]}");
+            Assert.Equal("/", DataInfo.g_strMyDocumentPath);
+
+            Reset();
+            // an entry without children
+            ParseManager.ParseTreeList("{\"code\":true,\"data\":[{\"name\":\"我的文档\",\"type\":\"folder\",\"path\":\"/\"}]}");
+            Assert.Equal("/", DataInfo.g_strMyDocumentPath);
+        }
+
+        [Fact]
+        public void FileMoveReplyWithArrayIsParsed()
+        {
+            Assert.Equal(ERR_CODE.OPERATION_SUCCESS, ParseManager.ParseFileMoveInfo("{\"code\": 0, \"data\": [\"/a.txt\", \"/b.txt\"]}"));
+        }
+
+        [Fact]
+        public void DeviceInfoWithoutActiveKeepsItsUuid()
+        {
+            Reset();
+            DataInfo.g_IsRemote = true;     // 不写 Device.ini
+            WorkCmd cmd = new WorkCmd { cmdType = CmdType.CONFIG, actionType = ACTION_TYPE.GET_DEV_INFO,
+                strRet = "{\"Bios\":\"V1.0.0\",\"Serial_Number\":\"SN202TEST\",\"Model\":\"M\",\"Version\":\"V2.0.2\",\"uuid\":\"UUID-NOACTIVE\"}" };
+            ParseManager.ParseHttpBody(cmd);
+            DataInfo.g_IsRemote = false;
+            Assert.Equal(ERR_CODE.OPERATION_SUCCESS, cmd.errType);
+            Assert.Equal("UUID-NOACTIVE", DataInfo.g_strUUid);
+        }
     }
 }
