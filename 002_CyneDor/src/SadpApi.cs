@@ -33,7 +33,8 @@ namespace CyneDor
         private static extern bool SADP_Clearup();
         /// <summary>
         /// Every accepted device of the current search, in the order found. Each StartSearch clears
-        /// it.
+        /// it. The native callback thread adds to it while the UI thread reads it, so it is changed
+        /// and read only under its lock; readers enumerate the copy GetDeviceList makes.
         /// </summary>
         static List<DeviceInfo> m_listDevice = new List<DeviceInfo>();
         static PDEVICE_FIND_CALLBACK p = new PDEVICE_FIND_CALLBACK(SadpDataCallBack);
@@ -48,7 +49,7 @@ namespace CyneDor
         {
             bool bRet = false;
             //开始搜索设备
-            m_listDevice.Clear();
+            lock (m_listDevice) m_listDevice.Clear();
             DeviceInfo device = null;
             // ConcurrentQueue has no Clear on .NET Framework, so it is emptied by dequeuing.
             while (m_queDevice.TryDequeue(out device)) 
@@ -117,6 +118,7 @@ namespace CyneDor
             device.m_nHttpPort = _pDevInfo.wHttpPort;
             // A zero byActivated counts as active.
             device.m_bActived = _pDevInfo.byActivated == 0;
+            lock (m_listDevice)
             if(!Contians(device.m_strSerialNo))
             {
                 // && binds tighter than ||, so a "202" description is kept for any device type,
@@ -138,7 +140,7 @@ namespace CyneDor
         {
             string strIP = "";
             RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "搜索局域网IP：" + m_listDevice.Count.ToString());
-            foreach (DeviceInfo info in m_listDevice)
+            foreach (DeviceInfo info in GetDeviceList())
             {
                 RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, info.m_strSerialNo);
                 {
@@ -187,6 +189,7 @@ namespace CyneDor
                 return null;
             }
             DeviceInfo device = new DeviceInfo();
+            lock (m_listDevice)
             if (nIdx < m_listDevice.Count) 
             { 
                 //同步返回数据
@@ -209,7 +212,7 @@ namespace CyneDor
             List<DeviceInfo> info = new List<DeviceInfo>();
             List<DeviceInfo> inactive = new List<DeviceInfo>();
             DeviceInfo device = new DeviceInfo();
-            foreach(DeviceInfo it in m_listDevice)
+            foreach(DeviceInfo it in GetDeviceList())
             {
                 if(it.m_bActived)
                 {
@@ -244,7 +247,7 @@ namespace CyneDor
             //用于分开返回激活和没有激活的设备
             List<DeviceInfo> info = new List<DeviceInfo>();
             List<DeviceInfo> inactive = new List<DeviceInfo>();
-            foreach (DeviceInfo it in m_listDevice)
+            foreach (DeviceInfo it in GetDeviceList())
             {
                 if (it.m_bActived)
                 {
@@ -266,11 +269,12 @@ namespace CyneDor
         }
 
         /// <summary>
-        /// Returns the internal list itself. Caller changes affect it, and StartSearch clears it.
+        /// Returns a copy of the list, taken under its lock; later finds and StartSearch do not
+        /// change it.
         /// </summary>
         public static List<DeviceInfo> GetDeviceList()
         {
-            return m_listDevice;
+            lock (m_listDevice) return new List<DeviceInfo>(m_listDevice);
         }
         /// <summary>
         /// Drains the queue, so each device is returned by only one call.

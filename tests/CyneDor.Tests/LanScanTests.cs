@@ -2,7 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using CyneDor;
 using CyneDor.Controls;
@@ -173,6 +177,44 @@ namespace CyneDor.Tests
 
                 Assert.True(bEnabledAfterBack);
                 Assert.Equal(DialogResult.Cancel, login.GetDialogResult());
+            }
+        }
+
+        /// <summary>
+        /// Devices reported on the SADP library's own thread while the list is read, as the search page's
+        /// timer reads it: one test responder answers the inquiry for 200 devices.
+        /// </summary>
+        [Fact]
+        public void DevicesFoundWhileTheListIsReadAreAllListed()
+        {
+            const int N = 200;
+            using (UdpClient devices = new UdpClient(new IPEndPoint(IPAddress.Parse(IP), 37119)))
+            {
+                Environment.SetEnvironmentVariable("SADP_ADDRESS", IP + ":37119");
+                Thread answer = new Thread(() =>
+                {
+                    IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                    if (!devices.Client.Poll(10000000, SelectMode.SelectRead))
+                    {
+                        return;
+                    }
+                    devices.Receive(ref from);
+                    for (int i = 0; i < N; i++)
+                    {
+                        byte[] data = Encoding.ASCII.GetBytes("serial=SNRACE" + i + "\nipv4=" + IP + "\ndesc=CyneDor-H202\nactivated=1\n");
+                        devices.Send(data, data.Length, from);
+                        Thread.Sleep(i % 10 == 0 ? 1 : 0);
+                    }
+                });
+                answer.Start();
+                SadpApi.StartSearch();
+                // read without pause, as a busy page would
+                Stopwatch watch = Stopwatch.StartNew();
+                while (SadpApi.GetActiveDeviceList(true).Count < N && watch.Elapsed.TotalSeconds < 10)
+                {
+                }
+                Assert.Equal(N, SadpApi.GetDeviceList().Select(d => d.m_strSerialNo).Distinct().Count());
+                answer.Join();
             }
         }
     }
