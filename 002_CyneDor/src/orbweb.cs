@@ -257,13 +257,23 @@ namespace CyneDor
             {
                 Process[] myProcesses = System.Diagnostics.Process.GetProcesses();
                 foreach (Process myProcess in myProcesses)
+                using (myProcess)   // 每个进程对象用完即释放
                 {
                     // Matches the process name without its extension, ignoring case, and kills
                     // every match, not only the one this instance started.
                     if (myProcess.ProcessName.Equals(exename, StringComparison.CurrentCultureIgnoreCase))
                     {
-                        myProcess.Kill();
-                        RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "关闭进程:" + exename);
+                        // A process that cannot be killed (exited meanwhile, no rights) does not
+                        // stop the others.
+                        try
+                        {
+                            myProcess.Kill();
+                            RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "关闭进程:" + exename);
+                        }
+                        catch (Exception ex)
+                        {
+                            RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "关闭进程异常:" + ex.ToString());
+                        }
                     }
                 }
             }
@@ -286,7 +296,11 @@ namespace CyneDor
 
         public void closeexe()
         {
-            m_progOrbweb.Kill();
+            // Nothing to end when no client was started here or it has already exited.
+            if (m_progOrbweb != null && !m_progOrbweb.HasExited)
+            {
+                m_progOrbweb.Kill();
+            }
         }
         #endregion
 

@@ -183,5 +183,11 @@ namespace CyneDor.Tests
             Assert.Equal(strMessage, m_strAnswer);
             Assert.Equal(DialogResult.Cancel, result);
         }
+
+        [Fact]
+        public void CloseexeWithoutAStartedClientDoesNothing()
+        {
+            new orbweb().closeexe();
+        }
     }
 }
