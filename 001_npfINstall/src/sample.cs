@@ -34,9 +34,10 @@ namespace npfINstall
 
 
             // The second argument is the install-capture-driver flag; 1 asks the native service to
-            // install it while starting. The delegate is created inline and only the native side
-            // holds it, so it must stay alive until SADP_Stop returns.
-            var started =SADP_Start_V30(new PDEVICE_FIND_CALLBACK(SadpDataCallBack),1,IntPtr.Zero);
+            // install it while starting. The native side holds the delegate, so the local keeps it
+            // alive (GC.KeepAlive below) until SADP_Stop returns.
+            PDEVICE_FIND_CALLBACK callBack = new PDEVICE_FIND_CALLBACK(SadpDataCallBack);
+            var started =SADP_Start_V30(callBack,1,IntPtr.Zero);
             if (started)
             {
                 // Only success is reported; a failed start prints nothing.
@@ -47,6 +48,7 @@ namespace npfINstall
             // install is tied to the start call, not to device discovery.
             Thread.Sleep(100);
             SADP_Stop();    //调用停止SADP服务
+            GC.KeepAlive(callBack);
         }
 
 
