@@ -175,5 +175,48 @@ namespace CyneDor.Tests
                 Assert.Equal(DialogResult.Cancel, login.GetDialogResult());
             }
         }
+
+        /// <summary>A click on the listed card ticks it, and GetCheckState/SetCheck follow the tick the page reads.</summary>
+        [Fact]
+        public void CardCheckStateFollowsClickAndSetCheck()
+        {
+            // 失败时也关掉扫描窗口, 免得它的定时器取走下一个用例的设备
+            DeviceSearchPage page;
+            using (LoginForm login = new LoginForm())
+            using (LANScanMainForm form = OpenScan(login, out page))
+            {
+                Assert.True(Pump(() => page.Controls.OfType<DorderixCheckBoxMultiItem>().Any(), 2));
+                DorderixCheckBoxMultiItem card = page.Controls.OfType<DorderixCheckBoxMultiItem>().Single();
+                MouseEventArgs me = new MouseEventArgs(MouseButtons.Left, 1, card.m_rectSelect.X + 2, card.m_rectSelect.Y + 2, 0);
+                Raise(card, "OnMouseDown", me);
+                Raise(card, "OnMouseClick", me);
+                Raise(card, "OnMouseUp", me);
+                DeviceInfo info = null;
+                Assert.True(page.GetCheckedDevice(ref info));
+                Assert.Equal(CheckState.Checked, card.GetCheckState());
+
+                // 调用方取消勾选: 页面不再有勾选的设备
+                Assert.Equal(CheckState.Checked, card.SetCheck(CheckState.Unchecked));
+                Assert.False(page.GetCheckedDevice(ref info));
+                Assert.Equal(CheckState.Unchecked, card.GetCheckState());
+                card.SetCheck(CheckState.Checked);
+                Assert.True(page.GetCheckedDevice(ref info));
+            }
+        }
+
+        /// <summary>The colours DeviceItem gives the card before it loads are the ones it keeps.</summary>
+        [Fact]
+        public void CardKeepsColoursSetBeforeLoad()
+        {
+            DeviceSearchPage page;
+            using (LoginForm login = new LoginForm())
+            using (LANScanMainForm form = OpenScan(login, out page))
+            {
+                Assert.True(Pump(() => page.Controls.OfType<DorderixCheckBoxMultiItem>().Any(c => c.Created), 2));
+                Application.DoEvents();
+                DorderixCheckBoxMultiItem card = page.Controls.OfType<DorderixCheckBoxMultiItem>().Single();
+                Assert.Equal(System.Drawing.Color.FromArgb(51, 51, 51), card.TextForeColor);
+            }
+        }
     }
 }

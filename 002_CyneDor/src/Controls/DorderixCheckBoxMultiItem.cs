@@ -149,7 +149,7 @@ namespace CyneDor.Controls
         }
         [System.ComponentModel.Category("文字")]
         [System.ComponentModel.Description("获得或设置文字单元值的背景颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#CFCFCF")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "LightGray")]
         public Color TextValueBackColor
         {
             get { return _textBackColor; }
@@ -157,7 +157,7 @@ namespace CyneDor.Controls
         }
         [System.ComponentModel.Category("文字")]
         [System.ComponentModel.Description("获得或设置文字的颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#828282")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "DimGray")]
         public Color TextForeColor
         {
             get { return _textForeColor; }
@@ -165,7 +165,7 @@ namespace CyneDor.Controls
         }
         [System.ComponentModel.Category("文字")]
         [System.ComponentModel.Description("获得或设置文字的颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#828282")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "#4B4B4B")]
         public Color StateForeColor
         {
             get { return _stateForeColor; }
@@ -173,7 +173,7 @@ namespace CyneDor.Controls
         }
         [System.ComponentModel.Category("边框背景颜色")]
         [System.ComponentModel.Description("获得或设置当鼠标经过控件时控件的背景颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#335EA8")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "#4B4B4B")]
         public Color TextMouseDownColor
         {
             get { return _textMouseDownColor; }
@@ -181,7 +181,7 @@ namespace CyneDor.Controls
         }
         [System.ComponentModel.Category("边框背景颜色")]
         [System.ComponentModel.Description("获得或设置当鼠标经过控件时控件的背景颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#335EA8")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "#4B4B4B")]
         public Color TextMouseOverColor
         {
             get { return _textMouseOverColor; }
@@ -192,7 +192,7 @@ namespace CyneDor.Controls
         private Color _rectBorderMouseOverBackColor = Color.FromArgb(111, 176, 253);
         [System.ComponentModel.Category("边框背景颜色")]
         [System.ComponentModel.Description("获得或设置控件的背景颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#335EA8")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "#4B4B4B")]
         public Color RectBorderBackColor
         {
             get { return _rectBorderBackColor; }
@@ -200,7 +200,7 @@ namespace CyneDor.Controls
         }
         [System.ComponentModel.Category("边框背景颜色")]
         [System.ComponentModel.Description("获得或设置当鼠标经过控件时控件的背景颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#335EA8")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "#6FB0FD")]
         public Color RectBorderMouseOverBackColor
         {
             get { return _rectBorderMouseOverBackColor; }
@@ -208,7 +208,7 @@ namespace CyneDor.Controls
         }
         [System.ComponentModel.Category("边框背景颜色")]
         [System.ComponentModel.Description("获得或设置当鼠标经过控件时控件的背景颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#335EA8")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "#6FB0FD")]
         public Color RectBorderMouseDownBackColor
         {
             get { return _rectBorderMouseDownBackColor; }
@@ -217,14 +217,14 @@ namespace CyneDor.Controls
         private Color _rectBackColor = Color.FromArgb(75, 75, 75);
         private Color _rectMouseDownBackColor = Color.FromArgb(31, 111, 190);
         private Color _rectMouseOverBackColor = Color.FromArgb(31, 111, 190);
-        private Color _textForeColor = Color.FromArgb(75,75,75);
+        private Color _textForeColor = Color.DimGray;
         private Color _stateForeColor = Color.FromArgb(75,75,75);
         private Color _textMouseDownColor = Color.FromArgb(75,75,75);
         private Color _textMouseOverColor = Color.FromArgb(75,75,75);
-        private Color _textBackColor = Color.FromArgb(75, 75, 75);
+        private Color _textBackColor = Color.LightGray;
         [System.ComponentModel.Category("方框背景颜色")]
         [System.ComponentModel.Description("获得或设置控件的背景颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#ffffff")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "#4B4B4B")]
         public Color RectBackColor
         {
             get { return _rectBackColor; }
@@ -232,7 +232,7 @@ namespace CyneDor.Controls
         }
         [System.ComponentModel.Category("方框背景颜色")]
         [System.ComponentModel.Description("获得或设置当鼠标经过控件时控件的背景颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#335EA8")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "#1F6FBE")]
         public Color RectMouseOverBackColor
         {
             get { return _rectMouseOverBackColor; }
@@ -240,7 +240,7 @@ namespace CyneDor.Controls
         }
         [System.ComponentModel.Category("方框背景颜色")]
         [System.ComponentModel.Description("获得或设置当鼠标经过控件时控件的背景颜色")]
-        [System.ComponentModel.DefaultValue(typeof(Color), "#335EA8")]
+        [System.ComponentModel.DefaultValue(typeof(Color), "#1F6FBE")]
         public Color RectMouseDownBackColor
         {
             get { return _rectMouseDownBackColor; }
@@ -292,17 +292,13 @@ namespace CyneDor.Controls
 		private void OnLoad(object sender, EventArgs e)
 		{
             
-			// m_checkState is kept apart from m_bSelected: it never affects drawing, and clicks
-			// change only m_bSelected.
+			// The shown and read check state is m_bSelected; SetCheck and GetCheckState go through it.
 			m_checkState = CheckState.Unchecked;
 			// Centres the box using integer division. With the default Width 126 and box size 13:
 			// X = 63 - 6 = 57, Y = 3. This runs only at load, so a later resize does not move the
 			// box.
 			m_rectSelect = new Rectangle(this.Width/2-m_nRectWidth/2, 3, m_nRectWidth, m_nRectWidth);
             m_itemAct = "状态";
-            // Values given to TextValueBackColor and TextForeColor before Load are replaced here.
-            TextValueBackColor = Color.LightGray;
-            TextForeColor = Color.DimGray;
 
 		}
 
@@ -433,6 +429,8 @@ namespace CyneDor.Controls
 				e.Graphics.DrawLine(new Pen(this.BackColor),abc[3],abc[4]);
 				e.Graphics.DrawLine(new Pen(this.BackColor),abc[4],abc[5]);
 			}
+			itemFont.Dispose();
+			textFont.Dispose();
 		}
 
 		private void OnClick(object sender, EventArgs e)
@@ -559,18 +557,21 @@ namespace CyneDor.Controls
 		}
 
 		/// <summary>
-		/// Returns the previous state. It does not repaint.
+		/// Returns the previous state and repaints. Indeterminate shows as ticked.
 		/// </summary>
 		public CheckState SetCheck(CheckState sta)
 		{
-			CheckState sateTMP = m_checkState;
+			CheckState sateTMP = GetCheckState();
 			this.m_checkState=sta;
+			this.m_bSelected = sta != CheckState.Unchecked;
+			this.Invalidate();
 			return sateTMP;
 		}
 
 		public CheckState GetCheckState()
 		{
-			return this.m_checkState;
+			// 点击和页面只改 m_bSelected, 状态由它得出
+			return this.m_bSelected ? CheckState.Checked : CheckState.Unchecked;
 		}
 
 		protected override void Dispose(bool disposing)
