@@ -162,6 +162,7 @@ namespace CyneDor
                 SizeF tipsSize = e.Graphics.MeasureString(scanTip, fontDefFont);
                 // Centred horizontally, 30 px above the bottom edge.
                 TextRenderer.DrawText(e.Graphics, scanTip, fontDefFont, new Point(this.Width / 2 - (int)tipsSize.Width / 2, this.Height - 30), System.Drawing.Color.FromArgb(0xff, 75, 75, 75));
+                fontDefFont.Dispose();
             }
         }
 
@@ -188,6 +189,8 @@ namespace CyneDor
         private void ClearDeviceItem(DeviceItem deviceItem)
         {
             this.Controls.Remove(deviceItem.m_deviceCheckBox);
+            // 卡片随列表清除, 其控件不再使用
+            deviceItem.m_deviceCheckBox.Dispose();
         }
 
         //更新设备CheckBox矩形
