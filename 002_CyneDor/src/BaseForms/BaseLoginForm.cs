@@ -167,6 +167,7 @@ public class BaseLoginForm : Form
             Font titleFont = new Font("微软雅黑", 11, FontStyle.Bold, GraphicsUnit.Point, ((byte)(134)));
             // Mono raises FontChanged (and so another paint) even for an equal font.
             if (!titleFont.Equals(Font)) Font = titleFont;
+            else titleFont.Dispose();
             // The title starts at x 40, just right of the 28 px icon drawn from x 10.
             TextRenderer.DrawText(e.Graphics, Text, Font, new Point(40, 11), fontColor);
         }
@@ -221,6 +222,7 @@ public class BaseLoginForm : Form
             Pen pen = new Pen(Color.FromArgb(153, 153, 153), 2f);
             pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             e.Graphics.DrawPath(pen, path);
+            pen.Dispose();
             // The window is clipped to the same stepped polygon, so the area outside each 5 px
             // corner is cut away.
             this.Region = new Region(path);
@@ -228,7 +230,8 @@ public class BaseLoginForm : Form
         if (ShowIcon)
         {
             Rectangle iconRectangle = new Rectangle(10, 8, 28, 28);
-            e.Graphics.DrawImage(this.Icon.ToBitmap(), iconRectangle);
+            using (Bitmap bmpIcon = this.Icon.ToBitmap())
+                e.Graphics.DrawImage(bmpIcon, iconRectangle);
         }
     }
 
@@ -313,9 +316,9 @@ public class BaseLoginForm : Form
 
     private IntPtr HitTestNCA(IntPtr hwnd, IntPtr wparam, IntPtr lparam)
     {
-        // The screen point is packed as low and high 16 bits of lparam. For example, 0x00C80064
-        // gives x 100 and y 200 before conversion to client coordinates.
-        Point vPoint = new Point((int)lparam & 0xFFFF, (int)lparam >> 16 & 0xFFFF);
+        // The screen point is packed as low and high signed 16 bits of lparam. For example,
+        // 0x00C80064 gives x 100 and y 200, and 0x00C8FF9C x -100 on a monitor left of the primary one.
+        Point vPoint = new Point((short)((long)lparam & 0xFFFF), (short)((long)lparam >> 16 & 0xFFFF));
         vPoint = PointToClient(vPoint);
         // The grip is a square as wide as the larger of the right and bottom padding. With the
         // default padding of 20 on a 360x405 client, the square is (340, 385, 20, 20).
@@ -536,9 +539,10 @@ public class BaseLoginForm : Form
             }
 
             e.Graphics.Clear(backColor);
-            Font f = new Font("微软雅黑", 18f);
+            using Font f = new Font("微软雅黑", 18f);
+            using SolidBrush brush = new SolidBrush(foreColor);
             Size s = TextRenderer.MeasureText(Text, f);
-            e.Graphics.DrawString(Text, f, new SolidBrush(foreColor), new Point(Width / 2 - s.Width / 2, Height / 2 - s.Height / 2));
+            e.Graphics.DrawString(Text, f, brush, new Point(Width / 2 - s.Width / 2, Height / 2 - s.Height / 2));
         }
 
         protected override void OnMouseEnter(EventArgs e)
