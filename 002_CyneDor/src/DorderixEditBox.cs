@@ -65,6 +65,16 @@ namespace CyneDor
 
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (null != m_ToolTip))
+            {
+                m_ToolTip.Dispose();
+                m_ToolTip = null;
+            }
+            base.Dispose(disposing);
+        }
+
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);

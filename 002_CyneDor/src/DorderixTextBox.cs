@@ -230,7 +230,8 @@ namespace CyneDor
                     Rectangle ContentRect = new Rectangle(0, 0, Width - 1, Height - 1);
                     // The square white outline is drawn first so the corners outside the rounded
                     // path hide the native square frame.
-                    g.DrawRectangle(new Pen(Color.White), ContentRect);
+                    using (Pen whitePen = new Pen(Color.White))
+                        g.DrawRectangle(whitePen, ContentRect);
                     g.SmoothingMode = SmoothingMode.AntiAlias;
                     DrawRoundRectangle(g, borderPen, ContentRect, 2);
                     // Placeholder text shows only when the box is empty, a tip is set and the box
@@ -348,6 +349,8 @@ namespace CyneDor
         protected override void OnLeave(EventArgs e)
         {
             base.OnLeave(e);
+            // 离开时清除进入时设置的悬停标志, 边框恢复
+            this._IsMouseOver = false;
         }
 
         /// <summary>
@@ -408,6 +411,10 @@ namespace CyneDor
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (m_ToolTip != null))
+            {
+                m_ToolTip.Dispose();
             }
             base.Dispose(disposing);
         }
