@@ -436,7 +436,7 @@ namespace CyneDor
 
 		private void OnBtnSetBackUpTime(object sender, EventArgs e)
 		{
-			BackupSettingForm backupSettingForm = new BackupSettingForm();
+			using BackupSettingForm backupSettingForm = new BackupSettingForm();
 			backupSettingForm.SetStartTime(this.m_nStartBackupTime);
 			backupSettingForm.SetEndTime(this.m_nEndBackupTime);
 			backupSettingForm.ShowDialog();
@@ -459,7 +459,7 @@ namespace CyneDor
 				DorderixMessageBox.ShowWarningMessageBox("最多支持10个文件夹自动备份！", "提示", DorderixMessageBoxButtons.OK);
 				return;
 			}
-			FolderBrowserDialog openFile = new FolderBrowserDialog();
+			using FolderBrowserDialog openFile = new FolderBrowserDialog();
 			openFile.Description = "请选择需要备份的文件夹";
 			if (openFile.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{

@@ -74,7 +74,7 @@ namespace CyneDor
         //添加设备
         private void OnAddDeviceClick(object sender, EventArgs e)
         {
-            OpenFileDialog openFile = new OpenFileDialog();
+            using OpenFileDialog openFile = new OpenFileDialog();
             openFile.Title = "请选择二维码文件";
             openFile.Multiselect = false;
             string strFiltre = "Image files (*.jpg, *.jpeg, *.jpe, *.jfif, *.png,*.gif,*.bmp,*.ico) | *.jpg; *.jpeg; *.jpe; *.jfif; *.png;*.gif;*bmp;*ico";
@@ -401,7 +401,7 @@ namespace CyneDor
             try {
                 ZXing.IBarcodeReader reader = new ZXing.BarcodeReader();
 
-                Bitmap img = new Bitmap(filename);
+                using Bitmap img = new Bitmap(filename);
                 result = reader.Decode((Bitmap)img);
             }
             catch (System.Exception ex)
@@ -418,7 +418,7 @@ namespace CyneDor
                 try
                 {
                     ZXing.IBarcodeReader reader = new ZXing.BarcodeReader();
-                    Bitmap img = new Bitmap(filename);
+                    using Bitmap img = new Bitmap(filename);
 
                     //判断图片是否预期
                     float width = img.Width;
@@ -429,7 +429,7 @@ namespace CyneDor
                     {
                         //截取边长为44%图宽的正方形区域，
                         //横向开始位置28%图宽,纵向开始位置为20%图高，
-                        Bitmap newImg = WinApi.img_tailor(img, new Rectangle((int)(0.28 * width), (int)(0.20 * height), (int)(0.44 * img.Width), (int)(0.44 * img.Width)));
+                        using Bitmap newImg = WinApi.img_tailor(img, new Rectangle((int)(0.28 * width), (int)(0.20 * height), (int)(0.44 * img.Width), (int)(0.44 * img.Width)));
                         // For 1080×1920 the square crop starts at (302, 384) with sides of 475.
                         // The side is taken from the width, so it stays inside the image.
                         result = reader.Decode((Bitmap)newImg);
@@ -459,7 +459,7 @@ namespace CyneDor
             String decoderContent = null;
             try
             {
-                Bitmap bitmap = new Bitmap(filename);
+                using Bitmap bitmap = new Bitmap(filename);
                 if (bitmap == null) {
                     return null;
                 }
