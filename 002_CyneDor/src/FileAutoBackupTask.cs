@@ -350,7 +350,8 @@ namespace CyneDor
                           
                             
                             // The old remote copy is renamed with a "bk" suffix before the new
-                            // upload and is deleted only after the upload loop ends.
+                            // upload. It is deleted once the upload has finished; when the loop ends
+                            // without it (stop, task removed) the old copy gets its name back.
                             DataInfo.RenameFile(strDestPath, strDestPath + "bk");//备份一下
                             uploadfile.SetDestPath(strDest + @"/" + strRootDir + @"/" + Path.GetFileName(s));
                             m_nCurrentUploadTaskID = FileTransmit.AddUpLoadTask(uploadfile);
@@ -384,7 +385,10 @@ namespace CyneDor
                                     break;
                                 }
                             }
-                            DataInfo.DeleteFile(strDestPath + "bk");
+                            if (false == FileTransmit.IsTaskExisted(m_nCurrentUploadTaskID))//上传未完成,恢复旧文件
+                                DataInfo.RenameFile(strDestPath + "bk", strDestPath);
+                            else
+                                DataInfo.DeleteFile(strDestPath + "bk");
                      
                         }
                         

@@ -274,5 +274,31 @@ namespace CyneDor.Tests
                 Directory.Delete(strTmp, true);
             }
         }
+
+        [Fact]
+        public void StoppingABackupThatReplacesADeviceFileKeepsTheOldCopy()
+        {
+            using (Session s = new Session())
+            {
+                string strDir = s.MakeFolder("Replace");
+                string strLocal = Path.Combine(strDir, "r.bin");
+                byte[] data = new byte[40 * 1024 * 1024];
+                new Random(4).NextBytes(data);
+                File.WriteAllBytes(strLocal, data);
+                // 设备上已有较旧的备份
+                string strRemote = s.Remote(strLocal);
+                Directory.CreateDirectory(Path.GetDirectoryName(strRemote));
+                File.WriteAllText(strRemote, "old copy");
+                File.SetLastWriteTime(strRemote, new DateTime(2020, 1, 1));
+
+                Assert.Empty(AddFolder(s.Form, strDir));
+                // 旧文件改名为 r.binbk 后新文件开始上传; 如界面先暂停再删除该文件夹
+                Assert.True(Pump(() => File.Exists(strRemote + "bk"), 30));
+                FileTransmit.SetAutobackupPause(true);
+                FileTransmit.StopAutoBackTask();
+                Assert.True(Pump(() => File.Exists(strRemote) && File.ReadAllText(strRemote) == "old copy", 10));
+                FileTransmit.SetAutobackupPause(false);
+            }
+        }
     }
 }
