@@ -233,7 +233,7 @@ namespace CyneDor
                         // The file is opened and closed at once only to prove it can be read now;
                         // a locked or missing file is logged and skipped instead of being queued
                         // for upload.
-                        FileStream fsread = new FileStream(s, FileMode.Open);//只判断是否能够读，不保存
+                        FileStream fsread = new FileStream(s, FileMode.Open, FileAccess.Read);//只判断是否能够读，不保存
                         fsread.Close();
                     }
                     catch (Exception ex)
@@ -501,7 +501,7 @@ namespace CyneDor
                     FileInfo fi = new FileInfo(s);
                     try
                     {
-                        FileStream fsread = new FileStream(s, FileMode.Open);
+                        FileStream fsread = new FileStream(s, FileMode.Open, FileAccess.Read);
                         fsread.Close();
                     }
                     catch (Exception ex)
@@ -718,7 +718,7 @@ namespace CyneDor
                     FileInfo fi = new FileInfo(s);
                     try
                     {
-                        FileStream fsread = new FileStream(s, FileMode.Open);
+                        FileStream fsread = new FileStream(s, FileMode.Open, FileAccess.Read);
                         fsread.Close();
                     }
                     catch (Exception ex)
@@ -925,7 +925,7 @@ namespace CyneDor
                     FileInfo fi = new FileInfo(s);
                     try
                     {
-                        FileStream fsread = new FileStream(s, FileMode.Open);
+                        FileStream fsread = new FileStream(s, FileMode.Open, FileAccess.Read);
                         fsread.Close();
                     }
                     catch (Exception ex)

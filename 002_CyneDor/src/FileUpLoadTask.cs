@@ -381,10 +381,10 @@ namespace CyneDor
             FileStream fs = null;
             try
             {
-                // FileMode.Open with no FileAccess argument asks for read/write access, so a
-                // source that is read-only or locked by another process fails here and the task
-                // pauses.
-                fs = new FileStream(m_strPath, FileMode.Open);
+                // The source is opened for reading only, so a read-only file or one another process
+                // holds open for reading still uploads; a file locked against reading fails here
+                // and the task pauses.
+                fs = new FileStream(m_strPath, FileMode.Open, FileAccess.Read);
             }
             catch (Exception e)
             {

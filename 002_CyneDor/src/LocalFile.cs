@@ -71,7 +71,7 @@ namespace CyneDor
             string strMD5Value = string.Empty;
             try
             {
-                FileStream pFile = new FileStream(this.FileFullPath(), System.IO.FileMode.Open);
+                using FileStream pFile = new FileStream(this.FileFullPath(), System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 MD5 md5 = new MD5CryptoServiceProvider();
                 byte[] MD5Info = md5.ComputeHash(pFile);
