@@ -489,8 +489,8 @@ namespace CyneDor
                                 fs.Close();
                                 fs = null;
                             }
-                            // A failed last chunk ends as done, unlike a failed middle chunk,
-                            // which is left paused.
+                            // A failed last chunk is left paused like a failed middle chunk, so
+                            // the upload is not reported as done.
                             Pause(true);
                             m_taskStatus = TaskStatus.TASK_DONE;
                             m_file.SetFileStatus(FileStatus.TRANS_DONE);

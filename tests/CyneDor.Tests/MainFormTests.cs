@@ -81,5 +81,27 @@ namespace CyneDor.Tests
                 }
             }
         }
+
+        [Fact]
+        public void AnUploadWhoseLastChunkFailsIsNotShownDone()
+        {
+            using (DeviceStandIn device = new DeviceStandIn(IP, "--sadp-port 37114 --no-sadp"))
+            {
+                string strLost = Path.Combine(device.Tmp, "lost.txt");
+                File.WriteAllText(strLost, "lost");
+                using (MainForm form = OpenMain(device))
+                {
+                    string strDest = DataInfo.g_strMyDocumentPath.TrimEnd('/') + "/lost.txt";
+                    device.Stop();
+                    form.AddUploadFiles(new string[] { strLost });
+                    int nID = FileTransmit.GetUpLoadTaskIDByDest(strDest);
+                    Dictionary<int, FileUpLoadTask> tasks = (Dictionary<int, FileUpLoadTask>)typeof(FileTransmit).GetField("m_TaskUpLoad", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                    FileUpLoadTask task;
+                    Assert.True(Pump(() => FileTransmit.IsTaskCompleted(strDest) || (tasks.TryGetValue(nID, out task) && task.GetTaskStatus() == FileTask.TaskStatus.TASK_PAUSE), 15));
+                    Assert.False(FileTransmit.IsTaskCompleted(strDest));
+                    form.Close();
+                }
+            }
+        }
     }
 }
