@@ -110,25 +110,33 @@ namespace CyneDor
 
         /// <summary>
         /// Sums the sizes of all files under the folder, recursing into every subfolder; a missing
-        /// folder counts as 0.
+        /// folder counts as 0. A folder or file that cannot be read is logged and the sum reached
+        /// so far is returned, so callers holding the backup mutex are never left by an exception.
         /// </summary>
         public static long GetDirectoryLength(string dirPath)
         {
             if (!Directory.Exists(dirPath))
                 return 0;
             long len = 0;
-            DirectoryInfo di = new DirectoryInfo(dirPath);
-            foreach (FileInfo fi in di.GetFiles())
+            try
             {
-                len += fi.Length;
-            }
-            DirectoryInfo[] dis = di.GetDirectories();
-            if (dis.Length > 0)
-            {
-                for (int i = 0; i < dis.Length; i++)
+                DirectoryInfo di = new DirectoryInfo(dirPath);
+                foreach (FileInfo fi in di.GetFiles())
                 {
-                    len += GetDirectoryLength(dis[i].FullName);
+                    len += fi.Length;
                 }
+                DirectoryInfo[] dis = di.GetDirectories();
+                if (dis.Length > 0)
+                {
+                    for (int i = 0; i < dis.Length; i++)
+                    {
+                        len += GetDirectoryLength(dis[i].FullName);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, ex.ToString());
             }
             return len;
         }

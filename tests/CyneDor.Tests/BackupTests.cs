@@ -300,5 +300,29 @@ namespace CyneDor.Tests
                 FileTransmit.SetAutobackupPause(false);
             }
         }
+
+        [Fact]
+        public void AFolderHoldingANameThatCannotBeReadIsStillBackedUp()
+        {
+            using (Session s = new Session())
+            {
+                string strDir = s.MakeFolder("Odd");
+                File.WriteAllText(Path.Combine(strDir, "ok.txt"), "fine");
+                Directory.CreateDirectory(Path.Combine(strDir, "sub"));
+                // 旧压缩包里 GBK 编码的文件名 "文档.txt": 不是 UTF-8, 这里读不出它的大小
+                string strOdd = "b'" + Path.Combine(strDir, "sub") + "/\\xce\\xc4\\xb5\\xb5.txt'";
+                System.Diagnostics.Process.Start("python3", "-c \"open(" + strOdd + ", 'wb').write(b'gbk')\"").WaitForExit();
+                try
+                {
+                    Assert.Equal(1, Directory.GetFiles(Path.Combine(strDir, "sub")).Length);
+                    Assert.Empty(AddFolder(s.Form, strDir));
+                    Assert.True(Pump(() => s.BackedUp(Path.Combine(strDir, "ok.txt")) && RowText(s.Form, 0, 2) == "完成", 30));
+                }
+                finally
+                {
+                    System.Diagnostics.Process.Start("python3", "-c \"import os; os.remove(" + strOdd + ")\"").WaitForExit();
+                }
+            }
+        }
     }
 }
