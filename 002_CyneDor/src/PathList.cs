@@ -13,7 +13,8 @@ namespace CyneDor
         /// <param name="folderlist"></param>
         public void UpdataFolderList(List<FolderList> folderlist)
         {
-            m_FolderList.Clear();
+            if (m_FolderList != folderlist)//传回的是同一列表时不清空
+                m_FolderList.Clear();
             m_FolderList = folderlist;
         }
         /// <summary>
@@ -30,7 +31,8 @@ namespace CyneDor
         /// <param name="filselist"></param>
         public void UpdataFileList(List<FileList> filselist)
         {
-            m_FileList.Clear();
+            if (m_FileList != filselist)
+                m_FileList.Clear();
             m_FileList = filselist;
         }
         /// <summary>
