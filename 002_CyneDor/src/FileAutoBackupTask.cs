@@ -911,8 +911,8 @@ namespace CyneDor
                     }
                     if (!File.Exists(s))
                     {//文件消失了，就从监控文件夹中删除
-                        // Entries from the need list are removed with RemoveNeedFileList, while
-                        // the open and read failure paths below call RemoveFileList.
+                        // Entries from the need list are removed with RemoveNeedFileList, as on
+                        // the open and read failure paths below.
                         FileTransmit.RemoveNeedFileList(m_strSrcDirectory, s);
                         continue;
                     }
@@ -939,7 +939,7 @@ namespace CyneDor
                     catch (Exception ex)
                     {
                         RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, ex.ToString());
-                        FileTransmit.RemoveFileList(m_strSrcDirectory, s);
+                        FileTransmit.RemoveNeedFileList(m_strSrcDirectory, s);
                         continue;
                     }
                     string strDestPath = strDest + @"/" + strRootDir + @"/" + Path.GetFileName(s);
@@ -953,7 +953,7 @@ namespace CyneDor
                     catch (Exception ex)
                     {
                         RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, ex.ToString());
-                        FileTransmit.RemoveFileList(m_strSrcDirectory, s);
+                        FileTransmit.RemoveNeedFileList(m_strSrcDirectory, s);
                         continue;
                     }
                     UploadFile uploadfile = FileFactory.Instance().CreateUploadFile(s, false);
