@@ -188,6 +188,7 @@ namespace CyneDor
             try
             {
                 Stream oStream = request.GetRequestStream();
+                oStream.Close();
             }
             catch (Exception e)
             {
@@ -220,8 +221,6 @@ namespace CyneDor
                 }
                 catch (Exception e)
                 {
-                    m_taskStatus = TaskStatus.TASK_DONE;
-                    m_file.SetFileStatus(FileStatus.TRANS_DONE);
                     RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, e.ToString());
                     if (m_fileStream != null)
                     {
@@ -251,6 +250,8 @@ namespace CyneDor
                     StreamReader reader = null;
                     reader = new StreamReader(response.GetResponseStream());
                     string ReString = reader.ReadToEnd();
+                    reader.Close();
+                    response.Close();
 
                     if (m_fileStream != null)
                     {
@@ -271,8 +272,8 @@ namespace CyneDor
 
                     string strCode = ParseManager.ParseKeyValue("\"code\"", ReString);
 
-                    // The outcome is only logged. The task is marked done whether the server
-                    // reports true, false or something unexpected.
+                    // The outcome is logged. Only a "true" code marks the task done; a failure or
+                    // an unexpected reply leaves it paused, as a failed request does.
                     if (strCode == "true")//上传成功
                     {
                         string failinfo = ParseManager.ParseKeyValue("\"info\"", ReString);
@@ -286,6 +287,11 @@ namespace CyneDor
                     else
                     {
                         System.Diagnostics.Debug.WriteLine("ERROR");
+                    }
+                    if (strCode != "true")
+                    {
+                        Pause(true);
+                        return;
                     }
 
                     m_taskStatus = TaskStatus.TASK_DONE;
@@ -492,8 +498,6 @@ namespace CyneDor
                             // A failed last chunk is left paused like a failed middle chunk, so
                             // the upload is not reported as done.
                             Pause(true);
-                            m_taskStatus = TaskStatus.TASK_DONE;
-                            m_file.SetFileStatus(FileStatus.TRANS_DONE);
                             return;
                         }
                         exception_count++;
