@@ -56,11 +56,13 @@ namespace CyneDor
         }
 
         /// <summary>
-        /// Removes the active upload from the transfer list and sets the stop flag that every loop
-        /// checks; the walk ends at its next check.
+        /// Ends the active upload's worker thread, removes the upload from the transfer list and
+        /// sets the stop flag that every loop checks; the walk ends at its next check.
         /// </summary>
         public void Stop()
         {
+            // 暂停中的上传线程不会自己结束, 会占住该任务号, 之后同号的上传永远启动不了
+            ThreadManager.CloseThread(m_nCurrentUploadTaskID);
             FileTransmit.DeleteBackUpUploadTask(m_nCurrentUploadTaskID);
             m_nCurrentUploadTaskID = 0;
             m_bStop = true;

@@ -276,7 +276,7 @@ namespace CyneDor.Tests
         }
 
         [Fact]
-        public void StoppingABackupThatReplacesADeviceFileKeepsTheOldCopy()
+        public void StoppingABackupThatReplacesADeviceFileKeepsTheOldCopyAndUploadsGoOn()
         {
             using (Session s = new Session())
             {
@@ -298,6 +298,12 @@ namespace CyneDor.Tests
                 FileTransmit.StopAutoBackTask();
                 Assert.True(Pump(() => File.Exists(strRemote) && File.ReadAllText(strRemote) == "old copy", 10));
                 FileTransmit.SetAutobackupPause(false);
+
+                // 之后主窗口的上传照常完成
+                string strUp = Path.Combine(s.MakeFolder("Up"), "up.txt");
+                File.WriteAllText(strUp, "up");
+                ((MainForm)Field(s, "m_main")).AddUploadFiles(new string[] { strUp });
+                Assert.True(Pump(() => FileTransmit.IsTaskCompleted(DataInfo.g_strMyDocumentPath.TrimEnd('/') + "/up.txt"), 15));
             }
         }
 
