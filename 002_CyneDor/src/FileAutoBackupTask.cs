@@ -56,11 +56,13 @@ namespace CyneDor
         }
 
         /// <summary>
-        /// Removes the active upload from the transfer list and sets the stop flag that every loop
-        /// checks; the walk ends at its next check.
+        /// Ends the active upload's worker thread, removes the upload from the transfer list and
+        /// sets the stop flag that every loop checks; the walk ends at its next check.
         /// </summary>
         public void Stop()
         {
+            // 暂停中的上传线程不会自己结束, 会占住该任务号, 之后同号的上传永远启动不了
+            ThreadManager.CloseThread(m_nCurrentUploadTaskID);
             FileTransmit.DeleteBackUpUploadTask(m_nCurrentUploadTaskID);
             m_nCurrentUploadTaskID = 0;
             m_bStop = true;
@@ -110,25 +112,33 @@ namespace CyneDor
 
         /// <summary>
         /// Sums the sizes of all files under the folder, recursing into every subfolder; a missing
-        /// folder counts as 0.
+        /// folder counts as 0. A folder or file that cannot be read is logged and the sum reached
+        /// so far is returned, so callers holding the backup mutex are never left by an exception.
         /// </summary>
         public static long GetDirectoryLength(string dirPath)
         {
             if (!Directory.Exists(dirPath))
                 return 0;
             long len = 0;
-            DirectoryInfo di = new DirectoryInfo(dirPath);
-            foreach (FileInfo fi in di.GetFiles())
+            try
             {
-                len += fi.Length;
-            }
-            DirectoryInfo[] dis = di.GetDirectories();
-            if (dis.Length > 0)
-            {
-                for (int i = 0; i < dis.Length; i++)
+                DirectoryInfo di = new DirectoryInfo(dirPath);
+                foreach (FileInfo fi in di.GetFiles())
                 {
-                    len += GetDirectoryLength(dis[i].FullName);
+                    len += fi.Length;
                 }
+                DirectoryInfo[] dis = di.GetDirectories();
+                if (dis.Length > 0)
+                {
+                    for (int i = 0; i < dis.Length; i++)
+                    {
+                        len += GetDirectoryLength(dis[i].FullName);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, ex.ToString());
             }
             return len;
         }
@@ -233,7 +243,7 @@ namespace CyneDor
                         // The file is opened and closed at once only to prove it can be read now;
                         // a locked or missing file is logged and skipped instead of being queued
                         // for upload.
-                        FileStream fsread = new FileStream(s, FileMode.Open);//只判断是否能够读，不保存
+                        FileStream fsread = new FileStream(s, FileMode.Open, FileAccess.Read);//只判断是否能够读，不保存
                         fsread.Close();
                     }
                     catch (Exception ex)
@@ -350,7 +360,8 @@ namespace CyneDor
                           
                             
                             // The old remote copy is renamed with a "bk" suffix before the new
-                            // upload and is deleted only after the upload loop ends.
+                            // upload. It is deleted once the upload has finished; when the loop ends
+                            // without it (stop, task removed) the old copy gets its name back.
                             DataInfo.RenameFile(strDestPath, strDestPath + "bk");//备份一下
                             uploadfile.SetDestPath(strDest + @"/" + strRootDir + @"/" + Path.GetFileName(s));
                             m_nCurrentUploadTaskID = FileTransmit.AddUpLoadTask(uploadfile);
@@ -384,7 +395,10 @@ namespace CyneDor
                                     break;
                                 }
                             }
-                            DataInfo.DeleteFile(strDestPath + "bk");
+                            if (false == FileTransmit.IsTaskExisted(m_nCurrentUploadTaskID))//上传未完成,恢复旧文件
+                                DataInfo.RenameFile(strDestPath + "bk", strDestPath);
+                            else
+                                DataInfo.DeleteFile(strDestPath + "bk");
                      
                         }
                         
@@ -497,7 +511,7 @@ namespace CyneDor
                     FileInfo fi = new FileInfo(s);
                     try
                     {
-                        FileStream fsread = new FileStream(s, FileMode.Open);
+                        FileStream fsread = new FileStream(s, FileMode.Open, FileAccess.Read);
                         fsread.Close();
                     }
                     catch (Exception ex)
@@ -714,7 +728,7 @@ namespace CyneDor
                     FileInfo fi = new FileInfo(s);
                     try
                     {
-                        FileStream fsread = new FileStream(s, FileMode.Open);
+                        FileStream fsread = new FileStream(s, FileMode.Open, FileAccess.Read);
                         fsread.Close();
                     }
                     catch (Exception ex)
@@ -899,8 +913,8 @@ namespace CyneDor
                     }
                     if (!File.Exists(s))
                     {//文件消失了，就从监控文件夹中删除
-                        // Entries from the need list are removed with RemoveNeedFileList, while
-                        // the open and read failure paths below call RemoveFileList.
+                        // Entries from the need list are removed with RemoveNeedFileList, as on
+                        // the open and read failure paths below.
                         FileTransmit.RemoveNeedFileList(m_strSrcDirectory, s);
                         continue;
                     }
@@ -921,13 +935,13 @@ namespace CyneDor
                     FileInfo fi = new FileInfo(s);
                     try
                     {
-                        FileStream fsread = new FileStream(s, FileMode.Open);
+                        FileStream fsread = new FileStream(s, FileMode.Open, FileAccess.Read);
                         fsread.Close();
                     }
                     catch (Exception ex)
                     {
                         RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, ex.ToString());
-                        FileTransmit.RemoveFileList(m_strSrcDirectory, s);
+                        FileTransmit.RemoveNeedFileList(m_strSrcDirectory, s);
                         continue;
                     }
                     string strDestPath = strDest + @"/" + strRootDir + @"/" + Path.GetFileName(s);
@@ -941,7 +955,7 @@ namespace CyneDor
                     catch (Exception ex)
                     {
                         RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, ex.ToString());
-                        FileTransmit.RemoveFileList(m_strSrcDirectory, s);
+                        FileTransmit.RemoveNeedFileList(m_strSrcDirectory, s);
                         continue;
                     }
                     UploadFile uploadfile = FileFactory.Instance().CreateUploadFile(s, false);

@@ -308,6 +308,38 @@ namespace CyneDor.Tests
         }
 
         [Fact]
+        public void StoppingABackupThatReplacesADeviceFileKeepsTheOldCopyAndUploadsGoOn()
+        {
+            using (Session s = new Session())
+            {
+                string strDir = s.MakeFolder("Replace");
+                string strLocal = Path.Combine(strDir, "r.bin");
+                byte[] data = new byte[40 * 1024 * 1024];
+                new Random(4).NextBytes(data);
+                File.WriteAllBytes(strLocal, data);
+                // 设备上已有较旧的备份
+                string strRemote = s.Remote(strLocal);
+                Directory.CreateDirectory(Path.GetDirectoryName(strRemote));
+                File.WriteAllText(strRemote, "old copy");
+                File.SetLastWriteTime(strRemote, new DateTime(2020, 1, 1));
+
+                Assert.Empty(AddFolder(s.Form, strDir));
+                // 旧文件改名为 r.binbk 后新文件开始上传; 如界面先暂停再删除该文件夹
+                Assert.True(Pump(() => File.Exists(strRemote + "bk"), 30));
+                FileTransmit.SetAutobackupPause(true);
+                FileTransmit.StopAutoBackTask();
+                Assert.True(Pump(() => File.Exists(strRemote) && File.ReadAllText(strRemote) == "old copy", 10));
+                FileTransmit.SetAutobackupPause(false);
+
+                // 之后主窗口的上传照常完成
+                string strUp = Path.Combine(s.MakeFolder("Up"), "up.txt");
+                File.WriteAllText(strUp, "up");
+                ((MainForm)Field(s, "m_main")).AddUploadFiles(new string[] { strUp });
+                Assert.True(Pump(() => FileTransmit.IsTaskCompleted(DataInfo.g_strMyDocumentPath.TrimEnd('/') + "/up.txt"), 15));
+            }
+        }
+
+        [Fact]
         public void FilesOthersOnlyReadAreStillListedForBackup()
         {
             string strTmp = TempDir();
@@ -383,6 +415,30 @@ namespace CyneDor.Tests
                 // 三个文件夹都在等, 进入备份时段后一次只启动一个, 依次备份
                 SetHours(0, 24);
                 Assert.True(Pump(() => listFile.All(s.BackedUp), 30));
+            }
+        }
+
+        [Fact]
+        public void AFolderHoldingANameThatCannotBeReadIsStillBackedUp()
+        {
+            using (Session s = new Session())
+            {
+                string strDir = s.MakeFolder("Odd");
+                File.WriteAllText(Path.Combine(strDir, "ok.txt"), "fine");
+                Directory.CreateDirectory(Path.Combine(strDir, "sub"));
+                // 旧压缩包里 GBK 编码的文件名 "文档.txt": 不是 UTF-8, 这里读不出它的大小
+                string strOdd = "b'" + Path.Combine(strDir, "sub") + "/\\xce\\xc4\\xb5\\xb5.txt'";
+                System.Diagnostics.Process.Start("python3", "-c \"open(" + strOdd + ", 'wb').write(b'gbk')\"").WaitForExit();
+                try
+                {
+                    Assert.Equal(1, Directory.GetFiles(Path.Combine(strDir, "sub")).Length);
+                    Assert.Empty(AddFolder(s.Form, strDir));
+                    Assert.True(Pump(() => s.BackedUp(Path.Combine(strDir, "ok.txt")) && RowText(s.Form, 0, 2) == "完成", 30));
+                }
+                finally
+                {
+                    System.Diagnostics.Process.Start("python3", "-c \"import os; os.remove(" + strOdd + ")\"").WaitForExit();
+                }
             }
         }
     }
