@@ -26,16 +26,8 @@ namespace CyneDor.Tests
                 string strEmpty = Path.Combine(device.Tmp, "empty.txt");
                 File.WriteAllBytes(strBig, new byte[10 * 1024 * 1024 + 1]);
                 File.WriteAllBytes(strEmpty, new byte[0]);
-                Assert.True(device.Answers());
-                RuntimeLog.InitLog();
-                ServerManage.Dispose();
-                ServerManage.Instance().m_strServerIP = IP;
-                DataInfo.g_strMyDocumentPath = "";
-                DataInfo.SetAccountStatus(ACCOUNT_STATUS.LOGINOUT);
-                using (MainForm form = new MainForm())
+                using (MainForm form = OpenMain(device))
                 {
-                    form.Show();
-                    Assert.True(Pump(() => DataInfo.GetAccountStatus() == ACCOUNT_STATUS.NEXT, 15));
                     Assert.NotEmpty(ServerManage.Instance().GetKodToken());
 
                     form.AddUploadFiles(new string[] { strBig, strEmpty });
