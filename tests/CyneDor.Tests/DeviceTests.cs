@@ -136,8 +136,9 @@ namespace CyneDor.Tests
             Assert.Equal(0, DataInfo.GetFileMTime("/c.bin"));
         }
 
+        /// <summary>Get and GetStream send their query; a Post whose body cannot be sent gives no reply.</summary>
         [Fact]
-        public void GetRequestsSendTheirQuery()
+        public void GetRequestsSendTheirQueryAndAFailedPostGivesNoReply()
         {
             using (DeviceStandIn device = Device())
             {
@@ -149,40 +150,26 @@ namespace CyneDor.Tests
                     Assert.Equal("{\"code\":false,\"data\":\"\"}", reader.ReadToEnd());
                 }
             }
-        }
-
-        [Fact]
-        public void PostToUnreachableDeviceGivesNoReply()
-        {
-            Reset();
             Assert.Null(HttpUtility.Post(IP + ":1/api/login", "{}"));
         }
 
+        /// <summary>
+        /// Replies with nested or missing parts: a tree whose children have children, an entry without
+        /// children, a file-move reply holding an array, device info without its number fields.
+        /// </summary>
         [Fact]
-        public void TreeListGivesMyDocumentPath()
+        public void RepliesWithNestedOrMissingPartsAreParsed()
         {
             Reset();
-            // children with children, the entry's own path after them
             ParseManager.ParseTreeList("{\"code\":true,\"data\":[{\"name\":\"我的文档\",\"children\":[{\"name\":\"a\",\"children\":[{\"name\":\"b\","
                 + "\"children\":[{\"name\":\"c\",\"path\":\"/a/b/c/\"}],\"path\":\"/a/b/\"}],\"path\":\"/a/\"}],\"path\":\"/\"}]}");
             Assert.Equal("/", DataInfo.g_strMyDocumentPath);
-
             Reset();
-            // an entry without children
             ParseManager.ParseTreeList("{\"code\":true,\"data\":[{\"name\":\"我的文档\",\"type\":\"folder\",\"path\":\"/\"}]}");
             Assert.Equal("/", DataInfo.g_strMyDocumentPath);
-        }
 
-        [Fact]
-        public void FileMoveReplyWithArrayIsParsed()
-        {
             Assert.Equal(ERR_CODE.OPERATION_SUCCESS, ParseManager.ParseFileMoveInfo("{\"code\": 0, \"data\": [\"/a.txt\", \"/b.txt\"]}"));
-        }
 
-        [Fact]
-        public void DeviceInfoWithoutActiveKeepsItsUuid()
-        {
-            Reset();
             DataInfo.g_IsRemote = true;     // 不写 Device.ini
             WorkCmd cmd = new WorkCmd { cmdType = CmdType.CONFIG, actionType = ACTION_TYPE.GET_DEV_INFO,
                 strRet = "{\"Bios\":\"V1.0.0\",\"Serial_Number\":\"SN202TEST\",\"Model\":\"M\",\"Version\":\"V2.0.2\",\"uuid\":\"UUID-NOACTIVE\"}" };
