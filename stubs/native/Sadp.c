@@ -5,7 +5,7 @@
  * SADP_ADDRESS (environment variable, "host:port[,host:port...]", default 127.0.0.1:37020).
  * A device (stubs/device) answers with lines "key=value"; for each answer the callback given
  * to SADP_Start_V30 is called, on the library's own receive thread, with the device info
- * laid out as tagSADP_DEVICE_INFO (001_npfINstall/src/sample.cs).
+ * laid out as tagSADP_DEVICE_INFO (npfINstall/src/sample.cs).
  * Answer keys: serial, mac, ipv4, mask, gateway, type, port, softver, dspver, boottime, desc,
  * httpport, activated (1 = activated).
  */
