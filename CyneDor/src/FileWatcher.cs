@@ -71,6 +71,10 @@ namespace CyneDor
         /// </summary>
         private void OnProcess(object source, System.IO.FileSystemEventArgs e)
         {
+            // Events come on pool threads at the same time (Created and Changed for one new file):
+            // one at a time, so a file is added to the list and logged once.
+            lock (BackupFileList)
+            {
                 if(e.ChangeType == System.IO.WatcherChangeTypes.Created)
                 {
                     OnCreated(source, e);
@@ -83,6 +87,7 @@ namespace CyneDor
                 {
                     OnDeleted(source, e);
                 }
+            }
         }
         /// <summary>
         /// A created directory is scanned in full, because files copied in along with it may not
