@@ -78,7 +78,7 @@ namespace CyneDor
         /// <param name="pubswitch">公网访问开关</param>
         public void SetPubSwitch(int pubswitch)
         {
-            m_nPortReaccessSwitch = pubswitch;
+            m_nPubReaccessSwitch = pubswitch;
         }
         /// <summary>
         /// 获取公网访问开关 0-关闭 1-打开
@@ -86,7 +86,7 @@ namespace CyneDor
         /// <returns>公网访问开关</returns>
         public int GetPubSwitch()
         {
-            return m_nPortReaccessSwitch;
+            return m_nPubReaccessSwitch;
         }
 
         private string m_strPubreaccessAddr = String.Empty;
@@ -96,6 +96,6 @@ namespace CyneDor
         private int m_nPortMapHttp = 0;
         private int m_nPortMapHttps = 0;
         private int m_nPortReaccessType = 0;
-        private int m_nPortReaccessSwitch = -1;
+        private int m_nPubReaccessSwitch = -1;
     }
 }

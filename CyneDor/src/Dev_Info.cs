@@ -30,7 +30,7 @@ namespace CyneDor
         /// <param name="strBios">打包版本号</param>
         public void SetBios(string strBios)
         {
-            m_nBios = strBios;
+            m_strBios = strBios;
         }
         /// <summary>
         /// 设置序列号
@@ -38,7 +38,7 @@ namespace CyneDor
         /// <param name="strSerialNum">序列号</param>
         public void SetSerialNumber(string strSerialNum)
         {
-            m_nSerialNumber = strSerialNum;
+            m_strSerialNumber = strSerialNum;
         }
         /// <summary>
         /// 设置系统版本号
@@ -46,7 +46,7 @@ namespace CyneDor
         /// <param name="strVersion">系统版本号</param>
         public void SetVersion(string strVersion)
         {
-            m_nVersion = strVersion;
+            m_strVersion = strVersion;
         }
         /// <summary>
         /// 设置激活状态
@@ -78,7 +78,7 @@ namespace CyneDor
         /// <returns></returns>
         public string GetBios()
         {
-            return m_nBios;
+            return m_strBios;
         }
         /// <summary>
         /// 获取序列号
@@ -86,7 +86,7 @@ namespace CyneDor
         /// <returns></returns>
         public string GetSerialNum()
         {
-            return m_nSerialNumber;
+            return m_strSerialNumber;
         }
         /// <summary>
         /// 获取设备系统版本
@@ -94,7 +94,7 @@ namespace CyneDor
         /// <returns></returns>
         public string GetVersion()
         {
-            return m_nVersion;
+            return m_strVersion;
         }
         /// <summary>
         /// 获取激活状态
@@ -123,12 +123,9 @@ namespace CyneDor
             return m_nUUidType;
         }
 
-        /// <summary>
-        /// These fields hold strings despite their n prefix.
-        /// </summary>
-        private string m_nBios = String.Empty;
-        private string m_nVersion = String.Empty;
-        private string m_nSerialNumber = String.Empty;
+        private string m_strBios = String.Empty;
+        private string m_strVersion = String.Empty;
+        private string m_strSerialNumber = String.Empty;
         private string m_strModel = String.Empty;
         private int m_nActive = -1;
         private string m_strUUid = String.Empty;

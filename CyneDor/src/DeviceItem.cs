@@ -90,7 +90,7 @@ namespace CyneDor
             m_deviceCheckBox.RectMouseDownBackColor = Color.FromArgb(192, 255, 192);
             m_deviceCheckBox.RectMouseOverBackColor = Color.FromArgb(128, 255, 128);
             // The card is laid out for 270 × 190; Mono's font metrics differ from the 6 × 12 the
-            // control's font scaling assumes, and the scaled cards overlapped their neighbours.
+            // control's font scaling assumes, and scaled cards would overlap their neighbours.
             m_deviceCheckBox.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             m_deviceCheckBox.Size = new Size(270, 190);
             // Alpha 0 makes the control background fully transparent.

@@ -116,7 +116,7 @@ namespace CyneDor
         /// 获取文件的创建时间
         /// </summary>
         /// <returns>文件的创建时间</returns>
-        public long GetFolderCtime()
+        public long GetFileCtime()
         {
             return m_lCtime;
         }

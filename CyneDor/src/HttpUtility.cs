@@ -35,7 +35,7 @@ namespace CyneDor
         /// Counts consecutive failed requests made while logged in. A successful response resets it
         /// to 0, and GetHttpException treats more than 3 as an error.
         /// </summary>
-        private static long   m_nHttpRequest = 0;
+        private static long   m_nHttpFailCount = 0;
         /// <summary>
         /// -1 means the last ping failed. Otherwise it holds the last round-trip time in
         /// milliseconds.
@@ -136,11 +136,11 @@ namespace CyneDor
 
             if (bHttps)
             {
-                url = string.Concat(m_strServerIP, ":", m_nHttpsPort, "/", url.ToString());
+                url = string.Concat(m_strServerIP, ":", m_nHttpsPort, "/", url);
             }
             else
             {
-                url = string.Concat(m_strServerIP, ":", m_nHttpPort, "/", url.ToString());
+                url = string.Concat(m_strServerIP, ":", m_nHttpPort, "/", url);
             }
 
             switch (method.ToUpper())
@@ -159,11 +159,11 @@ namespace CyneDor
 
             if (bHttps)
             {
-                strUrl = string.Concat(m_strServerIP, ":", m_nHttpsPort, "/", strUrl.ToString());
+                strUrl = string.Concat(m_strServerIP, ":", m_nHttpsPort, "/", strUrl);
             }
             else
             {
-                strUrl = string.Concat(m_strServerIP, ":", m_nHttpPort, "/", strUrl.ToString());
+                strUrl = string.Concat(m_strServerIP, ":", m_nHttpPort, "/", strUrl);
             }
 
             // The scheme comes from DataInfo.g_bHttps, not from bHttps. bHttps only picks which
@@ -184,15 +184,13 @@ namespace CyneDor
         /// </summary>
         public static bool RequestMaker(ref HttpWebRequest request, string strUrl, bool bHttps = false)
         {
-            bool flag = true;
-
             if (string.IsNullOrEmpty(strUrl) || string.IsNullOrEmpty(m_strServerIP)) return false;
 
             UrlCheck(ref strUrl, bHttps);
 
             request = WebRequest.Create(strUrl) as HttpWebRequest;
 
-            return flag;
+            return true;
         }
 
         /// <summary>
@@ -202,7 +200,7 @@ namespace CyneDor
         /// </summary>
         public static bool RequestAlive(int nID, string url, string param, long nLen)
         {
-            bool flag = false;
+            bool bRet = false;
             if (string.IsNullOrEmpty(url)) return false;
             UrlCheck(ref url, false);
 
@@ -220,16 +218,16 @@ namespace CyneDor
                 try
                 {
                     m_liveRequest.Add(nID, req);
-                    flag = true;
+                    bRet = true;
                     RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "RequestAlive Connect : " + nID);
                 }
                 catch (System.Exception ex)
                 {
-                    flag = false;
+                    bRet = false;
                     RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, "RequestAlive Filed : " + ex.Message);
                 }
             }
-            return flag;
+            return bRet;
         }
 
         public static HttpWebRequest GetRequest(int nID)
@@ -261,13 +259,11 @@ namespace CyneDor
         /// </summary>
         public static bool ColseAlive(int nID)
         {
-            bool flag = false;
-
             if (m_liveRequest.ContainsKey(nID))
             {
                 m_liveRequest.Remove(nID);
             }
-            return flag;
+            return false;
         }
 
         /// <summary>
@@ -386,7 +382,7 @@ namespace CyneDor
             try
             {
                 response = request.GetResponse() as HttpWebResponse;
-                m_nHttpRequest = 0;
+                m_nHttpFailCount = 0;
             }
             catch (Exception ex)
             {
@@ -396,8 +392,8 @@ namespace CyneDor
                 // Every failure clears DataInfo.reconnectkd.
                 if (DataInfo.GetAccountStatus() == ACCOUNT_STATUS.LOGIN)
                 {
-                    m_nHttpRequest++;
-                    RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, "尝试连接次数：" + m_nHttpRequest);
+                    m_nHttpFailCount++;
+                    RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, "尝试连接次数：" + m_nHttpFailCount);
                 }
                 DataInfo.reconnectkd = false;
             }
@@ -485,7 +481,7 @@ namespace CyneDor
         /// </summary>
         public static bool GetHttpException()
         {
-            if (m_nPingReplyMs == -1 || m_nHttpRequest > 3)
+            if (m_nPingReplyMs == -1 || m_nHttpFailCount > 3)
             {
                 httpException = true;
             }
@@ -496,7 +492,7 @@ namespace CyneDor
         {
             httpException = false;
             m_nPingReplyMs = 0;
-            m_nHttpRequest = 0;
+            m_nHttpFailCount = 0;
             m_nHttpDelayMs = 0;
             return;
         }
@@ -568,8 +564,8 @@ namespace CyneDor
                 string strURL = "http://www.vendor.example/cn/download_more_1738.html";
                 string strLcVersion = "";
                 
-                Version flyV = new Version(Application.ProductVersion);
-                strLcVersion = flyV.ToString();
+                Version verLocal = new Version(Application.ProductVersion);
+                strLcVersion = verLocal.ToString();
                 strLcVersion = strLcVersion.Substring(0, 5);
                 using WebClient oWebClient = new WebClient();
                 using System.IO.Stream oStream = oWebClient.OpenRead(strURL);
@@ -593,8 +589,7 @@ namespace CyneDor
                 }
                 else
                 {
-                    // When the label is not found there is no version to report; fetching the
-                    // same page again would not find it either.
+                    // No version label on the page: no version to report.
                     strVersion = "";
                 }
             }

@@ -559,7 +559,7 @@ namespace CyneDor
             string strCtime = "";
             string strMtime = "";
             bool bDir = false;
-            bool bRoot = false;
+            bool bWriteable = false;
             long longSize = 0;
             int nStatus = 0;
 
@@ -637,11 +637,11 @@ namespace CyneDor
                         {
                             if (strVal[1] == "1")
                             {
-                                bRoot = true;
+                                bWriteable = true;
                             }
                             else if (strVal[1] == "0")
                             {
-                                bRoot = false;
+                                bWriteable = false;
                             }
 
                             // writeable is the last field read. Reaching it marks the whole reply
@@ -675,8 +675,8 @@ namespace CyneDor
             {
                 string[] values = str.Split(':');
 
-                int indexS = 0;
-                int indexO = 0;
+                int nStart = 0;
+                int nOver = 0;
 
                 // A piece without ':' (part of an array or of a value with a comma) is skipped.
                 if (values.Length < 2)
@@ -700,8 +700,8 @@ namespace CyneDor
                 }
 
                 //获取对应值
-                indexS = values[1].IndexOf("\"", 0);
-                indexO = values[1].IndexOf("\"", indexS + 1);
+                nStart = values[1].IndexOf("\"", 0);
+                nOver = values[1].IndexOf("\"", nStart + 1);
 
                 switch (values[0])
                 {
@@ -1071,7 +1071,7 @@ namespace CyneDor
                     info.SetSize(long.Parse(size));
                     info.SetName(name);
                     info.SetPath(path);
-                    info.SetType(type);
+                    info.SetFolderType(type);
                     info.SetMode(mode);
                     info.SetAtime(long.Parse(atime));
                     info.SetCtime(long.Parse(ctime));
@@ -1336,7 +1336,7 @@ namespace CyneDor
 
             if (string.IsNullOrEmpty(strInfo)) return -1;
 
-            RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "GetAccessMethod : 回复" + strInfo.ToString());
+            RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "GetAccessMethod : 回复" + strInfo);
 
             if (strInfo.Contains("pub_reaccess_addr") && strInfo.Contains("port_map_http") && strInfo.Contains("port_map_https") && strInfo.Contains("port_reaccess_type") && strInfo.Contains("pub_reaccess_switch"))
             {

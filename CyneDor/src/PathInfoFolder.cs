@@ -150,7 +150,7 @@ namespace CyneDor
         /// 设置文件类型
         /// </summary>
         /// <param name="type"></param>
-        public void SetType(string type)
+        public void SetFolderType(string type)
         {
             // Stored as given, with no set of allowed values.
             this.m_strType = type;
@@ -159,11 +159,8 @@ namespace CyneDor
         /// 获取文件类型
         /// </summary>
         /// <returns></returns>
-        public string GetType()
+        public string GetFolderType()
         {
-            // This hides object.GetType(). On a PathInfoFolder reference it returns this string,
-            // but through an object reference it returns the runtime Type. Calls must be made on
-            // the correct static type.
             return this.m_strType;
         }
         /// <summary>

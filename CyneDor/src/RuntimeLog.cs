@@ -90,8 +90,7 @@ namespace CyneDor
                     if (LogType.Exception == type || LogType.Error == type)
                     {
                         // warning stack.
-                        StackTrace ss = new StackTrace();
-                        StackFrame[] sfs = ss.GetFrames();
+                        StackFrame[] sfs = new StackTrace().GetFrames();
 
                         String strStackMsg = String.Empty;
                         m_streamLog.WriteLine("\tCall Stark : ");

@@ -17,7 +17,7 @@ namespace CyneDor
     {
         /// <summary>
         /// Native code calls back through this delegate, so the instance must stay reachable while
-        /// a search runs; the static field p holds it.
+        /// a search runs; the static field m_findCallBack holds it.
         /// </summary>
         private delegate void PDEVICE_FIND_CALLBACK(ref tagSADP_DEVICE_INFO _pDevInfo, IntPtr _pUserData);
         [DllImport("Sadp.dll")]
@@ -37,7 +37,7 @@ namespace CyneDor
         /// and read only under its lock; readers enumerate the copy GetDeviceList makes.
         /// </summary>
         static List<DeviceInfo> m_listDevice = new List<DeviceInfo>();
-        static PDEVICE_FIND_CALLBACK p = new PDEVICE_FIND_CALLBACK(SadpDataCallBack);
+        static PDEVICE_FIND_CALLBACK m_findCallBack = new PDEVICE_FIND_CALLBACK(SadpDataCallBack);
         static ConcurrentQueue<DeviceInfo> m_queDevice = new ConcurrentQueue<DeviceInfo>();
 
         /// <summary>
@@ -60,8 +60,8 @@ namespace CyneDor
             // carried into the fresh list.
             StopSearch();
             SADP_Clearup();
-            p = new PDEVICE_FIND_CALLBACK(SadpDataCallBack);
-            bRet = SADP_Start_V30(p,1, IntPtr.Zero);  
+            m_findCallBack = new PDEVICE_FIND_CALLBACK(SadpDataCallBack);
+            bRet = SADP_Start_V30(m_findCallBack,1, IntPtr.Zero);  
             if(!bRet)
             {
                 try
@@ -75,8 +75,8 @@ namespace CyneDor
                     // The installer is not waited for; the retry runs after a fixed 300 ms.
                     process.Start();
                     System.Threading.Thread.Sleep(300);
-                    p = new PDEVICE_FIND_CALLBACK(SadpDataCallBack);
-                    bRet = SADP_Start_V30(p, 1, IntPtr.Zero);
+                    m_findCallBack = new PDEVICE_FIND_CALLBACK(SadpDataCallBack);
+                    bRet = SADP_Start_V30(m_findCallBack, 1, IntPtr.Zero);
                 }
                 catch(Exception ex)
                 {
@@ -136,7 +136,7 @@ namespace CyneDor
         /// </summary>
         /// <param name="strSerialNO"></param>
         /// <returns></returns>
-        public static string ContiansSN(string strSerialNO)
+        public static string GetIPBySN(string strSerialNO)
         {
             string strIP = "";
             RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "搜索局域网IP：" + m_listDevice.Count.ToString());
@@ -209,14 +209,14 @@ namespace CyneDor
                 return null;
             }
             //用于分开返回激活和没有激活的设备
-            List<DeviceInfo> info = new List<DeviceInfo>();
+            List<DeviceInfo> active = new List<DeviceInfo>();
             List<DeviceInfo> inactive = new List<DeviceInfo>();
             DeviceInfo device = new DeviceInfo();
             foreach(DeviceInfo it in GetDeviceList())
             {
                 if(it.m_bActived)
                 {
-                    info.Add(it);
+                    active.Add(it);
                 }
                 else
                 {
@@ -225,10 +225,10 @@ namespace CyneDor
             }
             if (bActive)
             {
-                if (nIdx < info.Count)
+                if (nIdx < active.Count)
                 {
                     //同步返回数据
-                    device = info[nIdx];
+                    device = active[nIdx];
                 }
             }
             else
@@ -245,13 +245,13 @@ namespace CyneDor
         public static List<DeviceInfo> GetActiveDeviceList(bool bActive)
         {
             //用于分开返回激活和没有激活的设备
-            List<DeviceInfo> info = new List<DeviceInfo>();
+            List<DeviceInfo> active = new List<DeviceInfo>();
             List<DeviceInfo> inactive = new List<DeviceInfo>();
             foreach (DeviceInfo it in GetDeviceList())
             {
                 if (it.m_bActived)
                 {
-                    info.Add(it);
+                    active.Add(it);
                 }
                 else
                 {
@@ -260,7 +260,7 @@ namespace CyneDor
             }
             if (bActive)
             {
-                return info;
+                return active;
             }
             else
             {

@@ -19,21 +19,21 @@ namespace CyneDor
         {
         }
         private static DorderixThread m_thread = null;
-        private static ServerManage m_nInstance = null;     //记录对象的静态指针
+        private static ServerManage m_instance = null;     //记录对象的静态指针
         public static ServerManage Instance()
         {
-            if (m_nInstance == null)
+            if (m_instance == null)
             {
-                m_nInstance = new ServerManage();
+                m_instance = new ServerManage();
             }
 
-            return m_nInstance;
+            return m_instance;
         }
         public static void Dispose()
         {
-            if (m_nInstance != null)
+            if (m_instance != null)
             {
-                m_nInstance = null;
+                m_instance = null;
             }
         }
         public string GetKodHomeUrl()
@@ -162,8 +162,7 @@ namespace CyneDor
         //解析cookie
         private void ParseCookie(string cookie)
         {
-            string strcookie = cookie;
-            string[] cookiearr = strcookie.Split(';');
+            string[] cookiearr = cookie.Split(';');
             foreach (string str in cookiearr)
             {
                 if (str.Contains("kodUserID"))
