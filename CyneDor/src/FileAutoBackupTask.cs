@@ -870,12 +870,12 @@ namespace CyneDor
 
                 // This mode works from the list of files marked as needing backup rather than the
                 // watch list.
-                List<string> lstWatchFiles = FileTransmit.GetNeedbackupFileList(m_strSrcDirectory);
+                List<string> lstNeedFiles = FileTransmit.GetNeedbackupFileList(m_strSrcDirectory);
                 string[] strFiles = Directory.GetFiles(strDir, "*.*");
                 long nTransmitLen = 0;
 
                 //没有对应的监控文件
-                if (lstWatchFiles.Count == 0)
+                if (lstNeedFiles.Count == 0)
                 {
                     return;
                 }
@@ -883,7 +883,7 @@ namespace CyneDor
                 DirectoryInfo dirWatch = new DirectoryInfo(m_strSrcDirectory);
                 if (dirWatch.LastWriteTime.Ticks != m_nMtime)
                 {
-                    m_nTotalLength = FileAutoBackupTask.GetWatchFilesLength(lstWatchFiles);
+                    m_nTotalLength = FileAutoBackupTask.GetWatchFilesLength(lstNeedFiles);
                     m_nMtime = dirWatch.LastWriteTime.Ticks;
                     RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "获取总长度 " + m_nTotalLength.ToString());
                 }
@@ -902,9 +902,9 @@ namespace CyneDor
                     RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "备份目录不存在3，创建");
                     DataInfo.MkDirPath(strDest);
                 }
-                for (int i = lstWatchFiles.Count - 1; i >= 0; i--)
+                for (int i = lstNeedFiles.Count - 1; i >= 0; i--)
                 {
-                    string s = lstWatchFiles[i];
+                    string s = lstNeedFiles[i];
                     string strCurDir = s.Substring(0, s.LastIndexOfAny(new char[] { '\\', '/' }));
                     if (strDir != strCurDir)
                     {
@@ -987,7 +987,7 @@ namespace CyneDor
                             RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "传输长度m_nUpLoadLength=" + m_nUpLoadLength.ToString() + "  CurUpLoadTransLen=" + nTransmitLen.ToString() + " m_nTotalLength=" + m_nTotalLength.ToString());
                             if (m_nStep >= 100)
                             {
-                                m_nTotalLength = GetWatchFilesLength(lstWatchFiles);
+                                m_nTotalLength = GetWatchFilesLength(lstNeedFiles);
                                 m_nStep = Math.Round((m_nUpLoadLength + nTransmitLen) / (m_nTotalLength) * 100, 3);
                                 if (m_nStep > 100)
                                 {
@@ -1015,7 +1015,7 @@ namespace CyneDor
                         RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "11传输长度m_nUpLoadLength=" + m_nUpLoadLength.ToString() + "  CurUpLoadTransLen=" + nTransmitLen.ToString() + " m_nTotalLength=" + m_nTotalLength.ToString());
                         if (m_nStep >= 100)
                         {
-                            m_nTotalLength = GetWatchFilesLength(lstWatchFiles);
+                            m_nTotalLength = GetWatchFilesLength(lstNeedFiles);
                             RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "dc");
                             m_nStep = Math.Round(m_nUpLoadLength / (m_nTotalLength) * 100, 3);
                             if (m_nStep > 100)
@@ -1041,7 +1041,7 @@ namespace CyneDor
                     string[] dirs = Directory.GetDirectories(strDir);
                     foreach (string dir in dirs)
                     {
-                        if (lstWatchFiles.Count == 0)
+                        if (lstNeedFiles.Count == 0)
                         {
                             return;
                         }
@@ -1081,7 +1081,7 @@ namespace CyneDor
             RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "tttttt备份路径：" + DataInfo.g_strBackUpPath);
             // A backup type other than 0 to 3 runs no walk but still records a finish time and
             // completion.
-            if (m_backuptype == 0)
+            if (m_backuptype == (int)AutoBackupType.AUTO_BACKUPDIR_STATISTICAL)
             {
                 //目录本身不变化，目录下的文件发生变化备份所有数据
                 AutoBackupDirectory(m_strSrcDirectory, DataInfo.g_strBackUpPath);
@@ -1091,11 +1091,11 @@ namespace CyneDor
                 //备份文件夹中变化的文件夹及文件
                 AutoBackupDirectory1(m_strSrcDirectory, DataInfo.g_strBackUpPath);
             }
-            else if (m_backuptype == 2)
+            else if (m_backuptype == (int)AutoBackupType.AUTO_BACKUPDIR_WATCHER)
             {
                 AutoBackupDirectory2(m_strSrcDirectory, DataInfo.g_strBackUpPath);
             }
-            else if(m_backuptype == 3)
+            else if(m_backuptype == (int)AutoBackupType.AUTO_BACKUPDIR_DYNAMICALLY)
             {
                 //无变化目录，变化文件
                 AutoBackupDirectory3(m_strSrcDirectory, DataInfo.g_strBackUpPath);

@@ -7,7 +7,7 @@ namespace CyneDor
     {
         private bool m_bContinue = false;
         private string m_strTimeStamp = null;
-        private fileTransmit m_nTransmitInstance = new fileTransmit();
+        private fileTransmit m_fileTransmit = new fileTransmit();
         /// <summary>
         /// A new upload gets a fresh timestamp and restarts transfer counters at zero. Constructors
         /// that take a timestamp mark the task as continued and leave the transferred length
@@ -17,22 +17,22 @@ namespace CyneDor
         {
             m_strTimeStamp = WinApi.GetTimeStamp();
 
-            m_nTransmitInstance.SetFrom(strFilePath);
-            m_nTransmitInstance.SetBeRecord(bRecord);
+            m_fileTransmit.SetFrom(strFilePath);
+            m_fileTransmit.SetBeRecord(bRecord);
 
             m_bContinue = false;
 
-            m_nTransmitInstance.SetSpeed(0);
-            m_nTransmitInstance.SetTransmitLength(0);
+            m_fileTransmit.SetSpeed(0);
+            m_fileTransmit.SetTransmitLength(0);
         }
         public UploadFile(string strFilePath, string strTimeStamp, bool bRecord = false) : base(strFilePath)
         {
             m_strTimeStamp = strTimeStamp;
 
-            m_nTransmitInstance.SetFrom(strFilePath);
-            m_nTransmitInstance.SetBeRecord(bRecord);
+            m_fileTransmit.SetFrom(strFilePath);
+            m_fileTransmit.SetBeRecord(bRecord);
 
-            m_nTransmitInstance.SetSpeed(0);
+            m_fileTransmit.SetSpeed(0);
             m_bContinue = true;
         }
 
@@ -40,20 +40,20 @@ namespace CyneDor
         {
             m_strTimeStamp = strTimeStamp;
 
-            m_nTransmitInstance.SetFrom(strFilePath);
-            m_nTransmitInstance.SetTo(strRemotePath);
-            m_nTransmitInstance.SetBeRecord(bRecord);
-            m_nTransmitInstance.SetSpeed(0);
+            m_fileTransmit.SetFrom(strFilePath);
+            m_fileTransmit.SetTo(strRemotePath);
+            m_fileTransmit.SetBeRecord(bRecord);
+            m_fileTransmit.SetSpeed(0);
             m_bContinue = true;
         }
 
         public void SetTaskID(int nTaskID)
         {
-            m_nTransmitInstance.SetTaskID(nTaskID);
+            m_fileTransmit.SetTaskID(nTaskID);
         }
         public void SetDestPath(string strDestPath)
         {
-            m_nTransmitInstance.SetTo(strDestPath);
+            m_fileTransmit.SetTo(strDestPath);
         }
         public void SetTimeStamp(string strTimeStamp)
         {
@@ -61,25 +61,25 @@ namespace CyneDor
         }
         public void SetTransmitLength(long nTransLen)
         {
-            m_nTransmitInstance.SetTransmitLength(nTransLen);
+            m_fileTransmit.SetTransmitLength(nTransLen);
         }
         public void SetSpeed(int nSpeed)
         {
-            m_nTransmitInstance.SetSpeed(nSpeed);
+            m_fileTransmit.SetSpeed(nSpeed);
         }
 
         public void SetCheckState(bool bCheck)
         {
-            m_nTransmitInstance.SetCheckState(bCheck);
+            m_fileTransmit.SetCheckState(bCheck);
         }
 
         public bool CheckFileReady()
         {
-            return m_nTransmitInstance.CheckInvaild();
+            return m_fileTransmit.CheckInvaild();
         }
         public string GetDestPath()
         {
-            return m_nTransmitInstance.GetFileTo();
+            return m_fileTransmit.GetFileTo();
         }
         /// <summary>
         /// While the upload runs, the target name has ".temptd_" and this task's timestamp added to
@@ -87,28 +87,26 @@ namespace CyneDor
         /// </summary>
         public string GetDestTmpPath()
         {
-            string strTmpPath = null;
             //策略1：导入过程中，文件将新后缀生成
-           strTmpPath = m_nTransmitInstance.GetFileTo() + ".temptd_" + m_strTimeStamp;
-            return strTmpPath;
+            return m_fileTransmit.GetFileTo() + ".temptd_" + m_strTimeStamp;
         }
         public string GetSrcPath()
         {
-            return m_nTransmitInstance.GetFileFrom();
+            return m_fileTransmit.GetFileFrom();
         }
         public long GetSpeed()
         {
-            return m_nTransmitInstance.Speed();
+            return m_fileTransmit.Speed();
         }
 
         public bool GetCheckState()
         {
-            return m_nTransmitInstance.CheckState();
+            return m_fileTransmit.CheckState();
         }
 
         public string GetSpeedFormat()
         {
-            return m_nTransmitInstance.SpeedFormat();
+            return m_fileTransmit.SpeedFormat();
         }
 
         public string GetTimeStamp()
@@ -118,26 +116,26 @@ namespace CyneDor
 
         public void SetFileStatus(FileStatus sta)
         {
-            m_nTransmitInstance.SetStatus(sta);
+            m_fileTransmit.SetStatus(sta);
         }
 
         public int GetTaskID()
         {
-            return m_nTransmitInstance.GetTaskID();
+            return m_fileTransmit.GetTaskID();
         }
         public FileStatus GetFileStatus()
         {
-            return m_nTransmitInstance.GetStatus();
+            return m_fileTransmit.GetStatus();
         }
 
         public long GetTransmitLength()
         {
-            return m_nTransmitInstance.GetTransmitSize();
+            return m_fileTransmit.GetTransmitSize();
         }
 
         public bool IsRecorded()
         {
-            return m_nTransmitInstance.IsRecord();
+            return m_fileTransmit.IsRecord();
         }
         public bool IsContinue()
         {
@@ -145,7 +143,7 @@ namespace CyneDor
         }
         public bool FileDone()
         {
-            return m_nTransmitInstance.GetStatus() == FileStatus.TRANS_DONE;
+            return m_fileTransmit.GetStatus() == FileStatus.TRANS_DONE;
         }
 
         /// <summary>
@@ -154,7 +152,7 @@ namespace CyneDor
         /// </summary>
         public int GetProgress()
         {
-            long nRecved = m_nTransmitInstance.GetTransmitSize();
+            long nRecved = m_fileTransmit.GetTransmitSize();
             long nTotal = this.Size();
 
             if(nTotal != 0)
@@ -171,7 +169,7 @@ namespace CyneDor
         private string m_strTimeStamp;
         private bool m_bContinue = false;
 
-        private fileTransmit m_nTransmitInstance = new fileTransmit();
+        private fileTransmit m_fileTransmit = new fileTransmit();
         /// <summary>
         /// Like UploadFile, a fresh timestamp means a new task. A supplied timestamp marks it as
         /// continued.
@@ -180,8 +178,8 @@ namespace CyneDor
         {
             m_strTimeStamp = WinApi.GetTimeStamp();
 
-            m_nTransmitInstance.SetFrom(strRemoteFile);
-            m_nTransmitInstance.SetBeRecord(bRecord);
+            m_fileTransmit.SetFrom(strRemoteFile);
+            m_fileTransmit.SetBeRecord(bRecord);
             m_bContinue = false;
         }
 
@@ -189,8 +187,8 @@ namespace CyneDor
         {
             m_strTimeStamp = strTimeStamp;
 
-            m_nTransmitInstance.SetFrom(strRemoteFile);
-            m_nTransmitInstance.SetBeRecord(bRecord);
+            m_fileTransmit.SetFrom(strRemoteFile);
+            m_fileTransmit.SetBeRecord(bRecord);
             m_bContinue = true;
         }
 
@@ -203,9 +201,9 @@ namespace CyneDor
         {
             m_strTimeStamp = strTimeStamp;
 
-            m_nTransmitInstance.SetFrom(strRemoteFile);
-            m_nTransmitInstance.SetTo(strDestPath);
-            m_nTransmitInstance.SetBeRecord(bRecord);
+            m_fileTransmit.SetFrom(strRemoteFile);
+            m_fileTransmit.SetTo(strDestPath);
+            m_fileTransmit.SetBeRecord(bRecord);
             m_bContinue = true;
         }
 
@@ -217,22 +215,22 @@ namespace CyneDor
         {
             m_strTimeStamp = WinApi.GetTimeStamp();
 
-            m_nTransmitInstance.SetFrom(strSrcPath);
-            m_nTransmitInstance.SetBeRecord(bRecord);
+            m_fileTransmit.SetFrom(strSrcPath);
+            m_fileTransmit.SetBeRecord(bRecord);
             m_bContinue = true;
         }
         public void SetTaskID(int nTaskID)
         {
-            m_nTransmitInstance.SetTaskID(nTaskID);
+            m_fileTransmit.SetTaskID(nTaskID);
         }
         public void SetDestPath(string strDestPath)
         {
-            m_nTransmitInstance.SetTo(strDestPath);
+            m_fileTransmit.SetTo(strDestPath);
         }
 
         public void SetSrcPath(string strSrcPath)
         {
-            m_nTransmitInstance.SetFrom(strSrcPath);
+            m_fileTransmit.SetFrom(strSrcPath);
         }
 
         public bool IsContinue()
@@ -245,25 +243,23 @@ namespace CyneDor
         /// </summary>
         public string GetDestTmpPath()
         {
-            string strTmpPath = null;
             //策略1：导入过程中，文件将新后缀生成
-            strTmpPath = m_nTransmitInstance.GetFileTo() + "DorderixTmp";
-            return strTmpPath;
+            return m_fileTransmit.GetFileTo() + "DorderixTmp";
         }
 
         public int GetTaskID()
         {
-            return m_nTransmitInstance.GetTaskID();
+            return m_fileTransmit.GetTaskID();
         }
 
         public string GetSrcPath()
         {
-            return m_nTransmitInstance.GetFileFrom();
+            return m_fileTransmit.GetFileFrom();
         }
 
         public string GetDestPath()
         {
-            return m_nTransmitInstance.GetFileTo();
+            return m_fileTransmit.GetFileTo();
         }
         public void SetTimeStamp(string strTimeStamp)
         {
@@ -271,12 +267,12 @@ namespace CyneDor
         }
         public void SetTransmitLength(long nTransLen)
         {
-            m_nTransmitInstance.SetTransmitLength(nTransLen);
+            m_fileTransmit.SetTransmitLength(nTransLen);
         }
 
         public void SetSpeed(int nSpeed)
         {
-            m_nTransmitInstance.SetSpeed(nSpeed);
+            m_fileTransmit.SetSpeed(nSpeed);
         }
         public void SetSize(long nSize)
         {
@@ -284,25 +280,25 @@ namespace CyneDor
         }
         public void SetFileStatus(FileStatus sta)
         {
-            m_nTransmitInstance.SetStatus(sta);
+            m_fileTransmit.SetStatus(sta);
         }
 
         public bool IsRecorded()
         {
-            return m_nTransmitInstance.IsRecord();
+            return m_fileTransmit.IsRecord();
         }
 
         public long GetTransmitLength()
         {
-            return m_nTransmitInstance.GetTransmitSize();
+            return m_fileTransmit.GetTransmitSize();
         }
         public long GetSpeed()
         {
-            return m_nTransmitInstance.Speed();
+            return m_fileTransmit.Speed();
         }
         public string GetSpeedFormat()
         {
-            return m_nTransmitInstance.SpeedFormat();
+            return m_fileTransmit.SpeedFormat();
         }
         public string GetTimeStamp()
         {
@@ -310,15 +306,15 @@ namespace CyneDor
         }
         public FileStatus GetFileStatus()
         {
-            return m_nTransmitInstance.GetStatus();
+            return m_fileTransmit.GetStatus();
         }
         public bool CheckFileReady()
         {
-            return m_nTransmitInstance.CheckInvaild();
+            return m_fileTransmit.CheckInvaild();
         }
         public bool FileDone()
         {
-            return m_nTransmitInstance.GetStatus() == FileStatus.TRANS_DONE;
+            return m_fileTransmit.GetStatus() == FileStatus.TRANS_DONE;
         }
 
         /// <summary>
@@ -326,7 +322,7 @@ namespace CyneDor
         /// </summary>
         public int GetProgress()
         {
-            long nRecved = m_nTransmitInstance.GetTransmitSize();
+            long nRecved = m_fileTransmit.GetTransmitSize();
             long nTotal = this.Size();
 
             if (nTotal != 0)
@@ -342,25 +338,25 @@ namespace CyneDor
     /// </summary>
     public class UploadDirectory : LocalDirectory
     {
-        private fileTransmit m_nTransmitInstance = new fileTransmit();
+        private fileTransmit m_fileTransmit = new fileTransmit();
         public UploadDirectory(string strSrcPath,string strDestPath) : base(strSrcPath)
         {
-            m_nTransmitInstance.SetFrom(strSrcPath);
-            m_nTransmitInstance.SetTo(strDestPath);
+            m_fileTransmit.SetFrom(strSrcPath);
+            m_fileTransmit.SetTo(strDestPath);
         }
 
         public string GetSrcPath()
         {
-            return m_nTransmitInstance.GetFileFrom();
+            return m_fileTransmit.GetFileFrom();
         }
 
         public string GetDestPath()
         {
-            return m_nTransmitInstance.GetFileTo();
+            return m_fileTransmit.GetFileTo();
         }
         public void SetDestPath(string strDestPath)
         {
-            m_nTransmitInstance.SetTo(strDestPath);
+            m_fileTransmit.SetTo(strDestPath);
         }
     }
 
@@ -426,7 +422,7 @@ namespace CyneDor
                     // is raised to 1.
                     if (oriImage.Width > nWid && !(oriImage.Width < oriImage.Height))
                     {
-                        nHei = (int)(oriImage.Height / ((float)oriImage.Width / (float)nWid));
+                        nHei = (int)(oriImage.Height / ((float)oriImage.Width / nWid));
                         if (nHei == 0)
                         {
                             nHei = 1;
@@ -434,7 +430,7 @@ namespace CyneDor
                     }
                     else if (oriImage.Height > nHei && oriImage.Height > oriImage.Width)
                     {
-                        nWid = (int)((float)oriImage.Width / ((float)oriImage.Height / (float)nHei));
+                        nWid = (int)(oriImage.Width / ((float)oriImage.Height / nHei));
                         if (nWid == 0)
                         {
                             nWid = 1;
@@ -545,8 +541,7 @@ namespace CyneDor
         }
         public RemoteFile CreateRemoteFile(string strPath)
         {
-            RemoteFile remoteFile = new RemoteFile(strPath);
-            return remoteFile;
+            return new RemoteFile(strPath);
         }
 
         /// <summary>
@@ -563,75 +558,62 @@ namespace CyneDor
         }
         public RemoteDirectory CreateRemoteDirectory(string strRemotePath)
         {
-            RemoteDirectory remoteDir = new RemoteDirectory(strRemotePath);
-            return remoteDir;
+            return new RemoteDirectory(strRemotePath);
         }
         
         public LocalDirectory CreateLocalDirectory(string strLocalPath)
         {
-            LocalDirectory localDir = new LocalDirectory(strLocalPath);
-            return localDir;
+            return new LocalDirectory(strLocalPath);
         }
 
         public RemoteDirectory CreateRemoteDirectory(string strRemotePath,long nCTime,long nMTime,long nSize = 0)
         {
-            RemoteDirectory remoteDir = new RemoteDirectory(strRemotePath, nCTime, nMTime, nSize);
-            return remoteDir;
+            return new RemoteDirectory(strRemotePath, nCTime, nMTime, nSize);
         }
 
         public UploadFile CreateUploadFile(string strLocalPath,bool bRecord = false)
         {
-            UploadFile uploadFile = new UploadFile(strLocalPath, bRecord);
-            return uploadFile;
+            return new UploadFile(strLocalPath, bRecord);
         }
 
         public UploadFile CreateUploadFile(string strLocalPath, string strTimeStamp, bool bRecord = false)
         {
-            UploadFile uploadFile = new UploadFile(strLocalPath, strTimeStamp, bRecord);
-            return uploadFile;
+            return new UploadFile(strLocalPath, strTimeStamp, bRecord);
         }
 
         public UploadFile CreateUploadFile(string strLocalPath, string strRemotePath, string strTimeStamp, bool bRecord = false)
         {
-            UploadFile uploadFile = new UploadFile(strLocalPath, strRemotePath, strTimeStamp, bRecord);
-            return uploadFile;
+            return new UploadFile(strLocalPath, strRemotePath, strTimeStamp, bRecord);
         }
 
         public DownloadFile CreateDownloadFile(string strRemoteFile, bool bRecord = false)
         {
-            DownloadFile downloadFile = new DownloadFile(strRemoteFile, bRecord);
-            return downloadFile;
+            return new DownloadFile(strRemoteFile, bRecord);
         }
 
         public DownloadFile CreateDownloadFile(baseFile file, string strSrcPath, bool bRecord=false)
         {
-            DownloadFile downloadFile = new DownloadFile(file, strSrcPath, bRecord);
-            return downloadFile;
+            return new DownloadFile(file, strSrcPath, bRecord);
         }
         public DownloadFile CreateDownloadFile(string strRemoteFile, string strTimeStamp, bool bRecord = false)
         {
-            DownloadFile downloadFile = new DownloadFile(strRemoteFile, strTimeStamp, bRecord);
-            return downloadFile;
+            return new DownloadFile(strRemoteFile, strTimeStamp, bRecord);
         }
 
         public DownloadFile CreateDownloadFile(string strRemoteFile,string strDestPath, string strTimeStamp, bool bRecord = false)
         {
-            DownloadFile downloadFile = new DownloadFile(strRemoteFile, strDestPath, strTimeStamp, bRecord);
-            return downloadFile;
+            return new DownloadFile(strRemoteFile, strDestPath, strTimeStamp, bRecord);
         }
 
         public UploadDirectory CreateUploadDirectory(string strSrcPath,string strDestPath)
         {
-            UploadDirectory uploadDir = new UploadDirectory(strSrcPath,strDestPath);
-            return uploadDir;
+            return new UploadDirectory(strSrcPath,strDestPath);
         }
 
         // 增加缩略图
         public ThumbFile CreateThumbFile(string strLocalPath, string strSrcPath = null)
         {
-            ThumbFile tmbFile = new ThumbFile(strLocalPath, strSrcPath);
-
-            return tmbFile;
+            return new ThumbFile(strLocalPath, strSrcPath);
         }
 
         //单例
@@ -691,7 +673,7 @@ namespace CyneDor
 
         protected bool m_bRecord = false;
         
-        public virtual bool InitFile(int nTaskID, baseFile file) { bool bRet = false; return bRet; }
+        public virtual bool InitFile(int nTaskID, baseFile file) { return false; }
         /// <summary>
         /// Only closes the file stream. The HTTP stream and the request are left to the subclasses.
         /// </summary>
@@ -891,9 +873,7 @@ namespace CyneDor
         /// <returns></returns>
         public long GetTransmitLength()
         {
-            long nTransLen = 0;
-            nTransLen = m_nTransmitLen;
-            return nTransLen;
+            return m_nTransmitLen;
         }
     }
 

@@ -38,7 +38,7 @@ namespace CyneDor
 		static bool m_bDispose = false;
 		static bool m_bInvaild = false;
 		static bool m_Firstautoback = true;
-		static int test = 0;
+		static int m_nScanPassCount = 0;
 		static bool m_bAllUpCancel = false;
 		static bool m_bAllUpPause = false;
 		static bool m_bAllUpTaskDelete = false;
@@ -165,16 +165,16 @@ namespace CyneDor
 					// removes finished tasks from the linked list, so indexes must refer to the
 					// order as it was when this pass began.
 					MakeUploadOrderMap ();
-					int nDes = 0;
+					int nOrderIndex = 0;
 
 					while (m_nUpLoadingCount < m_nTransmitLimit) {
 						// This stops at the end of the order list. Because completed tasks are
 						// removed during the pass, the list can be shorter than the map was, and
 						// the rest waits for the next call.
-						if (nDes >= m_listUpLoadOrder.Count) {
+						if (nOrderIndex >= m_listUpLoadOrder.Count) {
 							break;
 						}
-						int nTaskID = m_mapUploadOrder [nDes];
+						int nTaskID = m_mapUploadOrder [nOrderIndex];
 
 						if (!m_TaskUpLoad.ContainsKey (nTaskID)) {
 							if (m_listUpLoadOrder.Contains (nTaskID)) {
@@ -204,7 +204,7 @@ namespace CyneDor
 								}
 							}
 						}
-						nDes++;
+						nOrderIndex++;
 					}
 					m_MutexUpload.ReleaseMutex ();
 				}
@@ -343,10 +343,10 @@ namespace CyneDor
 					{
 						return;
 					}
-					// `no` is the position of the entry in the backup list. It is stored in
+					// `nIndex` is the position of the entry in the backup list. It is stored in
 					// m_nCurrentBackupIndex so that a directory already being backed up is not
 					// started again.
-					int no = 0;
+					int nIndex = 0;
 					lock (m_BackupListLock)
 					foreach(string strFileInfo in backuplist)
 					{
@@ -372,20 +372,20 @@ namespace CyneDor
 						// nothing queued is passed over.
 						if(FileRequest.GetTimeStamp(DateTime.Now)-laststarttime <= 86400 && !CheckBackupWait(strFileInfos[0]))
 					    {
-							no++;
+							nIndex++;
 							continue;
 					    }
 
 
 						if (DataInfo.GetAccountStatus() == ACCOUNT_STATUS.LOGINOUT)
 						{
-							no++;
+							nIndex++;
 							continue;
 						}
 
-						if (m_nCurrentBackupIndex == no)
+						if (m_nCurrentBackupIndex == nIndex)
 						{
-							no++;
+							nIndex++;
 							continue;
 						}
 
@@ -400,7 +400,7 @@ namespace CyneDor
 							m_taskAutoBackupTask.Start();
                             // Log
                             RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "BackUp : " + strFileInfos[0]);
-							m_nCurrentBackupIndex = no;
+							m_nCurrentBackupIndex = nIndex;
 							m_listWaitForBackupDir.Remove(strFileInfos[0]);
 							break;//一次只启动一个备份
 						}
@@ -410,7 +410,7 @@ namespace CyneDor
 							m_taskAutoBackupTask.Start();
 							// Log
 							RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "BackUp : " + strFileInfos[0]);
-							m_nCurrentBackupIndex = no;
+							m_nCurrentBackupIndex = nIndex;
 							m_listFirstWaitForBackupDir.Remove(strFileInfos[0]);
 							break;
 						}
@@ -421,18 +421,18 @@ namespace CyneDor
 								m_taskAutoBackupTask.Start ();
 								// Log
 								RuntimeLog.WriteLine (RuntimeLog.LogType.Normal, "BackUp : " + strFileInfos [0]);
-								m_nCurrentBackupIndex = no;
+								m_nCurrentBackupIndex = nIndex;
 								m_listWatcherBackupDir.Remove (strFileInfos [0]);
 								break;
 
 							} else {
-								no++;
+								nIndex++;
 							}
 						
 						}
 						else
 						{
-							no++;
+							nIndex++;
 						}
 					}
 				}
@@ -681,10 +681,10 @@ namespace CyneDor
 			// This returns true when the directory already has queued backup work in any of the
 			// three queues. CheckBackUpTask uses it to let such a directory bypass the one-day
 			// limit.
-			bool strange = false;
+			bool bWaiting = false;
 			string[] strFileInfos = strFileInfo.Split('|');
 			if (strFileInfos.Length ==0) {
-				return strange;
+				return bWaiting;
 			}
 			try{
 				//检测备份是否已经存在
@@ -693,7 +693,7 @@ namespace CyneDor
 				    || m_listFirstWaitForBackupDir.Contains(strFileInfos[0]) 
 				    || m_listWatcherBackupDir.Contains(strFileInfos[0]) && m_WatchBackupDirList[strFileInfos[0]].GetBackupList().Count>0)
 				{
-					strange = true;
+					bWaiting = true;
 				}
 
 			}
@@ -701,7 +701,7 @@ namespace CyneDor
 				RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, e.ToString());
 			}
 
-			return strange;
+			return bWaiting;
 		}
 
 
@@ -805,14 +805,14 @@ namespace CyneDor
                     // running it in one burst.
                     Thread.Sleep(100);
                 }
-                test++;
-                RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "线程运行次数" + test.ToString());
+                m_nScanPassCount++;
+                RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "线程运行次数" + m_nScanPassCount.ToString());
                 // The counter is shared across runs. After more than three passes (the fourth
                 // completion) the startup scan is switched off and the counter reset.
-                if (test > 3)
+                if (m_nScanPassCount > 3)
                 {
                     m_Firstautoback = false;
-                    test = 0;
+                    m_nScanPassCount = 0;
                 }
                 Thread.Sleep(2000);
             }
@@ -1136,15 +1136,14 @@ namespace CyneDor
         }
 
 		/// <summary>
-		/// The argument is used as a task ID. The task is disposed without being stopped first and
-		/// is not looked up in the order list.
+		/// The task is disposed without being stopped first and is not looked up in the order list.
 		/// </summary>
-		public static void DeleteBackUpUploadTask(int nIndex)
+		public static void DeleteBackUpUploadTask(int nTaskID)
 		{
-			if (m_TaskUpLoad.ContainsKey (nIndex)) {
+			if (m_TaskUpLoad.ContainsKey (nTaskID)) {
 				m_MutexUpload.WaitOne();
-				m_TaskUpLoad [nIndex].Dispose ();
-				m_TaskUpLoad.Remove (nIndex);
+				m_TaskUpLoad [nTaskID].Dispose ();
+				m_TaskUpLoad.Remove (nTaskID);
 				m_MutexUpload.ReleaseMutex();
 			}
 		}
@@ -1280,33 +1279,25 @@ namespace CyneDor
         /*上传下载任务总个数*/
         public static int GetTaskCount()
         {
-            int    nTaskCount = 0;
-            nTaskCount = m_TaskUpLoad.Count;
-            return nTaskCount;
+            return m_TaskUpLoad.Count;
         }
 
         /*上传任务总个数*/
         public static int GetUpLoadTaskCount()
         {
-            int nTaskCount = 0;
-            nTaskCount = m_TaskUpLoad.Count;
-            return nTaskCount;
+            return m_TaskUpLoad.Count;
         }
 
         /*上传任务队列中的个数*/
         public static int GetUploadTaskListCount()
         {
-            int nTaskCount = 0;
-            nTaskCount = m_listUpLoadOrder.Count;
-            return nTaskCount;
+            return m_listUpLoadOrder.Count;
         }
 
         /*上传完成任务个数*/
         public static int GetUploadCompletedCount()
         {
-            int nCompleted = 0;
-            nCompleted = m_listFileUploadTaskComplete.Count;
-            return nCompleted;
+            return m_listFileUploadTaskComplete.Count;
         }
 
         /*上传完成文件信息*/
@@ -1622,14 +1613,13 @@ namespace CyneDor
             return ret;
         }
 
-        public static long GetUpLoadFileTotalSizeByID(int nID)
+        public static long GetUpLoadFileTotalSizeByIndex(int nIndex)
         {
             long ret = 0;
             m_MutexUpload.WaitOne();
-            // The argument is a position in upload order, not a task ID.
-            if (nID < m_listUpLoadOrder.Count)
+            if (nIndex < m_listUpLoadOrder.Count)
             {
-                ret = m_TaskUpLoad[m_listUpLoadOrder.ElementAt(nID)].GetFileTotalSize();
+                ret = m_TaskUpLoad[m_listUpLoadOrder.ElementAt(nIndex)].GetFileTotalSize();
             }
 
             m_MutexUpload.ReleaseMutex();
@@ -1697,16 +1687,15 @@ namespace CyneDor
         }
 
         /*传输进度*/
-        public static int GetUpLoadProgressByID(int nID)
+        public static int GetUpLoadProgressByIndex(int nIndex)
         {
             int ret = 1000;
 
-            // The argument is a position in upload order, not a task ID. Positions past the end
-            // return 1000.
+            // Positions past the end return 1000.
             m_MutexUpload.WaitOne();
-            if (nID < m_listUpLoadOrder.Count)
+            if (nIndex < m_listUpLoadOrder.Count)
             {
-                ret = m_TaskUpLoad[m_listUpLoadOrder.ElementAt(nID)].GetCurrentProgress();
+                ret = m_TaskUpLoad[m_listUpLoadOrder.ElementAt(nIndex)].GetCurrentProgress();
             }
             m_MutexUpload.ReleaseMutex();
 

@@ -207,9 +207,9 @@ namespace CyneDor
             }
             else
             {
-                Int64 res = lFileLen - lTransLen;
+                Int64 lRemain = lFileLen - lTransLen;
 
-                lTransLen += res;
+                lTransLen += lRemain;
                 m_nTransmitLen = lTransLen;              //传输长度记录
                 m_file.SetTransmitLength(m_nTransmitLen);
 
@@ -276,8 +276,8 @@ namespace CyneDor
                     // an unexpected reply leaves it paused, as a failed request does.
                     if (strCode == "true")//上传成功
                     {
-                        string failinfo = ParseManager.ParseKeyValue("\"info\"", ReString);
-                        System.Diagnostics.Debug.WriteLine("文件：" + failinfo);
+                        string strInfo = ParseManager.ParseKeyValue("\"info\"", ReString);
+                        System.Diagnostics.Debug.WriteLine("文件：" + strInfo);
                     }
                     else if (strCode == "false")
                     {
@@ -434,10 +434,10 @@ namespace CyneDor
                     Thread.Sleep(100);
                     continue;
                 }
-                Int64 res = lFileLen - lTransLen;
+                Int64 lRemain = lFileLen - lTransLen;
                 // A size exactly equal to lPacketLen takes the last-chunk branch, so the final
                 // chunk is always sent through the else path.
-                if (res > lPacketLen)       //正常文件块
+                if (lRemain > lPacketLen)       //正常文件块
                 {
 
                     //打包文件内部信息
@@ -478,9 +478,9 @@ namespace CyneDor
                 else                        //文件块不是标准块的情况
                 {
                     RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "正在上传最后一个分片 已传输lTransLen=" + lTransLen.ToString() + ",lFileLen=" + lFileLen.ToString());
-                    byte[] resultData = new Byte[res];
+                    byte[] resultData = new Byte[lRemain];
 
-                    fs.Read(resultData, 0, (int)res);
+                    fs.Read(resultData, 0, (int)lRemain);
 
                     int exception_count = 0;
                     while (!RequestManager.MakeUpLoadUrl(lpDestPathFile, strFileName, resultData, lFileLen, lChunks, lChunk))
@@ -506,7 +506,7 @@ namespace CyneDor
                     RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "正在上传中间分片1 已传输lTransLen=lFileLen=" + lFileLen.ToString() + ",lChunks=" + lChunks.ToString() + ",lChunk=" + lChunk.ToString());
                     lChunk++;          //块编号
                     // After this addition lTransLen equals lFileLen, which ends the loop.
-                    lTransLen += res;//分块长度          //传输长度
+                    lTransLen += lRemain;//分块长度          //传输长度
                     m_nTransmitLen = lTransLen;             //传输长度记录
                     m_file.SetTransmitLength(m_nTransmitLen);
                     m_nProgress = (int)(lTransLen * 100 / lFileLen);

@@ -13,7 +13,7 @@ namespace CyneDor
         private static readonly object m_lock = new object();
         public static volatile bool m_bForceStop = false;
 
-        public static void AddNewthread(int nId, DorderixTask t)
+        public static void AddNewthread(int nId, DorderixTask task)
         {
             lock (m_lock)
             {
@@ -22,7 +22,7 @@ namespace CyneDor
                 {
                     return;
                 }
-                thread = new Thread(() => t());
+                thread = new Thread(() => task());
                 thread.IsBackground = true;
                 m_threads[nId] = thread;
             }
