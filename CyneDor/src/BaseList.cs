@@ -214,11 +214,11 @@ namespace CyneDor
             return null;
         }
 
-        protected void SetImageTransparency(int nItem, int nCol, float f)
+        protected void SetImageTransparency(int nItem, int nCol, float fTransparency)
         {
             if (nItem >= 0 && nItem < m_listItems.Count)
             {
-                m_listItems[nItem].SetCellImageTransparency(nCol, f);
+                m_listItems[nItem].SetCellImageTransparency(nCol, fTransparency);
             }
             m_bNeedRefresh = true;
         }

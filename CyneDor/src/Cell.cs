@@ -23,13 +23,11 @@ namespace CyneDor
         /// </summary>
         public bool CheckBtnState(Point p, BtnState state)
         {
-            bool bRet = false;
-
             if (m_rect.Contains(p))
             {
                 m_state = state;
             }
-            return bRet;
+            return false;
         }
 
     }
@@ -47,13 +45,13 @@ namespace CyneDor
         public List<DorderixButton> m_listBtn;
         public ProgressBar m_progBar;
         public int m_nOffset;
-        public bool m_nMouseDown;
+        public bool m_bMouseDown;
         public bool m_haveAddedButton = false;
         /// <summary>
         /// Multiplier used when drawing the image; 1.0 is fully opaque, and Item sets 0.5 on the
         /// first cell while a rename is shown.
         /// </summary>
-        public float m_nTransparency = 1.0f;
+        public float m_fTransparency = 1.0f;
         public Rectangle m_rectCell;
         public Rectangle m_rectText;
         public Rectangle m_rectImage;
@@ -69,7 +67,7 @@ namespace CyneDor
         public Cell()
         {
             m_strText = "";
-            m_nMouseDown = false;
+            m_bMouseDown = false;
             m_image = null;
             m_nOffset = 0;
             m_progBar=new ProgressBar();
@@ -83,7 +81,7 @@ namespace CyneDor
         {
             this.m_strText = strText;
             this.m_image = image;
-            this.m_nMouseDown = false;
+            this.m_bMouseDown = false;
             this.m_nOffset = 0;
             m_progBar = new ProgressBar();
             m_listBtn = new List<DorderixButton>();
@@ -97,7 +95,7 @@ namespace CyneDor
         {
             this.m_strText = strText;
             this.m_image = null;
-            this.m_nMouseDown = false;
+            this.m_bMouseDown = false;
             this.m_nOffset = 0;
             m_progBar = new ProgressBar();
             m_listBtn = new List<DorderixButton>();
@@ -117,7 +115,7 @@ namespace CyneDor
         {
             this.m_strText = strText;
 
-            this.m_nMouseDown = false;
+            this.m_bMouseDown = false;
             this.m_nOffset = 0;
             m_progBar = new ProgressBar();
             this.m_rectCell = rectCell;
@@ -159,12 +157,12 @@ namespace CyneDor
 
         public void SetTransparency(float tran)
         {
-            m_nTransparency = tran;
+            m_fTransparency = tran;
         }
 
         public float GetTransparency()
         {
-            return m_nTransparency;
+            return m_fTransparency;
         }
 
  
@@ -286,11 +284,11 @@ namespace CyneDor
         }
 
 
-        public void SetCellStyle(CellStyle s, TextAlignment t)
+        public void SetCellStyle(CellStyle style, TextAlignment alignment)
         {
-            this.m_style = s;
-            this.m_alignment = t;
-            this.InitCellRect(s);
+            this.m_style = style;
+            this.m_alignment = alignment;
+            this.InitCellRect(style);
         }
 
         public void SetText(String strText)

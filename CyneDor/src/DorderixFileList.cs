@@ -471,26 +471,26 @@ namespace CyneDor
             m_txtFileNameBox.TextChanged += OnTextChanged;
         }
        
-        private int IcoIndex(string extension, bool bDir)
+        private int IcoIndex(string strKey, bool bDir)
         {
             // On a cache hit no second pair is added. This also keeps Hashtable.Add below from
             // ever seeing a duplicate key.
-            if (m_icoHash.ContainsKey(extension))
+            if (m_icoHash.ContainsKey(strKey))
             {
-                return (int)m_icoHash[extension];
+                return (int)m_icoHash[strKey];
             }
 
             if (!bDir)
             {
-                m_imgList.Images.Add(_iconUtil.GetIcon(extension, true));
-                m_imgList.Images.Add(_iconUtil.GetIcon(extension, false));
+                m_imgList.Images.Add(_iconUtil.GetIcon(strKey, true));
+                m_imgList.Images.Add(_iconUtil.GetIcon(strKey, false));
                 // Images are always added in pairs, so (Count - 1) / 2 is the index of the pair
                 // just added. After the first pair Count is 2 and the index is 0; after the second
                 // pair Count is 4 and the index is 1. The first image of pair k sits at k * 2 and
                 // the second at k * 2 + 1, which is how OnPaint and LoadMenuStripCreateFile read
                 // them. Adding a single image anywhere else would shift every later pair.
-                m_icoHash.Add(extension, (m_imgList.Images.Count - 1) / 2);
-                return (int)m_icoHash[extension];
+                m_icoHash.Add(strKey, (m_imgList.Images.Count - 1) / 2);
+                return (int)m_icoHash[strKey];
             }
             else
             {
@@ -498,8 +498,8 @@ namespace CyneDor
                 // so each distinct directory name adds its own copy of the directory icons.
                 m_imgList.Images.Add(_iconUtil.GetDirectoryIcon(true));
                 m_imgList.Images.Add(_iconUtil.GetDirectoryIcon(false));
-                m_icoHash.Add(extension, (m_imgList.Images.Count - 1) / 2);
-                return (int)m_icoHash[extension];
+                m_icoHash.Add(strKey, (m_imgList.Images.Count - 1) / 2);
+                return (int)m_icoHash[strKey];
             }
         }
         
@@ -602,7 +602,7 @@ namespace CyneDor
                         // columns give 2.5 * 64 = 160 pixels.
                         m_bVScroll = true;
                         //// 设置view的高度，使得滚轮有效
-                        m_nViewHeight = (int)((float)(m_listItems.Count / (float)m_nColCount) * m_nItemHeight);
+                        m_nViewHeight = (int)(m_listItems.Count / (float)m_nColCount * m_nItemHeight);
                     }
                     else
                     {
@@ -627,7 +627,7 @@ namespace CyneDor
                         {
                             m_bVScroll = true;
                             //// 设置view的高度，使得滚轮有效
-                            m_nViewHeight = (int)((float)(m_listItems.Count / (float)m_nColCount) * m_nItemHeight);
+                            m_nViewHeight = (int)(m_listItems.Count / (float)m_nColCount * m_nItemHeight);
                         }
                         else
                         {
@@ -646,7 +646,7 @@ namespace CyneDor
                         {
                             m_bVScroll = true;
                             //// 设置view的高度，使得滚轮有效
-                            m_nViewHeight = (int)((float)(m_listItems.Count / (float)m_nColCount) * m_nItemHeight);
+                            m_nViewHeight = (int)(m_listItems.Count / (float)m_nColCount * m_nItemHeight);
                         }
                         else
                         {
@@ -1159,10 +1159,10 @@ namespace CyneDor
         }
 
         /// <summary>
-        /// nStep is the byte count transferred so far. Drawtext shows it against nSize in progress
-        /// mode.
+        /// nTransmitLen is the byte count transferred so far. Drawtext shows it against nSize in
+        /// progress mode.
         /// </summary>
-        public void SetItemTransmitLen(string strFileName, long nStep)
+        public void SetItemTransmitLen(string strFileName, long nTransmitLen)
         {
             int n = 0;
             foreach (LIST_ITEM item in m_listItems)
@@ -1170,7 +1170,7 @@ namespace CyneDor
                 if (strFileName == item.strFileName)
                 {
                     LIST_ITEM item2 = item.Clone();
-                    item2.nTransmitLen = nStep;
+                    item2.nTransmitLen = nTransmitLen;
                     m_listItems[n] = item2.Clone();
                     break;
                 }
@@ -1203,42 +1203,42 @@ namespace CyneDor
         /// </summary>
         public void AddFile(string strName, string strCTime, string strMDate, bool bDir, long nSize)
         {
-            LIST_ITEM l = new LIST_ITEM();
-            l.strFileName = strName;
-            l.strCreateDate = strCTime;
-            l.strModifyDate = strMDate;
-            l.nImgIdx = this.IcoIndex(strName,bDir);
-            l.bIsDir = bDir;
-            l.nSize = nSize;
-            l.bSelected = false;
+            LIST_ITEM item = new LIST_ITEM();
+            item.strFileName = strName;
+            item.strCreateDate = strCTime;
+            item.strModifyDate = strMDate;
+            item.nImgIdx = this.IcoIndex(strName,bDir);
+            item.bIsDir = bDir;
+            item.nSize = nSize;
+            item.bSelected = false;
             if (null == m_listItems) return;
             
             // Only items added while in progress mode get a bar; switching mode later leaves this
             // flag as it is.
             if (DISPLAY_MODE.MODE_PROG == m_nDisplayMode)
             {
-                l.bProgressBar = true;
+                item.bProgressBar = true;
             }
             else
             {
-                l.bProgressBar = false;
+                item.bProgressBar = false;
             }
 
-            l.nStep = 0;
-            l.nSpeed = 0;
-            l.bEditName = false;
-            l.rectText = new Rectangle();
-            l.rectImage = new Rectangle();
-            l.rectBtnPriority = new Rectangle();
-            l.rectPause = new Rectangle();
-            l.rectStop = new Rectangle();
-            l.rectFile = new Rectangle();
-            l.rectProgressBar = new Rectangle();
-            l.listRectColItem = new List<Rectangle>();
-            l.nTransmitLen = 0;
+            item.nStep = 0;
+            item.nSpeed = 0;
+            item.bEditName = false;
+            item.rectText = new Rectangle();
+            item.rectImage = new Rectangle();
+            item.rectBtnPriority = new Rectangle();
+            item.rectPause = new Rectangle();
+            item.rectStop = new Rectangle();
+            item.rectFile = new Rectangle();
+            item.rectProgressBar = new Rectangle();
+            item.listRectColItem = new List<Rectangle>();
+            item.nTransmitLen = 0;
             
 
-            m_listItems.Add(l);
+            m_listItems.Add(item);
 
             // UpdateItemRect runs with the column count and scroll state from before this item was
             // added. CalcViewParam then updates them, and CorrelateViewScroll resizes the sliders
@@ -1260,8 +1260,8 @@ namespace CyneDor
                 i = 0;
                 for (; i < m_listItems.Count; i++)
                 {
-                    LIST_ITEM l = m_listItems[i].Clone();
-                    if (l.strFileName == strFileName)
+                    LIST_ITEM item = m_listItems[i].Clone();
+                    if (item.strFileName == strFileName)
                     {
                         m_listItems.RemoveAt(i);
                         UpdateItemRect();
@@ -1322,10 +1322,10 @@ namespace CyneDor
         /// Which divider is being dragged. At most one is true: it is set on mouse down, and all
         /// are cleared on mouse up.
         /// </summary>
-        private bool m_nModifyDateFlag = false;
-        private bool m_nFileTypeFlag = false;
-        private bool m_nFileSizeFlag = false;
-        private bool m_nLastFlag = false;
+        private bool m_bModifyDateFlag = false;
+        private bool m_bFileTypeFlag = false;
+        private bool m_bFileSizeFlag = false;
+        private bool m_bLastFlag = false;
         // 填充标题栏
         private void DorderixDrawTitleBar(PaintEventArgs e)
         {
@@ -1418,25 +1418,25 @@ namespace CyneDor
             // highlighted even after the pointer leaves the header.
             if (Cursor.Current == Cursors.VSplit)
             {
-                if (m_nModifyDateFlag)
+                if (m_bModifyDateFlag)
                 {
                     opt_Rect = new Rectangle(m_rectTitleBar.X + 1, m_rectTitleBar.Y, m_nModifyDateOffset - 5, m_rectTitleBar.Height);
                     opt_Color = Color.FromArgb(255, 240, 245, 250);
                     opt_Color2 = Color.FromArgb(255, 227, 232, 238);
                 }
-                else if (m_nFileTypeFlag)
+                else if (m_bFileTypeFlag)
                 {
                     opt_Rect = new Rectangle(m_rectTitleBar.X + m_nModifyDateOffset - 5 + 1, m_rectTitleBar.Y, m_nFileTypeOffset - m_nModifyDateOffset, m_rectTitleBar.Height);
                     opt_Color = Color.FromArgb(255, 240, 245, 250);
                     opt_Color2 = Color.FromArgb(255, 227, 232, 238);
                 }
-                else if(m_nFileSizeFlag)
+                else if(m_bFileSizeFlag)
                 {
                     opt_Rect = new Rectangle(m_rectTitleBar.X + m_nFileTypeOffset - 5 + 1 , m_rectTitleBar.Y, m_nFileSizeOffset - m_nFileTypeOffset, m_rectTitleBar.Height);
                     opt_Color = Color.FromArgb(255, 240, 245, 250);
                     opt_Color2 = Color.FromArgb(255, 227, 232, 238);
                 }
-                else if (m_nLastFlag)
+                else if (m_bLastFlag)
                 {
                     opt_Rect = new Rectangle(m_rectTitleBar.X + m_nFileSizeOffset - 5 + 1, m_rectTitleBar.Y, m_nLastOffset - m_nFileSizeOffset + 4, m_rectTitleBar.Height);
                     opt_Color = Color.FromArgb(255, 240, 245, 250);
@@ -1471,41 +1471,41 @@ namespace CyneDor
                 if (Math.Abs(pointLocation.X - (m_rectTitleBar.X + m_nModifyDateOffset - 4)) < 5)
                 {
                     Cursor.Current = Cursors.VSplit;
-                    if (!m_nFileTypeFlag
-                        && !m_nFileSizeFlag
-                        && !m_nLastFlag)
+                    if (!m_bFileTypeFlag
+                        && !m_bFileSizeFlag
+                        && !m_bLastFlag)
                     {
-                        m_nModifyDateFlag = true;
+                        m_bModifyDateFlag = true;
                     }
                 }
                 else if (Math.Abs(pointLocation.X - (m_rectTitleBar.X + m_nFileTypeOffset - 4)) < 5)
                 {
                     Cursor.Current = Cursors.VSplit;
-                    if (!m_nModifyDateFlag
-                        && !m_nFileSizeFlag
-                        && !m_nLastFlag)
+                    if (!m_bModifyDateFlag
+                        && !m_bFileSizeFlag
+                        && !m_bLastFlag)
                     {
-                        m_nFileTypeFlag = true;
+                        m_bFileTypeFlag = true;
                     }
                 }
                 else if (Math.Abs(pointLocation.X - (m_rectTitleBar.X + m_nFileSizeOffset - 4)) < 5)
                 {
                     Cursor.Current = Cursors.VSplit;
-                    if (!m_nModifyDateFlag
-                        && !m_nFileTypeFlag
-                        && !m_nLastFlag)
+                    if (!m_bModifyDateFlag
+                        && !m_bFileTypeFlag
+                        && !m_bLastFlag)
                     {
-                        m_nFileSizeFlag = true;
+                        m_bFileSizeFlag = true;
                     }
                 }
                 else if (Math.Abs(pointLocation.X - (m_rectTitleBar.X + m_nLastOffset)) < 5)
                 {
                     Cursor.Current = Cursors.VSplit;
-                    if (!m_nModifyDateFlag
-                        && !m_nFileTypeFlag
-                        && !m_nFileSizeFlag)
+                    if (!m_bModifyDateFlag
+                        && !m_bFileTypeFlag
+                        && !m_bFileSizeFlag)
                     {
-                        m_nLastFlag = true;
+                        m_bLastFlag = true;
                     }
                 }
             }
@@ -1550,7 +1550,7 @@ namespace CyneDor
             Point pointLocation = PointToClient(MousePosition);
 
             if (Cursors.VSplit == Cursor.Current
-                && m_nModifyDateFlag)
+                && m_bModifyDateFlag)
             {
                 int nStep = 0;
                 // x is taken relative to m_rectTitleBar.X, which follows horizontal scrolling, so
@@ -1565,7 +1565,7 @@ namespace CyneDor
                 }
             }
             else if (Cursors.VSplit == Cursor.Current
-                     && m_nFileTypeFlag)
+                     && m_bFileTypeFlag)
             {
                 if ((pointLocation.X - m_rectTitleBar.X) > (m_nModifyDateOffset + m_nMinOffsetFileType))
                 {
@@ -1576,7 +1576,7 @@ namespace CyneDor
                 }
             }
             else if (Cursors.VSplit == Cursor.Current
-                     && m_nFileSizeFlag)
+                     && m_bFileSizeFlag)
             {
                 if ((pointLocation.X - m_rectTitleBar.X) > (m_nFileTypeOffset + m_nMinOffsetFileSize))
                 {
@@ -1586,7 +1586,7 @@ namespace CyneDor
                 }
             }
             else if (Cursors.VSplit == Cursor.Current
-                     && m_nLastFlag)
+                     && m_bLastFlag)
             {
                 if ((pointLocation.X - m_rectTitleBar.X) > (m_nMinOffsetLast + m_nFileSizeOffset))
                 {
@@ -1967,13 +1967,13 @@ namespace CyneDor
 
         /// <summary>
         /// Draws the item name for the current mode. It returns the height added by wrapped lines,
-        /// which is non-zero only in icon mode with nShowAll, and 0 in the other modes. bDraw false
-        /// measures without drawing, bEdit shows or moves the rename box, and nShowAll false
+        /// which is non-zero only in icon mode with bShowAll, and 0 in the other modes. bDraw false
+        /// measures without drawing, bEdit shows or moves the rename box, and bShowAll false
         /// truncates with an ellipsis.
         /// </summary>
-        private int Drawtext(PaintEventArgs e, LIST_ITEM item, bool nShowAll, bool bDraw=true, bool bEdit=false)
+        private int Drawtext(PaintEventArgs e, LIST_ITEM item, bool bShowAll, bool bDraw=true, bool bEdit=false)
         {
-            int nTotalHeight = 0;
+            int nLineCount = 0;
 
             // 用于绘制多行字符串
             int nStringHeight = 0;
@@ -1983,32 +1983,32 @@ namespace CyneDor
             SizeF sizeTmp = e.Graphics.MeasureString(item.strFileName, fntTmp);
             string opt_Str = item.strFileName;
             LIST_ITEM opt_Item = item.Clone();
-            string nTmpStr = "";
+            string strTmp = "";
             int nIndex = 0;
 
             // -----------图标显示模式---------------
             if (DISPLAY_MODE.MODE_ICON == m_nDisplayMode)
             {
                 // 如果显示模式 ，并且文本大于显示宽度
-                if (!nShowAll && sizeTmp.Width > 62)
+                if (!bShowAll && sizeTmp.Width > 62)
                 {
 
                     // 62 is the icon cell width: cells are 62 wide on a 64-pixel grid. Characters
                     // are added until the prefix plus "..." would reach 62 pixels.
-                    sizeTmp = e.Graphics.MeasureString(nTmpStr, fntTmp);
+                    sizeTmp = e.Graphics.MeasureString(strTmp, fntTmp);
                     while (sizeTmp.Width < 62- e.Graphics.MeasureString("...",fntTmp).Width)
                     {
-                        nTmpStr += opt_Item.strFileName[nIndex];
-                        sizeTmp = e.Graphics.MeasureString(nTmpStr, fntTmp);
+                        strTmp += opt_Item.strFileName[nIndex];
+                        sizeTmp = e.Graphics.MeasureString(strTmp, fntTmp);
                         nIndex++;
                     }
-                    nTmpStr += "...";
+                    strTmp += "...";
 
-                    sizeTmp = e.Graphics.MeasureString(nTmpStr, fntTmp);
+                    sizeTmp = e.Graphics.MeasureString(strTmp, fntTmp);
 
                     if (bDraw)
                     {
-                        e.Graphics.DrawString(nTmpStr, fntTmp, new SolidBrush(Color.FromArgb(255, 76, 90, 102)), new Point(opt_Item.rectText.Location.X + (int)(62 - sizeTmp.Width) / 2, opt_Item.rectText.Location.Y - 5));
+                        e.Graphics.DrawString(strTmp, fntTmp, new SolidBrush(Color.FromArgb(255, 76, 90, 102)), new Point(opt_Item.rectText.Location.X + (int)(62 - sizeTmp.Width) / 2, opt_Item.rectText.Location.Y - 5));
                     }
 
                 }
@@ -2019,27 +2019,27 @@ namespace CyneDor
                     // nSpacing, which places the next line and becomes the return value.
                     while (sizeTmp.Width > 62)
                     {
-                        sizeTmp = e.Graphics.MeasureString(nTmpStr, fntTmp);
+                        sizeTmp = e.Graphics.MeasureString(strTmp, fntTmp);
                         while (sizeTmp.Width < 62)
                         {
-                            nTmpStr += opt_Item.strFileName[nIndex];
-                            sizeTmp = e.Graphics.MeasureString(nTmpStr, fntTmp);
+                            strTmp += opt_Item.strFileName[nIndex];
+                            sizeTmp = e.Graphics.MeasureString(strTmp, fntTmp);
                             nIndex++;
                         }
-                        nTmpStr = nTmpStr.Remove(nIndex-1);
-                        sizeTmp = e.Graphics.MeasureString(nTmpStr, fntTmp);
+                        strTmp = strTmp.Remove(nIndex-1);
+                        sizeTmp = e.Graphics.MeasureString(strTmp, fntTmp);
 
                         if (bDraw)
                         {
-                            e.Graphics.DrawString(nTmpStr, fntTmp, new SolidBrush(Color.FromArgb(255, 76, 90, 102)), new Point(opt_Item.rectText.Location.X + (int)(62 - sizeTmp.Width) / 2, opt_Item.rectText.Location.Y - 5+nSpacing));
+                            e.Graphics.DrawString(strTmp, fntTmp, new SolidBrush(Color.FromArgb(255, 76, 90, 102)), new Point(opt_Item.rectText.Location.X + (int)(62 - sizeTmp.Width) / 2, opt_Item.rectText.Location.Y - 5+nSpacing));
                         }
 
                         nStringHeight = (int)sizeTmp.Height;
-                        opt_Item.strFileName = opt_Item.strFileName.Substring(nTmpStr.Length);
+                        opt_Item.strFileName = opt_Item.strFileName.Substring(strTmp.Length);
                         sizeTmp = e.Graphics.MeasureString(opt_Item.strFileName, fntTmp);
-                        nTmpStr = "";
+                        strTmp = "";
                         nIndex = 0;
-                        nTotalHeight++;
+                        nLineCount++;
                         nSpacing += nStringHeight;
                     }
 
@@ -2112,26 +2112,26 @@ namespace CyneDor
             else if (DISPLAY_MODE.MODE_LIST == m_nDisplayMode)
             {
                 fntTmp = new Font("宋体", 9.0f);
-                nTmpStr = "";
+                strTmp = "";
                 // List mode truncates at the date column minus 31 pixels, the same limit
                 // OnMouseDown uses for the name's hit area.
-                if (!nShowAll && sizeTmp.Width > m_nModifyDateOffset - 31)
+                if (!bShowAll && sizeTmp.Width > m_nModifyDateOffset - 31)
                 {
 
-                    sizeTmp = e.Graphics.MeasureString(nTmpStr, fntTmp);
+                    sizeTmp = e.Graphics.MeasureString(strTmp, fntTmp);
                     while (sizeTmp.Width < m_nModifyDateOffset - 31 - e.Graphics.MeasureString("...", fntTmp).Width)
                     {
-                        nTmpStr += opt_Item.strFileName[nIndex];
-                        sizeTmp = e.Graphics.MeasureString(nTmpStr, fntTmp);
+                        strTmp += opt_Item.strFileName[nIndex];
+                        sizeTmp = e.Graphics.MeasureString(strTmp, fntTmp);
                         nIndex++;
                     }
-                    nTmpStr += "...";
+                    strTmp += "...";
 
-                    sizeTmp = e.Graphics.MeasureString(nTmpStr, fntTmp);
+                    sizeTmp = e.Graphics.MeasureString(strTmp, fntTmp);
 
                     if (bDraw)
                     {
-                        e.Graphics.DrawString(nTmpStr, fntTmp, new SolidBrush(Color.FromArgb(255, 0, 0, 0)), new Point(opt_Item.rectText.X, opt_Item.rectText.Y));
+                        e.Graphics.DrawString(strTmp, fntTmp, new SolidBrush(Color.FromArgb(255, 0, 0, 0)), new Point(opt_Item.rectText.X, opt_Item.rectText.Y));
                     }
                 }
                 else
@@ -2419,11 +2419,10 @@ namespace CyneDor
         /// </summary>
         public bool GetItemRename(ref string strOldName, ref string strNewName)
         {
-            bool bRet = false;
             strOldName = m_strOldItemName;
             strNewName = m_strNewItemName;
 
-            return bRet;
+            return false;
         }
 
         /// <summary>
@@ -2479,7 +2478,6 @@ namespace CyneDor
             }
             catch (Exception ex)
             {
-                string s = ex.Message;
                 RuntimeLog.WriteLine(RuntimeLog.LogType.Exception, ex.ToString());
             }
             return result;
@@ -2549,19 +2547,18 @@ namespace CyneDor
             // leaves the selection as soon as the band stops touching it.
             if (m_bMutiSelect)
             {
-                List<LIST_ITEM> m_listItemsTmp = new List<LIST_ITEM>(); ;
+                List<LIST_ITEM> listItemsTmp = new List<LIST_ITEM>(); ;
                 foreach (LIST_ITEM item in m_listItems)
                 {
-                    m_listItemsTmp.Add(item.Clone());
+                    listItemsTmp.Add(item.Clone());
                 } 
                 int nTmp = 0;
-                foreach (LIST_ITEM item in m_listItemsTmp)
+                foreach (LIST_ITEM item in listItemsTmp)
                 {
                     LIST_ITEM item2 = item.Clone();
                     item2.rect.Y += m_nViewOfset;
                     item2.rect.X += m_nHViewOfset;
-                    bool a = JudgeRectangleIntersect(rectMutiSelect.X, rectMutiSelect.Y, rectMutiSelect.X + rectMutiSelect.Width, rectMutiSelect.Y + rectMutiSelect.Height, item2.rect.X, item2.rect.Y, item2.rect.X + item2.rect.Width, item2.rect.Y + item2.rect.Height);
-                    if (a)
+                    if (JudgeRectangleIntersect(rectMutiSelect.X, rectMutiSelect.Y, rectMutiSelect.X + rectMutiSelect.Width, rectMutiSelect.Y + rectMutiSelect.Height, item2.rect.X, item2.rect.Y, item2.rect.X + item2.rect.Width, item2.rect.Y + item2.rect.Height))
                     { 
                     //文件选中
                         item2.bSelected = true;
@@ -2596,7 +2593,7 @@ namespace CyneDor
                     m_nMouseHover = nCount;
 
                     m_nHoverTime = (long)ts.TotalMilliseconds;
-                    string strName = "";
+                    string strTip = "";
                     string strSize = "";
                     DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
                     // Appending seven zeros turns a whole number of seconds into 100-nanosecond
@@ -2614,8 +2611,8 @@ namespace CyneDor
                         DateTime.TryParse(item.strModifyDate, out dt);
                     }
                     strSize = SizeToString(item.nSize);
-                    strName = "修改时间：" + dt.ToShortDateString() + "\r\n" + "大小：" + strSize;
-                    m_ToolTip.Show(strName, this, e.Location);
+                    strTip = "修改时间：" + dt.ToShortDateString() + "\r\n" + "大小：" + strSize;
+                    m_ToolTip.Show(strTip, this, e.Location);
                     break;
                 }
                 else if (!rectView.Contains(e.Location) && m_nMouseHover == nCount)
@@ -2688,9 +2685,9 @@ namespace CyneDor
                 bool bIn = false;
                 foreach (LIST_ITEM item in m_listItems)
                 {
-                    Rectangle item2 = item.rect;
-                    item2.Offset(m_nHViewOfset, m_nViewOfset);
-                    if (item2.Contains(e.Location))
+                    Rectangle rectItem = item.rect;
+                    rectItem.Offset(m_nHViewOfset, m_nViewOfset);
+                    if (rectItem.Contains(e.Location))
                     {
                         m_bMutiSelect = false;
                         bIn = true;
@@ -3034,10 +3031,10 @@ namespace CyneDor
             m_bMouseDown = false;
 
             // Cleared so that the next press can arm a different divider.
-            m_nModifyDateFlag = false;
-            m_nFileTypeFlag = false;
-            m_nFileSizeFlag = false;
-            m_nLastFlag = false;
+            m_bModifyDateFlag = false;
+            m_bFileTypeFlag = false;
+            m_bFileSizeFlag = false;
+            m_bLastFlag = false;
             m_bNeedRefresh = true;
         }
 

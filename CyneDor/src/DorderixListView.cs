@@ -287,11 +287,11 @@ namespace CyneDor
             toolStripMenuItemRefresh.Click += ItemMenuClick.Invoke;
             m_MenuPoup.Items.Add(toolStripMenuItemRefresh);
             m_MenuPoup.Items.Add(new ToolStripSeparator());
-            toolStripMenuItemRefresh = new ToolStripMenuItem("粘贴");
+            ToolStripMenuItem toolStripMenuItemPaste = new ToolStripMenuItem("粘贴");
             // The paste, cut and copy items dispatch on their caption text in MenuClickHandle, so
             // the captions must match there.
-            toolStripMenuItemRefresh.Click += MenuClickHandle;
-            m_MenuPoup.Items.Add(toolStripMenuItemRefresh);
+            toolStripMenuItemPaste.Click += MenuClickHandle;
+            m_MenuPoup.Items.Add(toolStripMenuItemPaste);
             m_MenuPoup.Items.Add(new ToolStripSeparator());
             m_MenuPoup.Items.Add(new ToolStripMenuItem("新建"));
 
@@ -365,20 +365,18 @@ namespace CyneDor
         /// </summary>
         private void MenuClickHandle(Object obj, EventArgs e)
         {           
-            var ToolStripItemName = (ToolStripItem)obj;
-            if (ToolStripItemName.Text == "剪切")
+            var menuItem = (ToolStripItem)obj;
+            if (menuItem.Text == "剪切")
             {
                 RestoreFileImageTransparency();
-                var nSelIndex = GetSelectFileIndex();
-                SetFileItamCut(nSelIndex);               
+                SetFileItamCut(GetSelectFileIndex());
             }
-            else if (ToolStripItemName.Text == "复制")
+            else if (menuItem.Text == "复制")
             {
                 RestoreFileImageTransparency();
-                var nSelIndex = GetSelectFileIndex();
-                SetFileItamCopy(nSelIndex);
+                SetFileItamCopy(GetSelectFileIndex());
             }
-            else if (ToolStripItemName.Text == "粘贴")
+            else if (menuItem.Text == "粘贴")
             {
                 RestoreFileImageTransparency();
                 if (ItemFileMoveCopy != null)
@@ -461,24 +459,23 @@ namespace CyneDor
         /// </summary>
         void DisPlayModeChange(Object obj, EventArgs e)
         {
-            ToolStripItem ToolStripItemName = (ToolStripItem)obj;
-            string strMenu = ToolStripItemName.Text;
-            DisPlayModeChangeAndSetMenuState(strMenu);
-            if ("大图标" == ToolStripItemName.Text)
+            ToolStripItem menuItem = (ToolStripItem)obj;
+            DisPlayModeChangeAndSetMenuState(menuItem.Text);
+            if ("大图标" == menuItem.Text)
             {
                 if (ItemDisplayState != null)
                 {
                     ItemDisplayState("大图标", new EventArgs());
                 }
             }
-            else if ("中等图标" == ToolStripItemName.Text)
+            else if ("中等图标" == menuItem.Text)
             {
                 if (ItemDisplayState != null)
                 {
                     ItemDisplayState("中等图标", new EventArgs());
                 }
             }
-            else if ("详细信息" == ToolStripItemName.Text)
+            else if ("详细信息" == menuItem.Text)
             {
                 if (ItemDisplayState != null)
                 {
@@ -537,45 +534,45 @@ namespace CyneDor
 
         void SortList(Object obj, EventArgs e)
         {      
-            ToolStripItem ToolStripItemName = (ToolStripItem)obj;
-            SortListAndSetMenuState(ToolStripItemName.Text);
+            ToolStripItem menuItem = (ToolStripItem)obj;
+            SortListAndSetMenuState(menuItem.Text);
 
-            if ("名称" == ToolStripItemName.Text)
+            if ("名称" == menuItem.Text)
             {
                 if (ItemSortState != null)
                 {
                     ItemSortState("名称", new EventArgs());
                 }              
             }
-            else if ("大小" == ToolStripItemName.Text)
+            else if ("大小" == menuItem.Text)
             {
                 if (ItemSortState != null)
                 {
                     ItemSortState("大小", new EventArgs());
                 }
             }
-            else if ("修改日期" == ToolStripItemName.Text)
+            else if ("修改日期" == menuItem.Text)
             {
                 if (ItemSortState != null)
                 {
                     ItemSortState("修改日期", new EventArgs());
                 }
             } 
-            else if ("类型"== ToolStripItemName.Text)
+            else if ("类型"== menuItem.Text)
             {
                 if (ItemSortState != null)
                 {
                     ItemSortState("类型", new EventArgs());
                 }
             }
-            else if ("递增(A)" == ToolStripItemName.Text)
+            else if ("递增(A)" == menuItem.Text)
             {
                 if (ItemSortState != null)
                 {
                     ItemSortState("递增(A)", new EventArgs());
                 }
             }
-            else if ("递减(D)" == ToolStripItemName.Text)
+            else if ("递减(D)" == menuItem.Text)
             {
                 if (ItemSortState != null)
                 {
@@ -985,10 +982,10 @@ namespace CyneDor
 
         private void ItemPoupMenuClick(Object obj, EventArgs e)
         {            
-            var ToolStripItemName = (ToolStripItem)obj;
+            var menuItem = (ToolStripItem)obj;
             if (ItemPoupMenuClickEvent != null)
             {
-                ItemPoupMenuClickEvent(ToolStripItemName.Text, e);
+                ItemPoupMenuClickEvent(menuItem.Text, e);
             }
         }
 
@@ -1968,27 +1965,25 @@ namespace CyneDor
         /// Dims cell 0 of each given item to 42 percent opacity to mark it as cut, then raises
         /// ItemFilePreCut with the index array. Copy marks nothing. Both always return true.
         /// </summary>
-        public Boolean SetFileItamCut(int[] nIndex)
+        public Boolean SetFileItamCut(int[] selectIndex)
         {           
-            Boolean bOpt = true;
-            foreach (var n in nIndex)
+            foreach (var n in selectIndex)
             {               
                 SetImageTransparency(n, 0, 0.42f);
             }
             if (ItemFilePreCut != null)
             {
-                ItemFilePreCut(nIndex, EventArgs.Empty);
+                ItemFilePreCut(selectIndex, EventArgs.Empty);
             }
-            return bOpt;
+            return true;
         }
-        public Boolean SetFileItamCopy(int[] nIndex)
+        public Boolean SetFileItamCopy(int[] selectIndex)
         {
-            Boolean bOpt = true;           
             if(ItemFilePreCopy != null)
             {
-                ItemFilePreCopy(nIndex, EventArgs.Empty);
+                ItemFilePreCopy(selectIndex, EventArgs.Empty);
             }
-            return bOpt;
+            return true;
         }
 
         public Boolean SetFileItemImage(string strFilename, Image img)
@@ -2880,8 +2875,7 @@ namespace CyneDor
                 // here. ItemDragDropOut receives the selected indices before Drop is reported.
                 if (ItemDragDropOut != null)
                 {
-                    int[] selectIndex = GetSelectFileIndex();
-                    ItemDragDropOut(selectIndex, new EventArgs());
+                    ItemDragDropOut(GetSelectFileIndex(), new EventArgs());
                 }
                 e.Action = DragAction.Drop;
             }
@@ -2972,14 +2966,12 @@ namespace CyneDor
             if (e.KeyChar == 24) // Ctrl+X
             {
                 RestoreFileImageTransparency();
-                int[] selectIndex = GetSelectFileIndex();
-                SetFileItamCut(selectIndex);
+                SetFileItamCut(GetSelectFileIndex());
             }
             else if (e.KeyChar == 3) // Ctrl+C
             {
                 RestoreFileImageTransparency();
-                int[] selectIndex = GetSelectFileIndex();
-                SetFileItamCopy(selectIndex);
+                SetFileItamCopy(GetSelectFileIndex());
             }
             else if (e.KeyChar == 22) // Ctrl+V
             {

@@ -71,42 +71,37 @@ namespace CyneDor
         //获取滚动条区域
         public Rectangle GetScrollArea()
         {
-            Rectangle ScrollArea = new Rectangle(pointPos.X,pointPos.Y,nWidth,nHeight);
-            return ScrollArea;
+            return new Rectangle(pointPos.X,pointPos.Y,nWidth,nHeight);
         }
         //获取滑块值上下的区域
         public Rectangle GetUpOrLeftScrollArea()
         {
             if (!bHScrollBar)
             {
-                Rectangle ScrollArea = new Rectangle(rectUpBtn.X, rectUpBtn.Y + rectUpBtn.Height, nWidth, rectSlider.Y - (rectUpBtn.Y + rectUpBtn.Height));
-                return ScrollArea;
+                return new Rectangle(rectUpBtn.X, rectUpBtn.Y + rectUpBtn.Height, nWidth, rectSlider.Y - (rectUpBtn.Y + rectUpBtn.Height));
             }
             else
             {
-                Rectangle ScrollArea = new Rectangle(rectUpBtn.X+rectUpBtn.Width, rectUpBtn.Y, rectSlider.X - (rectUpBtn.X + rectUpBtn.Width), nHeight);
-                return ScrollArea;
+                return new Rectangle(rectUpBtn.X+rectUpBtn.Width, rectUpBtn.Y, rectSlider.X - (rectUpBtn.X + rectUpBtn.Width), nHeight);
             }
         }
         public Rectangle GetDownOrRightScrollArea()
         {
             if (!bHScrollBar)
             {
-                Rectangle ScrollArea = new Rectangle(rectUpBtn.X, rectSlider.Y + rectSlider.Height, nWidth, rectDownBtn.Y - (rectSlider.Y + rectSlider.Height));
-                return ScrollArea;
+                return new Rectangle(rectUpBtn.X, rectSlider.Y + rectSlider.Height, nWidth, rectDownBtn.Y - (rectSlider.Y + rectSlider.Height));
             }
             else
             {
-                Rectangle ScrollArea = new Rectangle(rectSlider.X + rectSlider.Width, rectUpBtn.Y, rectDownBtn.X - (rectSlider.X + rectSlider.Width), nHeight);
-                return ScrollArea;
+                return new Rectangle(rectSlider.X + rectSlider.Width, rectUpBtn.Y, rectDownBtn.X - (rectSlider.X + rectSlider.Width), nHeight);
             }
         }
         //设置滑块的高度
-        public void SetSliderHeight(Single n)
+        public void SetSliderHeight(Single fRatio)
         {
-            // n is the visible fraction of the content. The thumb is never shorter than 10 px, so
-            // it stays grabbable when that fraction is tiny.
-            nSliderHeight = (int)(n*rectSliderArea.Height);
+            // fRatio is the visible fraction of the content. The thumb is never shorter than 10 px,
+            // so it stays grabbable when that fraction is tiny.
+            nSliderHeight = (int)(fRatio*rectSliderArea.Height);
             if (nSliderHeight < 10)
             {
                 nSliderHeight = 10;
@@ -115,9 +110,9 @@ namespace CyneDor
             LimitSliderPos();
         }
         //设置滑块的宽度
-        public void SetSliderWidth(Single n)
+        public void SetSliderWidth(Single fRatio)
         {
-            nSliderWidth = (int)(n * rectSliderArea.Width);
+            nSliderWidth = (int)(fRatio * rectSliderArea.Width);
             rectSlider = new Rectangle(rectSliderArea.X + nCurPos, rectSliderArea.Y, nSliderWidth, rectSliderArea.Height);
             LimitSliderPos();
         }
@@ -178,20 +173,18 @@ namespace CyneDor
             }
         }
         //设置当前位置占[0,1]的比值
-        public void SetCurPos(Single n)
+        public void SetCurPos(Single fRatio)
         {
             if (!bHScrollBar)
             {
-                // n is multiplied by the full track length, and CheckPos then pulls the result
-                // back so the thumb's end stays inside the track.
-                int nTmp = (int)(rectSliderArea.Height * n);
-                nCurPos = CheckPos(nTmp);
+                // fRatio is multiplied by the full track length, and CheckPos then pulls the
+                // result back so the thumb's end stays inside the track.
+                nCurPos = CheckPos((int)(rectSliderArea.Height * fRatio));
                 rectSlider.Y = rectSliderArea.Y + nCurPos;
             }
             else
             {
-                int nTmp = (int)(rectSliderArea.Width * n);
-                nCurPos = CheckPos(nTmp);
+                nCurPos = CheckPos((int)(rectSliderArea.Width * fRatio));
                 rectSlider.X = rectSliderArea.X + nCurPos;
             }
         }

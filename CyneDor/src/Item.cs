@@ -297,13 +297,13 @@ namespace CyneDor
         /// </summary>
         public DorderixButton GetButtonInstance(int n)
         {
-            DorderixButton item = new DorderixButton();
+            DorderixButton btn = new DorderixButton();
             if (n < m_listDorderixButton.Length)
             {
-                item = m_listDorderixButton[n];
+                btn = m_listDorderixButton[n];
             }
 
-            return item;
+            return btn;
         }
         #endregion item hikbutton
 
@@ -349,7 +349,7 @@ namespace CyneDor
             }
             m_nMainImage = nImage;
 
-            this.m_listCell.Add(new Cell(strText, (Image)null, rectCell, style, alignment));
+            this.m_listCell.Add(new Cell(strText, null, rectCell, style, alignment));
         }
 
         public void AddCell(String strText, Rectangle rectCell, CellStyle style, TextAlignment alignment)
@@ -566,9 +566,9 @@ namespace CyneDor
             return bRet;
         }
 
-        public void SetCellStyle(int nCol, CellStyle s, TextAlignment t)
+        public void SetCellStyle(int nCol, CellStyle style, TextAlignment alignment)
         {
-            m_listCell[nCol].SetCellStyle(s, t);
+            m_listCell[nCol].SetCellStyle(style, alignment);
         }
         #endregion item  
 

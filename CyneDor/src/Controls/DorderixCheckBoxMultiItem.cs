@@ -347,47 +347,47 @@ namespace CyneDor.Controls
                     SizeF sizenoitem = TextRenderer.MeasureText(m_itemNo, itemFont);
                     int width = (int)sizeno.Width;
                     int height = (int)sizeno.Height;
-                    int widthType = (int)sizenoitem.Width;
+                    int widthNo = (int)sizenoitem.Width;
                     // Every value box is 124 by 24 pixels. Rows are spaced 32 pixels apart, which
                     // leaves an 8 pixel gap.
-                    int tex = 124;
-                    int tey = 24;
+                    int valueBoxWidth = 124;
+                    int valueBoxHeight = 24;
                     // Every row shares this X, derived from the number label's width. With Width
                     // 126 and a label 30 wide: 63 + 15 - 62 + 5 = 21.
-                    int textS = this.Width / 2 + widthType / 2 - tex / 2+5;
+                    int valueBoxX = this.Width / 2 + widthNo / 2 - valueBoxWidth / 2+5;
                     // The rows start at 2 * 13 = 26, just below the tick box, which ends at 3 + 13
                     // = 16.
-                    m_rectTextNo = new Rectangle(textS, 2 * m_nRectWidth, tex, tey);
+                    m_rectTextNo = new Rectangle(valueBoxX, 2 * m_nRectWidth, valueBoxWidth, valueBoxHeight);
                     e.Graphics.FillRectangle(new SolidBrush(textVBackcolor), m_rectTextNo);
                     // Each label is right-aligned so that it ends 10 pixels left of its value box.
                     // Each value starts 20 pixels inside the box.
-                    e.Graphics.DrawString(m_itemNo, itemFont, new SolidBrush(textForeColor), new Point(textS-10-widthType, 2 * m_nRectWidth + 5));
+                    e.Graphics.DrawString(m_itemNo, itemFont, new SolidBrush(textForeColor), new Point(valueBoxX-10-widthNo, 2 * m_nRectWidth + 5));
                     // The number value always uses this fixed blue, not TextForeColor.
-                    e.Graphics.DrawString(m_textNo, textFont, new SolidBrush(Color.FromArgb(101, 146, 255)), new Point(textS+20, 2 * m_nRectWidth + 5));
+                    e.Graphics.DrawString(m_textNo, textFont, new SolidBrush(Color.FromArgb(101, 146, 255)), new Point(valueBoxX+20, 2 * m_nRectWidth + 5));
 
                     SizeF sizeAct = TextRenderer.MeasureText(m_itemAct, itemFont);
                     int widthAct = (int)sizeAct.Width;
-                    m_rectTextAct = new Rectangle(textS, 2 * m_nRectWidth+32, tex, tey);
+                    m_rectTextAct = new Rectangle(valueBoxX, 2 * m_nRectWidth+32, valueBoxWidth, valueBoxHeight);
                     e.Graphics.FillRectangle(new SolidBrush(textVBackcolor), m_rectTextAct);
-                    e.Graphics.DrawString(m_itemAct, itemFont, new SolidBrush(textForeColor), new Point(textS - 10 - widthAct, 2 * m_nRectWidth + 32+5));
+                    e.Graphics.DrawString(m_itemAct, itemFont, new SolidBrush(textForeColor), new Point(valueBoxX - 10 - widthAct, 2 * m_nRectWidth + 32+5));
                     // The state value alone takes StateForeColor.
-                    e.Graphics.DrawString(m_textAct, textFont, new SolidBrush(StateForeColor), new Point(textS + 20, 2 * m_nRectWidth + 32+5));
+                    e.Graphics.DrawString(m_textAct, textFont, new SolidBrush(StateForeColor), new Point(valueBoxX + 20, 2 * m_nRectWidth + 32+5));
 
                     SizeF sizeType = TextRenderer.MeasureText(m_itemType, itemFont);
-                    int widthItem = (int)sizeType.Width;
+                    int widthType = (int)sizeType.Width;
                     // The type row sits at offset 96 and the address row at 64, so the drawing
                     // order differs from the on-screen order.
-                    m_rectTextType = new Rectangle(textS, 2 * m_nRectWidth + 96, tex, tey);
+                    m_rectTextType = new Rectangle(valueBoxX, 2 * m_nRectWidth + 96, valueBoxWidth, valueBoxHeight);
                     e.Graphics.FillRectangle(new SolidBrush(textVBackcolor), m_rectTextType);
-                    e.Graphics.DrawString(m_itemType, itemFont, new SolidBrush(textForeColor), new Point(textS - 10 - widthItem, 2 * m_nRectWidth + 96 + 5));
-                    e.Graphics.DrawString(m_textType, textFont, new SolidBrush(textForeColor), new Point(textS+20, 2 * m_nRectWidth + 96+5));
+                    e.Graphics.DrawString(m_itemType, itemFont, new SolidBrush(textForeColor), new Point(valueBoxX - 10 - widthType, 2 * m_nRectWidth + 96 + 5));
+                    e.Graphics.DrawString(m_textType, textFont, new SolidBrush(textForeColor), new Point(valueBoxX+20, 2 * m_nRectWidth + 96+5));
 
                     SizeF sizeIp = TextRenderer.MeasureText(m_itemIp, itemFont);
                     int widthIp = (int)sizeIp.Width;
-                    m_rectTextIp = new Rectangle(textS, 2 * m_nRectWidth + 64, tex, tey);
+                    m_rectTextIp = new Rectangle(valueBoxX, 2 * m_nRectWidth + 64, valueBoxWidth, valueBoxHeight);
                     e.Graphics.FillRectangle(new SolidBrush(textVBackcolor), m_rectTextIp);
-                    e.Graphics.DrawString(m_itemIp, itemFont, new SolidBrush(textForeColor), new Point(textS - 10 - widthIp, 2 * m_nRectWidth + 64 + 5));
-                    e.Graphics.DrawString(m_textIp, textFont, new SolidBrush(textForeColor), new Point(textS+20, 2 * m_nRectWidth + 64+5));
+                    e.Graphics.DrawString(m_itemIp, itemFont, new SolidBrush(textForeColor), new Point(valueBoxX - 10 - widthIp, 2 * m_nRectWidth + 64 + 5));
+                    e.Graphics.DrawString(m_textIp, textFont, new SolidBrush(textForeColor), new Point(valueBoxX+20, 2 * m_nRectWidth + 64+5));
 
                 }
 
@@ -395,39 +395,38 @@ namespace CyneDor.Controls
 
 
 			e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            Rectangle aa = new Rectangle(0,0, this.Width- 1, this.Height- 1);
 			e.Graphics.DrawRectangle(new Pen(borderBackcolor), m_rectSelect);
 
 			// The tick is two strokes, the second one pixel lower, which gives a two pixel line.
 			// For the 13 pixel box at (57,3): (60,9) to (63,12) to (67,6).
-			Point[] abc = new Point[6];
-			abc[0]=new Point(m_rectSelect.X+3,m_rectSelect.Y+m_rectSelect.Height/2);
-			abc[1]=new Point(m_rectSelect.X+m_rectSelect.Width/2,m_rectSelect.Y+m_rectSelect.Height*3/4);
-			abc[2]=new Point(m_rectSelect.X+m_rectSelect.Width-3,m_rectSelect.Y+m_rectSelect.Height/4);
+			Point[] tickPoints = new Point[6];
+			tickPoints[0]=new Point(m_rectSelect.X+3,m_rectSelect.Y+m_rectSelect.Height/2);
+			tickPoints[1]=new Point(m_rectSelect.X+m_rectSelect.Width/2,m_rectSelect.Y+m_rectSelect.Height*3/4);
+			tickPoints[2]=new Point(m_rectSelect.X+m_rectSelect.Width-3,m_rectSelect.Y+m_rectSelect.Height/4);
 
-			abc[3]=new Point(m_rectSelect.X+3,m_rectSelect.Y+m_rectSelect.Height/2);
-			abc[4]=new Point(m_rectSelect.X+m_rectSelect.Width/2,m_rectSelect.Y+m_rectSelect.Height*3/4+1);
-			abc[5]=new Point(m_rectSelect.X+m_rectSelect.Width-3,m_rectSelect.Y+m_rectSelect.Height/4+1);
+			tickPoints[3]=new Point(m_rectSelect.X+3,m_rectSelect.Y+m_rectSelect.Height/2);
+			tickPoints[4]=new Point(m_rectSelect.X+m_rectSelect.Width/2,m_rectSelect.Y+m_rectSelect.Height*3/4+1);
+			tickPoints[5]=new Point(m_rectSelect.X+m_rectSelect.Width-3,m_rectSelect.Y+m_rectSelect.Height/4+1);
 			if(m_bSelected)
 			{
                 e.Graphics.DrawRectangle(new Pen(borderBackcolor), m_rectSelect);
                 // The selected fill is this fixed blue whatever RectBackColor holds.
                 e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(111, 176, 253)),m_rectSelect);
-				e.Graphics.DrawLine(new Pen(rectFore),abc[0],abc[1]);
-				e.Graphics.DrawLine(new Pen(rectFore),abc[1],abc[2]);
+				e.Graphics.DrawLine(new Pen(rectFore),tickPoints[0],tickPoints[1]);
+				e.Graphics.DrawLine(new Pen(rectFore),tickPoints[1],tickPoints[2]);
 
-				e.Graphics.DrawLine(new Pen(rectFore),abc[3],abc[4]);
-				e.Graphics.DrawLine(new Pen(rectFore),abc[4],abc[5]);
+				e.Graphics.DrawLine(new Pen(rectFore),tickPoints[3],tickPoints[4]);
+				e.Graphics.DrawLine(new Pen(rectFore),tickPoints[4],tickPoints[5]);
 			}
 			else
 			{
 				// When unselected, the tick is drawn in the control's own back colour so that it
 				// blends into the background.
-				e.Graphics.DrawLine(new Pen(this.BackColor),abc[0],abc[1]);
-				e.Graphics.DrawLine(new Pen(this.BackColor),abc[1],abc[2]);
+				e.Graphics.DrawLine(new Pen(this.BackColor),tickPoints[0],tickPoints[1]);
+				e.Graphics.DrawLine(new Pen(this.BackColor),tickPoints[1],tickPoints[2]);
 
-				e.Graphics.DrawLine(new Pen(this.BackColor),abc[3],abc[4]);
-				e.Graphics.DrawLine(new Pen(this.BackColor),abc[4],abc[5]);
+				e.Graphics.DrawLine(new Pen(this.BackColor),tickPoints[3],tickPoints[4]);
+				e.Graphics.DrawLine(new Pen(this.BackColor),tickPoints[4],tickPoints[5]);
 			}
 			itemFont.Dispose();
 			textFont.Dispose();
@@ -561,11 +560,11 @@ namespace CyneDor.Controls
 		/// </summary>
 		public CheckState SetCheck(CheckState sta)
 		{
-			CheckState sateTMP = GetCheckState();
+			CheckState previousState = GetCheckState();
 			this.m_checkState=sta;
 			this.m_bSelected = sta != CheckState.Unchecked;
 			this.Invalidate();
-			return sateTMP;
+			return previousState;
 		}
 
 		public CheckState GetCheckState()
