@@ -189,8 +189,7 @@ namespace CyneDor
                             // The epoch is shifted to local time once, so adding the span gives a
                             // local date and time for display.
                             DateTime dateTimeStart = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-                            TimeSpan tickSpan = new TimeSpan(backDateTime);
-                            dateTimeStart = dateTimeStart.Add(tickSpan);
+                            dateTimeStart = dateTimeStart.Add(new TimeSpan(backDateTime));
                             strItem[1] = dateTimeStart.ToShortDateString() + " " + dateTimeStart.ToShortTimeString();
                         }
 						// Status slots are indexed like the directory list, and null means nothing
@@ -352,19 +351,19 @@ namespace CyneDor
 					}
 					else
 					{
-						string strText2 = "";
+						string strStatus = "";
 						// Step 0 is shown as scanning rather than as 0 %.
 						if (FileAutoBackupTask.GetBackUpStep().ToString() == "0")
 						{
-							strText2 = "正在扫描..";
+							strStatus = "正在扫描..";
                         }
                         else
                         {
-                            strText2 = "正在备份.." + FileAutoBackupTask.GetBackUpStep().ToString() + "%";
+                            strStatus = "正在备份.." + FileAutoBackupTask.GetBackUpStep().ToString() + "%";
                         }
 
-						tempStAutoBackSta[nCurBackIndex] = strText2;
-                        this.dorderixViewAutoBackup.SetItemText(nCurBackIndex, 2, strText2);
+						tempStAutoBackSta[nCurBackIndex] = strStatus;
+                        this.dorderixViewAutoBackup.SetItemText(nCurBackIndex, 2, strStatus);
 						this.SetPauseButtonImage(nCurBackIndex, 3, 0, false);
                         // The running row is remembered so it can still be shown as waiting after
                         // logout.
@@ -459,19 +458,19 @@ namespace CyneDor
 				DorderixMessageBox.ShowWarningMessageBox("最多支持10个文件夹自动备份！", "提示", DorderixMessageBoxButtons.OK);
 				return;
 			}
-			using FolderBrowserDialog openFile = new FolderBrowserDialog();
-			openFile.Description = "请选择需要备份的文件夹";
-			if (openFile.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			using FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+			folderDialog.Description = "请选择需要备份的文件夹";
+			if (folderDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
 				// A drive root such as "C:\" has an empty file name and is rejected.
-				if (string.IsNullOrEmpty(Path.GetFileName(openFile.SelectedPath)))
+				if (string.IsNullOrEmpty(Path.GetFileName(folderDialog.SelectedPath)))
 				{
 					DorderixMessageBox.ShowWarningMessageBox("请选择一个文件夹！", "提示", DorderixMessageBoxButtons.OK);
 					return;
 				}
-				foreach (string current in this.m_listBackupDir)
+				foreach (string strBackupEntry in this.m_listBackupDir)
 				{
-					string[] strArray = current.Split(new char[]
+					string[] strArray = strBackupEntry.Split(new char[]
 					{
 						'|'
 					});
@@ -481,7 +480,7 @@ namespace CyneDor
 					}
 					// Paths are matched by exact, case-sensitive string comparison against field
 					// 0.
-					if (strArray[0] == openFile.SelectedPath)
+					if (strArray[0] == folderDialog.SelectedPath)
 					{
 						DorderixMessageBox.ShowWarningMessageBox("备份列表已存在,无需重复添加！", "提示", DorderixMessageBoxButtons.OK);
 						return;
@@ -489,8 +488,8 @@ namespace CyneDor
 				}
                 // The folder is stored, then queued, then the list is rebuilt so the new row comes
                 // from the stored entry.
-                DataInfo.InsertDirIntoBackupTable(openFile.SelectedPath);
-                FileTransmit.AddNewBackupFileToWait(openFile.SelectedPath);
+                DataInfo.InsertDirIntoBackupTable(folderDialog.SelectedPath);
+                FileTransmit.AddNewBackupFileToWait(folderDialog.SelectedPath);
                 this.UpdateAutoBackupList(DataInfo.g_AutobackCurSatusRec);
 			}
             

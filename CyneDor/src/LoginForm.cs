@@ -58,8 +58,7 @@ namespace CyneDor
             {
                 // Ends every running process named orbweb, matched ignoring case under the current
                 // culture.
-                Process[] arrayProcess = Process.GetProcesses();
-                foreach (Process p in arrayProcess)
+                foreach (Process p in Process.GetProcesses())
                 {
                     if (p.ProcessName.Equals("orbweb", StringComparison.CurrentCultureIgnoreCase))
                     {

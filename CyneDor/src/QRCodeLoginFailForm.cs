@@ -15,7 +15,7 @@ namespace CyneDor
     {
         public delegate void AddDeviceEvent(object sender, EventArgs e);
 
-        private DorderixButton ManualFailFormBackBtn;
+        private DorderixButton QRFailFormBackBtn;
         private CNPOPSOFT.Controls.LoadingCircle loadingCircle1;
         private LinkLabel ManualInputBtn;
         private LinkLabel LanScanBtn;
@@ -93,7 +93,7 @@ namespace CyneDor
             AddSadpSearchedDevice();
         }
 
-        private void ManualFailFormBackBtn_Click(object sender, EventArgs e)
+        private void QRFailFormBackBtn_Click(object sender, EventArgs e)
         {
             DataInfo.g_IsAccessSend = false;
             DataInfo.g_IsRemoteConnect = false;
@@ -385,7 +385,7 @@ namespace CyneDor
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(QRCodeLoginFailForm));
-            this.ManualFailFormBackBtn = new DorderixButton();
+            this.QRFailFormBackBtn = new DorderixButton();
             this.loadingCircle1 = new CNPOPSOFT.Controls.LoadingCircle();
             this.ManualInputBtn = new LinkLabel();
             this.LanScanBtn = new LinkLabel();
@@ -404,49 +404,49 @@ namespace CyneDor
             this.panel3.SuspendLayout();
             this.SuspendLayout();
             // 
-            // ManualFailFormBackBtn
+            // QRFailFormBackBtn
             // 
-            this.ManualFailFormBackBtn.BackColor = SystemColors.ButtonHighlight;
-            this.ManualFailFormBackBtn.BorderBackColor = Color.White;
-            this.ManualFailFormBackBtn.BorderBackColorLeft = Color.White;
-            this.ManualFailFormBackBtn.BorderMouseDownBackColor = Color.White;
-            this.ManualFailFormBackBtn.BorderMouseDownBackColorLeft = Color.White;
-            this.ManualFailFormBackBtn.BorderMouseOverBackColor = Color.White;
-            this.ManualFailFormBackBtn.BorderMouseOverBackColorLeft = Color.White;
-            this.ManualFailFormBackBtn.ButtonBackColor = Color.White;
-            this.ManualFailFormBackBtn.ButtonBackColorLeft = Color.White;
-            this.ManualFailFormBackBtn.ButtonbackImage = null;
-            this.ManualFailFormBackBtn.ButtonImagePosition = new Point(0, 0);
-            this.ManualFailFormBackBtn.ButtonImageSize = new Size(25, 25);
-            this.ManualFailFormBackBtn.ButtonMouseDownBackColor = Color.White;
-            this.ManualFailFormBackBtn.ButtonMouseDownBackColorLeft = Color.White;
-            this.ManualFailFormBackBtn.ButtonMouseDownImage = null;
-            this.ManualFailFormBackBtn.ButtonMouseOverBackColor = Color.White;
-            this.ManualFailFormBackBtn.ButtonMouseOverBackColorLeft = Color.White;
-            this.ManualFailFormBackBtn.ButtonMouseOverImage = null;
-            this.ManualFailFormBackBtn.EnableBackColor = Color.FromArgb(192, 255, 192);
-            this.ManualFailFormBackBtn.EnableBackColorLeft = Color.FromArgb(53, 53, 53);
-            this.ManualFailFormBackBtn.EnableBorderColor = Color.FromArgb(192, 155, 155);
-            this.ManualFailFormBackBtn.EnableBorderColorLeft = Color.FromArgb(53, 53, 53);
-            this.ManualFailFormBackBtn.EnableForColor = Color.FromArgb(192, 155, 155);
-            this.ManualFailFormBackBtn.EnableImage = null;
-            this.ManualFailFormBackBtn.Font = new Font("SimSun", 14.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(134)));
-            this.ManualFailFormBackBtn.ForBackColor = Color.Gray;
-            this.ManualFailFormBackBtn.ForMouseDownBackColor = Color.FromArgb(0, 0, 192);
-            this.ManualFailFormBackBtn.ForMouseOverBackColor = Color.FromArgb(128, 128, 255);
-            this.ManualFailFormBackBtn.ForText = "<";
-            this.ManualFailFormBackBtn.ForTextPosition = new Point(4, 5);
-            this.ManualFailFormBackBtn.HasBorder = false;
-            this.ManualFailFormBackBtn.Highlight = false;
-            this.ManualFailFormBackBtn.IsChangingColor = false;
-            this.ManualFailFormBackBtn.IsRoundRect = false;
-            this.ManualFailFormBackBtn.Location = new Point(10, 8);
-            this.ManualFailFormBackBtn.Margin = new Padding(5);
-            this.ManualFailFormBackBtn.Name = "ManualFailFormBackBtn";
-            this.ManualFailFormBackBtn.Radius = 3;
-            this.ManualFailFormBackBtn.Size = new Size(28, 28);
-            this.ManualFailFormBackBtn.TabIndex = 20;
-            this.ManualFailFormBackBtn.Click += new EventHandler(this.ManualFailFormBackBtn_Click);
+            this.QRFailFormBackBtn.BackColor = SystemColors.ButtonHighlight;
+            this.QRFailFormBackBtn.BorderBackColor = Color.White;
+            this.QRFailFormBackBtn.BorderBackColorLeft = Color.White;
+            this.QRFailFormBackBtn.BorderMouseDownBackColor = Color.White;
+            this.QRFailFormBackBtn.BorderMouseDownBackColorLeft = Color.White;
+            this.QRFailFormBackBtn.BorderMouseOverBackColor = Color.White;
+            this.QRFailFormBackBtn.BorderMouseOverBackColorLeft = Color.White;
+            this.QRFailFormBackBtn.ButtonBackColor = Color.White;
+            this.QRFailFormBackBtn.ButtonBackColorLeft = Color.White;
+            this.QRFailFormBackBtn.ButtonbackImage = null;
+            this.QRFailFormBackBtn.ButtonImagePosition = new Point(0, 0);
+            this.QRFailFormBackBtn.ButtonImageSize = new Size(25, 25);
+            this.QRFailFormBackBtn.ButtonMouseDownBackColor = Color.White;
+            this.QRFailFormBackBtn.ButtonMouseDownBackColorLeft = Color.White;
+            this.QRFailFormBackBtn.ButtonMouseDownImage = null;
+            this.QRFailFormBackBtn.ButtonMouseOverBackColor = Color.White;
+            this.QRFailFormBackBtn.ButtonMouseOverBackColorLeft = Color.White;
+            this.QRFailFormBackBtn.ButtonMouseOverImage = null;
+            this.QRFailFormBackBtn.EnableBackColor = Color.FromArgb(192, 255, 192);
+            this.QRFailFormBackBtn.EnableBackColorLeft = Color.FromArgb(53, 53, 53);
+            this.QRFailFormBackBtn.EnableBorderColor = Color.FromArgb(192, 155, 155);
+            this.QRFailFormBackBtn.EnableBorderColorLeft = Color.FromArgb(53, 53, 53);
+            this.QRFailFormBackBtn.EnableForColor = Color.FromArgb(192, 155, 155);
+            this.QRFailFormBackBtn.EnableImage = null;
+            this.QRFailFormBackBtn.Font = new Font("SimSun", 14.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(134)));
+            this.QRFailFormBackBtn.ForBackColor = Color.Gray;
+            this.QRFailFormBackBtn.ForMouseDownBackColor = Color.FromArgb(0, 0, 192);
+            this.QRFailFormBackBtn.ForMouseOverBackColor = Color.FromArgb(128, 128, 255);
+            this.QRFailFormBackBtn.ForText = "<";
+            this.QRFailFormBackBtn.ForTextPosition = new Point(4, 5);
+            this.QRFailFormBackBtn.HasBorder = false;
+            this.QRFailFormBackBtn.Highlight = false;
+            this.QRFailFormBackBtn.IsChangingColor = false;
+            this.QRFailFormBackBtn.IsRoundRect = false;
+            this.QRFailFormBackBtn.Location = new Point(10, 8);
+            this.QRFailFormBackBtn.Margin = new Padding(5);
+            this.QRFailFormBackBtn.Name = "QRFailFormBackBtn";
+            this.QRFailFormBackBtn.Radius = 3;
+            this.QRFailFormBackBtn.Size = new Size(28, 28);
+            this.QRFailFormBackBtn.TabIndex = 20;
+            this.QRFailFormBackBtn.Click += new EventHandler(this.QRFailFormBackBtn_Click);
             // 
             // loadingCircle1
             // 
@@ -670,7 +670,7 @@ namespace CyneDor
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.label2);
-            this.Controls.Add(this.ManualFailFormBackBtn);
+            this.Controls.Add(this.QRFailFormBackBtn);
             this.Font = new Font("Microsoft YaHei", 11F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(134)));
             this.Icon = ((Icon)(resources.GetObject("$this.Icon")));
             this.Margin = new Padding(5);

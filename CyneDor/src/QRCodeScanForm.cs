@@ -77,8 +77,7 @@ namespace CyneDor
             using OpenFileDialog openFile = new OpenFileDialog();
             openFile.Title = "请选择二维码文件";
             openFile.Multiselect = false;
-            string strFiltre = "Image files (*.jpg, *.jpeg, *.jpe, *.jfif, *.png,*.gif,*.bmp,*.ico) | *.jpg; *.jpeg; *.jpe; *.jfif; *.png;*.gif;*bmp;*ico";
-            openFile.Filter = strFiltre;
+            openFile.Filter = "Image files (*.jpg, *.jpeg, *.jpe, *.jfif, *.png,*.gif,*.bmp,*.ico) | *.jpg; *.jpeg; *.jpe; *.jfif; *.png;*.gif;*bmp;*ico";
             if (openFile.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 string path = openFile.FileName;
@@ -402,7 +401,7 @@ namespace CyneDor
                 ZXing.IBarcodeReader reader = new ZXing.BarcodeReader();
 
                 using Bitmap img = new Bitmap(filename);
-                result = reader.Decode((Bitmap)img);
+                result = reader.Decode(img);
             }
             catch (System.Exception ex)
             {
@@ -432,7 +431,7 @@ namespace CyneDor
                         using Bitmap newImg = WinApi.img_tailor(img, new Rectangle((int)(0.28 * width), (int)(0.20 * height), (int)(0.44 * img.Width), (int)(0.44 * img.Width)));
                         // For 1080×1920 the square crop starts at (302, 384) with sides of 475.
                         // The side is taken from the width, so it stays inside the image.
-                        result = reader.Decode((Bitmap)newImg);
+                        result = reader.Decode(newImg);
                     }                                    
                 }
                 catch (System.Exception ex)

@@ -37,8 +37,7 @@ namespace npfINstall
             // install it while starting. The native side holds the delegate, so the local keeps it
             // alive (GC.KeepAlive below) until SADP_Stop returns.
             PDEVICE_FIND_CALLBACK callBack = new PDEVICE_FIND_CALLBACK(SadpDataCallBack);
-            var started =SADP_Start_V30(callBack,1,IntPtr.Zero);
-            if (started)
+            if (SADP_Start_V30(callBack,1,IntPtr.Zero))
             {
                 // Only success is reported; a failed start prints nothing.
                 Console.WriteLine("npf Install success!");

@@ -17,7 +17,7 @@ public class BaseLoginForm : Form
     private bool isRound = false;
     private bool radio = false;
     private bool displayHeader = true;
-    private int borderWidth = 45;
+    private int headerHeight = 45;
 
     #endregion
 
@@ -149,7 +149,7 @@ public class BaseLoginForm : Form
 
         Color titleBackColor = Color.FromArgb(255, 255, 255);
         Color titleColor = Color.FromArgb(255, 255, 255);
-        Rectangle headerRectangle = new Rectangle(0, 0, this.Width, borderWidth);
+        Rectangle headerRectangle = new Rectangle(0, 0, this.Width, headerHeight);
         using (Brush b = new System.Drawing.Drawing2D.LinearGradientBrush(headerRectangle, titleBackColor, titleColor, System.Drawing.Drawing2D.LinearGradientMode.Horizontal))
         {
             e.Graphics.FillRectangle(b, headerRectangle);
@@ -158,7 +158,7 @@ public class BaseLoginForm : Form
         using (var sb = new SolidBrush(Color.FromArgb(235, 235, 235)))
         {
             // The 1 px separator sits at y 45, directly under the header rectangle.
-            headerRectangle = new Rectangle(0, borderWidth, this.Width, 1);
+            headerRectangle = new Rectangle(0, headerHeight, this.Width, 1);
             e.Graphics.FillRectangle(sb, headerRectangle);
         }
 
@@ -216,9 +216,8 @@ public class BaseLoginForm : Form
             pList.Add(new Point(1, y - 3));
             pList.Add(new Point(1, y - 5));
             pList.Add(new Point(0, y - 5));
-            Point[] p = pList.ToArray();
             System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
-            path.AddPolygon(p);
+            path.AddPolygon(pList.ToArray());
             Pen pen = new Pen(Color.FromArgb(153, 153, 153), 2f);
             pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             e.Graphics.DrawPath(pen, path);
@@ -442,15 +441,15 @@ public class BaseLoginForm : Form
 
         foreach (var i in btnLocation)
         {
-            bool testBtn = windowButtonList.ContainsKey(i.Value);
-            if ((last == null) & (testBtn))
+            bool hasButton = windowButtonList.ContainsKey(i.Value);
+            if ((last == null) & (hasButton))
             {   //first Button
                 last = windowButtonList[i.Value];
                 last.Location = startPoint;
             }
             else
             {
-                if ((last == null) || (!testBtn))
+                if ((last == null) || (!hasButton))
                     continue;
 
                 windowButtonList[i.Value].Location = new Point(RightPos, 5);
@@ -467,15 +466,15 @@ public class BaseLoginForm : Form
         {
             return;
         }
-        int menuItem = WinApi.GetMenuItemCount(hMenu);
-        if (!(menuItem > 0))
+        int menuItemCount = WinApi.GetMenuItemCount(hMenu);
+        if (!(menuItemCount > 0))
         {
             return;
         }
         // Items are removed by index, the last one first. Removing the last item first keeps
-        // menuItem - 2 pointing at the same item, so with 7 items, index 6 goes and then index 5.
-        WinApi.RemoveMenu(hMenu, (uint)(menuItem - 1), 0x1400u);
-        WinApi.RemoveMenu(hMenu, (uint)(menuItem - 2), 0x1400u);
+        // menuItemCount - 2 pointing at the same item, so with 7 items, index 6 goes and then index 5.
+        WinApi.RemoveMenu(hMenu, (uint)(menuItemCount - 1), 0x1400u);
+        WinApi.RemoveMenu(hMenu, (uint)(menuItemCount - 2), 0x1400u);
         WinApi.DrawMenuBar(Handle);
     }
 

@@ -26,7 +26,7 @@ namespace CyneDor.LANScanForm
         /// <summary>
         /// Static, so all instances share it. GetCheckedDevice overwrites it by ref on each add.
         /// </summary>
-        public static DeviceInfo m_checkedDeviceItem = new DeviceInfo();
+        public static DeviceInfo m_checkedDeviceInfo = new DeviceInfo();
         public DeviceInfo m_deviceInfo = new DeviceInfo();
         private DorderixButton btnLastStep;
         private bool m_bIsSuc = false;
@@ -151,8 +151,7 @@ namespace CyneDor.LANScanForm
                 case 0://搜索页面
                     // False means no device is selected. Nothing changes except the view refresh
                     // below.
-                    bool bcheck = m_deviceSearchPage.GetCheckedDevice(ref m_checkedDeviceItem);
-                    if (bcheck)
+                    if (m_deviceSearchPage.GetCheckedDevice(ref m_checkedDeviceInfo))
                     {
                         // The button stays disabled until the cookie check or timer1 reports
                         // failure, so only one navigation is pending.
@@ -161,13 +160,13 @@ namespace CyneDor.LANScanForm
                         // timer1_Tick shows the add-failed page.
                         timer1.Enabled = true;
                         loadingCircle1.Show();
-                        ServerManage.Instance().m_strServerIP = m_checkedDeviceItem.m_strIPv4Address;
+                        ServerManage.Instance().m_strServerIP = m_checkedDeviceInfo.m_strIPv4Address;
                         DataInfo.g_IsRemote = false;
                         RuntimeLog.WriteLine(RuntimeLog.LogType.Normal, "添加设备" + ServerManage.Instance().m_strServerIP);
                         
 
-                        m_deviceInfo.m_strIPv4Address = m_checkedDeviceItem.m_strIPv4Address;
-                        m_deviceInfo.m_strSerialNo = m_checkedDeviceItem.m_strSerialNo;
+                        m_deviceInfo.m_strIPv4Address = m_checkedDeviceInfo.m_strIPv4Address;
+                        m_deviceInfo.m_strSerialNo = m_checkedDeviceInfo.m_strSerialNo;
                         //添加web导航的地址
                         webTest.Navigate(ServerManage.Instance().GetKodHomeUrl());
                         //将登陆设备成功的信息保存到数据中
