@@ -24,7 +24,7 @@ namespace CyneDor.Tests
         private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private readonly string m_strDir = TempDir();
         private DeviceStandIn m_device;
-        private string m_strAnswer;      // 最后一个提示框的文字
+        private string m_strLastMessage;      // 最后一个提示框的文字
         private readonly string m_strOldSadp = Environment.GetEnvironmentVariable("SADP_ADDRESS");
         private readonly string m_strOldIni = DataInfo.g_strDeviceIni;
 
@@ -76,7 +76,7 @@ namespace CyneDor.Tests
 
         /// <summary>
         /// Answers the dialogs while <paramref name="action"/> runs: the file dialog gets <paramref name="strImage"/>,
-        /// each message box OK (its text is kept in m_strAnswer).
+        /// each message box OK (its text is kept in m_strLastMessage).
         /// </summary>
         private void WithDialogsAnswered(string strImage, Action action)
         {
@@ -94,7 +94,7 @@ namespace CyneDor.Tests
                     }
                     else if (form is DorderixMessageBoxForm)
                     {
-                        m_strAnswer = form.Controls.OfType<Label>().First().Text;
+                        m_strLastMessage = form.Controls.OfType<Label>().First().Text;
                         form.DialogResult = DialogResult.OK;
                     }
                 }
@@ -124,7 +124,7 @@ namespace CyneDor.Tests
                     QRCodeScanForm qr = Application.OpenForms.OfType<QRCodeScanForm>().First();
                     typeof(QRCodeScanForm).GetMethod("OnAddDeviceClick", ANY).Invoke(qr, new object[] { qr, EventArgs.Empty });
                     // A refused image leaves the QR form open: go back to the start screen
-                    if (m_strAnswer != "二维码识别成功，是否登录?")
+                    if (m_strLastMessage != "二维码识别成功，是否登录?")
                     {
                         typeof(QRCodeScanForm).GetMethod("QRCodeBackBtn_Click", ANY).Invoke(qr, new object[] { qr, EventArgs.Empty });
                     }
@@ -180,7 +180,7 @@ namespace CyneDor.Tests
         {
             DialogResult result = AddByQrCode(QrImage(strText), null);
 
-            Assert.Equal(strMessage, m_strAnswer);
+            Assert.Equal(strMessage, m_strLastMessage);
             Assert.Equal(DialogResult.Cancel, result);
         }
 
