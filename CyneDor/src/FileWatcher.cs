@@ -60,6 +60,8 @@ namespace CyneDor
         /// </summary>
         public void deleteBackupFile(string Filename)
         {
+            // The backup thread removes while watcher events add: both under the list's lock.
+            lock (BackupFileList)
             if (BackupFileList.Contains(Filename)) 
             {
                 BackupFileList.Remove(Filename);
